@@ -1,0 +1,146 @@
+using UnityEngine;
+
+//FUZZY MATH CLASS, MORE OF AN INDEPENDENT SCRIPT
+public static class FuzzyMath
+{
+
+    //THE FALSE VALUE IS THE BOOLEAN WHICH OPERATION IS BASED FROM
+    static public int Defuzz(float valONE, float valTWO, float valTHREE)
+    {
+        float COG = GetCOG(valONE, valTWO, valTHREE);
+
+        if (COG < -0.25f)
+        {
+            return 0;
+            
+        }
+        else if (COG > 0.25f)
+        {
+            return 2;
+        }
+
+        return 1;
+    }
+
+    static public float GetCOG(float valONE, float valTWO, float valTHREE)
+    {
+        //ALL WHERE MEMBERSHIP VALUE IS 1
+        Vector2 N = new Vector2(-0.5f, 1f);
+        Vector2 L = new Vector2(-0.25f, 0.5f);
+        Vector2 A = new Vector2(0, 1f);
+        Vector2 R = new Vector2(0.25f, 0.5f);
+        Vector2 P = new Vector2(0.5f, 1f);
+
+        float aa, aa2, pp;
+        float aa_anti;
+        bool _valOne = false;
+        bool _valTwo = false, _valTwo_ = false;
+        bool _valThree = false;
+        float mid, mid2;
+
+        //sorting out falseLogicOR membership calcs
+        if (valONE > valTWO)
+        { _valOne = true; }
+
+        if (valTWO > valONE)
+        { _valTwo = true; }
+
+        if (valTWO > valTHREE)
+        { _valTwo_ = true; }
+
+        if (valTHREE > valTWO)
+        { _valThree = true; }
+
+
+        //ONE SET OF x INTERSECTION VALUES
+        if (_valOne)
+        {
+            aa_anti = GetX(N, L, valONE);
+        }
+        else
+        {
+            aa_anti = GetX(A, L, valONE);
+        }
+
+        if (_valTwo && _valTwo_)
+        {
+            aa = GetX(A, L, valONE);
+            aa2 = -aa;
+        }
+        else if (_valTwo && !_valTwo_)
+        {
+            aa = GetX(A, L, valONE);
+            aa2 = GetX(P, L, valONE);
+        }
+        else if (!_valTwo && _valTwo_)
+        {
+            aa = GetX(N, L, valONE);
+            aa2 = GetX(A, L, valONE);
+        }
+        else
+        {
+            aa = GetX(N, L, valONE);
+            aa2 = GetX(P, L, valONE);
+        }
+
+        if (_valThree)
+        {
+            pp = GetX(P, R, valONE);
+        }
+        else
+        {
+            pp = GetX(A, L, valONE);
+        }
+
+        //READJUSTING TALLEST POINT OF MID TO SORT THE SCALE ULTIMATELY
+        mid = 0; mid2 = 0;
+        // Adds an extra middle term when a membership above 0.5 is involved; checkMid gives each
+        // such term a weight of 0.5.
+        if (valONE > 0.5f || valTWO > 0.5f)
+        {
+            mid = -0.125f;
+        }
+
+        if (valTHREE > 0.5f || valTWO > 0.5f)
+        {
+            mid2 = 0.125f;
+        }
+
+        // A weighted average of the x positions. Each value counts twice, once at its outer point
+        // (-1 or +1) and once at its crossing, so it is NaN when all three are zero.
+        float COG = (
+            (valONE * -1) + (valONE * aa_anti) + mid + (valTWO * aa) + (valTWO * aa2) + mid2 + (valTHREE * pp) + (valTHREE * 1)
+            ) /
+            (valONE + valONE + checkMid(mid) + valTWO + valTWO + checkMid(mid2) + valTHREE + valTHREE
+            );
+        return COG;
+    }
+
+    /// <summary>
+    /// Solves the line through p1 and p2 for x at height y. This needs p1.x different from p2.x and
+    /// a nonzero slope.
+    /// </summary>
+    static public float GetX(Vector2 p1, Vector2 p2, float y)
+    {
+        float m = (p2.y - p1.y) / (p2.x - p1.x);
+        float c = p1.y - (m * p1.x);
+
+        // Uses m*c rather than c, so for this to be the true inverse of y = mx + c, m must be 1 or
+        // c must be 0.
+        float X = ((y - (m * c)) / m);
+
+        return X;
+    }
+
+    static public float checkMid(float midP)
+    {
+        if (midP != 0)
+        {
+            return 0.5f;
+        }
+        else
+        {
+            return 0;
+        }
+    }
+}

@@ -1,0 +1,64 @@
+using UnityEngine;
+
+/// <summary>
+/// Also runs in the editor, so handles appear while editing.
+/// </summary>
+[ExecuteInEditMode]
+public class VertHandler : MonoBehaviour
+{
+    //creates an empty object at each vertex location as handles
+
+    Mesh mesh;
+    Vector3[] verts;
+    Vector3 vertPos;
+    GameObject[] handles;
+
+    void OnEnable()
+    {
+        // retrieving all info
+        mesh = GetComponent<MeshFilter>().mesh;
+        verts = mesh.vertices;
+
+        // creating handles
+        foreach (Vector3 vert in verts)
+        {
+            //get world vector from vertPos
+            vertPos = transform.TransformPoint(vert);
+
+            // One child per vertex, tagged "handle". That tag must exist in the project.
+            GameObject handle = new GameObject("handle");
+            handle.transform.position = vertPos;
+            // Setting parent keeps the world position, so the handle's local position equals the
+            // original vertex.
+            handle.transform.parent = transform;
+            handle.tag = "handle";
+
+            print(vertPos);
+        }
+    }
+
+    void OnDisable()
+    {
+        // Removes every object tagged "handle" in the scene, not only this object's children.
+        GameObject[] handles = GameObject.FindGameObjectsWithTag("handle");
+        foreach (GameObject handle in handles)
+        {
+            DestroyImmediate(handle);
+        }
+    }
+
+    void Update()
+    {
+        handles = GameObject.FindGameObjectsWithTag("handle");
+        //vert positions become the local positions of the handles
+        for (int i = 0; i < verts.Length; i++)
+        {
+            // Handle i is matched to vertex i in the order FindGameObjectsWithTag returns them.
+            // This relies on there being exactly one handle per vertex.
+            verts[i] = handles[i].transform.localPosition;
+        }
+        mesh.vertices = verts;
+        mesh.RecalculateBounds();
+        mesh.RecalculateNormals();
+    }
+}
