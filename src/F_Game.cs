@@ -42,8 +42,7 @@ public class F_Game : MonoBehaviour
 
     public void Accept_Notification()
     {
-        // Looks up an object named "Script", while the other scripts use "Scripts".
-        GlobalFunctions.Form_Alliance(GameObject.Find("Script").GetComponent<GameScript>(), GlobalVar.diploAsker, (int)GlobalVar.playerFaction);
+        GlobalFunctions.Form_Alliance(GameObject.Find("Scripts").GetComponent<GameScript>(), GlobalVar.diploAsker, (int)GlobalVar.playerFaction);
 
         // diploAsker is reset to 0 after the alliance request is answered.
         GlobalVar.diploAsker = 0;
@@ -52,7 +51,7 @@ public class F_Game : MonoBehaviour
 
     public void Decline_Notification()
     {
-        GlobalFunctions.Decline_Alliance(GameObject.Find("Script").GetComponent<GameScript>(), GlobalVar.diploAsker, (int)GlobalVar.playerFaction);
+        GlobalFunctions.Decline_Alliance(GameObject.Find("Scripts").GetComponent<GameScript>(), GlobalVar.diploAsker, (int)GlobalVar.playerFaction);
 
         GlobalVar.diploAsker = 0;
         GlobalFunctions.Close_Notification();

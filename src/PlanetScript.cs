@@ -414,11 +414,11 @@ public class PlanetScript : MonoBehaviour {
 		return true;
 	}
 
-	public bool SpawnShip(GameObject origin, GameObject target, float percent) {		//Spawns ships with 100 value
+	public bool SpawnShip(GameObject origin, GameObject target, float percent = 100) {		//Spawns ships with 100 value
         if (percent > 100) percent = 100;
 		// The check uses GlobalVar.SendPercent, not the percent argument, so an auto-deploy at 100
 		// can still be refused when the slider value is low.
-		if(origin.GetComponent<PlanetScript>().units > 1f && (origin.GetComponent<PlanetScript>().units*(GlobalVar.SendPercent/100)) > 1) {						//Is there space and is there enough units go out?... true means yes
+		if(origin.GetComponent<PlanetScript>().units > 1f && (origin.GetComponent<PlanetScript>().units*(GlobalVar.SendPercent/100f)) > 1) {						//Is there space and is there enough units go out?... true means yes
 			target.GetComponent<PlanetScript>().ship.Add((GameObject)Instantiate(Resources.Load("_Ship")));
 			target.GetComponent<PlanetScript>().ship[target.GetComponent<PlanetScript>().ship.Count - 1].name = origin.name.Split('_')[0] + "_" + target.transform.name.Split('_')[0] + "_SHIP";
 			target.GetComponent<PlanetScript>().ship[target.GetComponent<PlanetScript>().ship.Count - 1].transform.position = origin.transform.position;
