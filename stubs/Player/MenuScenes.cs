@@ -24,9 +24,10 @@ namespace Player
 
             // Splash: a title and a backdrop mesh with vertex handles.
             Transform splash = menu.canvasAnyKey.transform;
-            Add<Text>("textAnyKey", splash).text = "Press any key";
+            Text("textAnyKey", splash, "Press any key");
             GameObject backdrop = Add<MeshFilter>("Backdrop", splash).gameObject;
-            backdrop.GetComponent<MeshFilter>().mesh = new Mesh { vertices = new[] { new Vector3(-1, -1, 0), new Vector3(1, -1, 0), new Vector3(1, 1, 0), new Vector3(-1, 1, 0) } };
+            Vector3[] corners = { new Vector3(-1, -1, 0), new Vector3(1, -1, 0), new Vector3(1, 1, 0), new Vector3(-1, 1, 0) };
+            backdrop.GetComponent<MeshFilter>().mesh = new Mesh { vertices = corners };
             backdrop.AddComponent<MeshRenderer>();
             backdrop.AddComponent<VertHandler>();
 
@@ -63,8 +64,7 @@ namespace Player
             Button("buttonCampaignBack", campaign, "Back", menu.Toggle_Start_Campaign);
             for (int i = 0; i < menu.Faction.Length; i++)
             {
-                menu.Faction[i] = Add<Text>("Faction_" + (i + 1), campaign).gameObject;
-                menu.Faction[i].GetComponent<Text>().text = "Faction " + (i + 1);
+                menu.Faction[i] = Text("Faction_" + (i + 1), campaign, "Faction " + (i + 1)).gameObject;
                 GameObject image = Add<RawImage>("Image", menu.Faction[i].transform).gameObject;
                 image.AddComponent<FactionColourChange>();
                 menu.Faction[i].SetActive(i == 0);
@@ -99,13 +99,10 @@ namespace Player
         {
             TuringTest turing = new GameObject("TuringTest").AddComponent<TuringTest>();
             Transform canvas = Canvas("canvasTuring", true).transform;
-            turing.grp1 = Add<Text>("grp1", canvas).gameObject;
-            turing.grp1.GetComponent<Text>().text = "Searching for an opponent...";
-            turing.grp2 = Add<Text>("grp2", canvas).gameObject;
-            turing.grp2.GetComponent<Text>().text = "Opponent found";
+            turing.grp1 = Text("grp1", canvas, "Searching for an opponent...").gameObject;
+            turing.grp2 = Text("grp2", canvas, "Opponent found").gameObject;
             turing.grp2.SetActive(false);
-            turing.grp3 = Add<Text>("grp3", canvas).gameObject;
-            turing.grp3.GetComponent<Text>().text = "Starting the match...";
+            turing.grp3 = Text("grp3", canvas, "Starting the match...").gameObject;
             turing.grp3.SetActive(false);
         }
 
@@ -125,11 +122,7 @@ namespace Player
         {
             GameObject go = new GameObject(name);
             T component = go.AddComponent<T>();
-            if (!(go.transform is RectTransform))
-            {
-                go.AddComponent<RectTransform>();
-            }
-            ((RectTransform)go.transform).sizeDelta = new Vector2(200, 30);
+            go.AddComponent<RectTransform>().sizeDelta = new Vector2(200, 30);
             Vector3 position = new Vector3(0, 400 - 40 * parent.childCount, 0);
             go.transform.SetParent(parent);
             go.transform.localPosition = position;
@@ -146,16 +139,20 @@ namespace Player
         static void Toggle(string name, Transform parent, string label, UnityAction<bool> action)
         {
             Toggle toggle = Add<Toggle>(name, parent);
-            toggle.isOn = false;
             toggle.onValueChanged.AddListener(action);
             Label(toggle.transform, label);
         }
 
+        static Text Text(string name, Transform parent, string text)
+        {
+            Text component = Add<Text>(name, parent);
+            component.text = text;
+            return component;
+        }
+
         static void Label(Transform parent, string label)
         {
-            Text text = Add<Text>("Text", parent);
-            text.text = label;
-            text.transform.localPosition = new Vector3();
+            Text("Text", parent, label).transform.localPosition = new Vector3();
         }
 
         static Dropdown Dropdown(string name, Transform parent, List<string> options)

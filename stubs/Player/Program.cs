@@ -13,6 +13,19 @@ namespace Player
 
         public static void Main(string[] args)
         {
+            Init();
+            TextReader input = args.Length > 0 ? new StreamReader(args[0]) : Console.In;
+            string line;
+            while (!Engine.QuitRequested && (line = input.ReadLine()) != null && Execute(line, Console.Out))
+            {
+            }
+        }
+
+        /// <summary>
+        /// Registers the resources and the scenes in build order, then loads MainMenu.
+        /// </summary>
+        public static void Init()
+        {
             GameScenes.AddResources();
             Engine.AddScene("MainMenu", MenuScenes.MainMenu);
             Engine.AddScene("Settings", MenuScenes.Settings);
@@ -22,12 +35,6 @@ namespace Player
                 Engine.AddScene(name, () => GameScenes.Build(name));
             }
             Engine.Load("MainMenu");
-
-            TextReader input = args.Length > 0 ? new StreamReader(args[0]) : Console.In;
-            string line;
-            while (!Engine.QuitRequested && (line = input.ReadLine()) != null && Execute(line, Console.Out))
-            {
-            }
         }
 
         /// <summary>
@@ -44,7 +51,7 @@ namespace Player
             float number;
             bool isNumber = float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out number);
             KeyCode key;
-            GameObject target = null, to = null;
+            GameObject target, to;
 
             switch (word[0])
             {
@@ -143,16 +150,19 @@ namespace Player
                 {
                     continue;
                 }
+                // Empty texts are left out; a button's or toggle's label shows on the control's line; a TextMesh is
+                // named with its parent (a planet's or ship's labels).
                 Text text = go.GetComponent<Text>();
+                TextMesh mesh = go.GetComponent<TextMesh>();
                 Transform parent = go.transform.parent;
                 bool isLabel = parent != null && (parent.GetComponent<Button>() != null || parent.GetComponent<Toggle>() != null);
-                if (text != null && !isLabel)
+                if (text != null && !isLabel && text.text != "")
                 {
                     output.WriteLine(go.name + ": " + text.text);
                 }
-                if (go.GetComponent<TextMesh>() != null)
+                if (mesh != null && mesh.text != "")
                 {
-                    output.WriteLine(go.name + ": " + go.GetComponent<TextMesh>().text);
+                    output.WriteLine((parent != null ? parent.name + "/" : "") + go.name + ": " + mesh.text);
                 }
                 Selectable selectable = go.GetComponent<Selectable>();
                 if (selectable != null)
