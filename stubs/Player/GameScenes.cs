@@ -120,6 +120,7 @@ namespace Player
             AddText(ui.transform, "textGameSpeed", "3", -880, 465, 120, 30).gameObject.AddComponent<UpdateGameSpeed>();
             AddButton(ui.transform, "buttonReturnToMenu", "Menu", 870, 500, 140, 40, game.Load_MainMenu);
 
+            // The diplomacy canvas is made here for the bars to point at; its window is built below.
             GameObject diplo = UiCanvas("canvasDiplo");
             GameObject balanceWindow = UiImage("imageBalanceWindow", ui.transform, 0, 500, 1400, 40);
             balance.FactionBar = new RawImage[9];
