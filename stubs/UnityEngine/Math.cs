@@ -288,9 +288,6 @@ namespace UnityEngine
 
     public struct RaycastHit
     {
-        public Collider collider { get; set; }
-        public Vector3 point { get; set; }
-        public float distance { get; set; }
-        public Transform transform { get { return collider == null ? null : collider.transform; } }
+        public Collider collider { get; internal set; }
     }
 }

@@ -102,7 +102,7 @@ namespace UnityEngine
                 if (distance >= 0 && distance < best)
                 {
                     best = distance;
-                    hitInfo = new RaycastHit { collider = c, point = ray.GetPoint(distance), distance = distance };
+                    hitInfo = new RaycastHit { collider = c };
                 }
             }
             return hitInfo.collider != null;
