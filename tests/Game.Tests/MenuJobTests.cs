@@ -99,16 +99,8 @@ namespace Game.Tests
             Assert.Equal(GlobalVar.Faction.F2, GlobalVar.playerFaction);
             Menu("key Space", "click buttonSettings");
             Assert.Equal("Settings", Engine.SceneName);
-            try
-            {
-                Menu("key Space", "click buttonExit");
-                Assert.True(Engine.QuitRequested);
-            }
-            finally
-            {
-                // Nothing in the stand-ins clears the quit request, and "run" stops for good while it is set.
-                typeof(Engine).GetProperty("QuitRequested").SetValue(null, false);
-            }
+            Menu("key Space", "click buttonExit");
+            Assert.True(Engine.QuitRequested);
         }
 
         [Fact]

@@ -101,7 +101,7 @@ namespace Game.Tests
             Play.Planet(8).ownedBy = 2;
             Play.Planet(1).units = 30;
             Play.Planet(8).units = 20;
-            // The smaller ship is launched first: launched second, both ships are lost (see the report).
+            // The smaller ship is launched first, so its handler runs first; launched second, both ships are lost.
             Assert.True(Send(8, 1, 100));
             Assert.True(Send(1, 8, 100));
             Play.Do("run 1.8");

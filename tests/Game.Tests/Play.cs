@@ -42,6 +42,7 @@ namespace Game.Tests
             GlobalVar.SendPercent = 100;
             GlobalVar.GameSpeed = 1;
             Engine.Errors.Clear();
+            Engine.QuitRequested = false;
             Engine.Load(name);
         }
 
