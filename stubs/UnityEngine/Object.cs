@@ -108,7 +108,10 @@ namespace UnityEngine
             Engine.Register(this);
         }
 
-        GameObject(string name, bool register)
+        /// <summary>
+        /// An empty object outside the scene, for Clone to fill and register.
+        /// </summary>
+        GameObject(string name, bool empty)
         {
             this.name = name;
         }
