@@ -260,10 +260,10 @@ namespace Player
             }
 
             // Global orbits about the centre planet 5 (with the menu's global orbit option) and a
-            // local orbit of planet 10 about planet 8 (with the local option).
+            // local orbit of planet 10 about planet 1 (with the local option), a centre that stands still.
             AddOrbit(8, 5, true);
             AddOrbit(9, 5, true);
-            AddOrbit(10, 8, false);
+            AddOrbit(10, 1, false);
         }
 
         static void AddOrbit(int planet, int centre, bool isGlobal)

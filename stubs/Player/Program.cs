@@ -27,6 +27,8 @@ namespace Player
         public static void Init()
         {
             GameScenes.AddResources();
+            // Stats recounts the worlds after the planets have changed owner in the frame.
+            Engine.ExecutionOrder[typeof(Stats)] = 1;
             Engine.AddScene("MainMenu", MenuScenes.MainMenu);
             Engine.AddScene("Settings", MenuScenes.Settings);
             Engine.AddScene("TuringTest", MenuScenes.TuringTest);

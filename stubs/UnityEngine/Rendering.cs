@@ -132,7 +132,7 @@ namespace UnityEngine
     /// </summary>
     public static class GUI
     {
-        public static string LastLabel { get; private set; }
+        public static string LastLabel { get; internal set; }
 
         public static void Label(Rect position, string text, GUIStyle style)
         {

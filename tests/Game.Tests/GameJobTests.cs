@@ -218,14 +218,21 @@ namespace Game.Tests
             Match.Campaign();
             Play.Do("run 3");
             Assert.Null(Play.Find("NotificationBox"));
-            foreach (int id in new[] { 2, 3, 4 })
-            {
-                Play.Planet(id).ownedBy = 1;
-            }
+            Play.Planet(3).ownedBy = Play.Planet(4).ownedBy = 1;
+            Play.Planet(9).ownedBy = 2;
+            Play.Game.faction[1].ally = 2;
+            Play.Do("run 0.2");
+            // Red drops from two worlds to one: still alive, still the ally, no Game Over.
+            Play.Planet(9).ownedBy = 1;
+            Play.Do("run 0.2");
+            Assert.Equal(2, GlobalVar.aliveFactions);
+            Assert.Equal(2, Play.Game.faction[1].ally);
+            Assert.Null(Play.Find("NotificationBox"));
+            Play.Planet(2).ownedBy = 1;
             Play.Do("run 0.2");
             Assert.Equal(1, GlobalVar.aliveFactions);
             Assert.Equal("Game Over", Match.Shown("textTitle"));
-            Assert.Equal("Press Ok To Return To Menu\n-GAME TIME: 3", Play.Find("textBody").GetComponent<Text>().text);
+            Assert.Equal("Press Ok To Return To Menu\n-GAME TIME: 4", Play.Find("textBody").GetComponent<Text>().text);
             Play.Do("click buttonOK");
             Assert.Equal("MainMenu", Engine.SceneName);
             Assert.Empty(Engine.Errors);
@@ -312,11 +319,14 @@ namespace Game.Tests
             Play.Scene("MainMenu");
             Play.Do("key Space", "click buttonDevMode", "click buttonStart", "click toggleOG", "click toggleOL", "click buttonCampaign", "click buttonPlay", "run 0.1");
             Transform centre = Play.Find("5_Planet").transform, planet = Play.Find("8_Planet").transform;
-            Vector3 before = planet.position;
+            Transform local = Play.Find("10_Planet").transform, localCentre = Play.Find(local.GetComponent<Orbit>().orbit + "_Planet").transform;
+            Vector3 before = planet.position, localBefore = local.position;
+            float localRadius = Vector3.Distance(local.position, localCentre.position);
             Play.Do("run 10");
             Assert.Equal(250f, Vector3.Distance(planet.position, centre.position), 1);
             Assert.Equal(5f, Turn(before - centre.position, planet.position - centre.position), 1);
-            Assert.NotEqual(new Vector3(-250, 130, 0), Play.Find("10_Planet").transform.position);
+            Assert.NotEqual(localBefore, local.position);
+            Assert.Equal(localRadius, Vector3.Distance(local.position, localCentre.position), 1);
             Assert.Equal(planet.position, Play.Find("1_Planet_1_8_LINE").GetComponent<LineRenderer>().GetPosition(1));
 
             Play.Do("click 1_Planet", "key Keypad2", "key Keypad1", "key Keypad1", "click buttonResearch", "click buttonWarpDrive", "run 0.1", "click 8_Planet");

@@ -112,6 +112,11 @@ namespace Game.Tests
             Assert.Contains("Ship/textShipUnits: 40", screen);
             Assert.Equal(0f, Play.Planet(1).units);
             Assert.Equal(0, GlobalVar.selectedPlanet);
+
+            // A second ship sent at once from the same planet is not hit by the first.
+            Play.Planet(1).units = 100;
+            Play.Do("click 1_Planet", "click 10_Planet", "run 11");
+            Assert.Equal((1, 100f), (Play.Planet(10).ownedBy, Play.Planet(10).units));
         }
 
         [Fact]
