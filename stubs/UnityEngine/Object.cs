@@ -28,21 +28,10 @@ namespace UnityEngine
         public static implicit operator bool(Object exists) { return !IsNull(exists); }
         public override bool Equals(object other) { return other is Object && this == (Object)other; }
         public override int GetHashCode() { return base.GetHashCode(); }
-        public override string ToString() { return name; }
 
         public static Object Instantiate(Object original)
         {
-            GameObject go = original as GameObject;
-            if (go != null)
-            {
-                return go.Clone(null, new Dictionary<Object, Object>());
-            }
-            Material material = original as Material;
-            if (material != null)
-            {
-                return material.Copy();
-            }
-            throw new ArgumentException("Instantiate takes a GameObject or a Material");
+            return ((GameObject)original).Clone(null);
         }
 
         /// <summary>
@@ -92,7 +81,6 @@ namespace UnityEngine
         public string tag { get; set; } = "Untagged";
         public Transform transform { get; private set; }
         public GameObject gameObject { get { return this; } }
-        public bool activeSelf { get { return active; } }
         public bool activeInHierarchy
         {
             get { return active && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
@@ -191,19 +179,17 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Copies this object, its components (field values, with references inside the copy pointed at the
-        /// copy) and its children. The root of the copy goes into the scene under the given parent.
+        /// Copies this object, its components (field values) and its children. The root of the copy goes into
+        /// the scene under the given parent.
         /// </summary>
-        internal GameObject Clone(Transform parent, Dictionary<Object, Object> map)
+        internal GameObject Clone(Transform parent)
         {
             GameObject copy = new GameObject(parent == null ? name + "(Clone)" : name, false);
             copy.tag = tag;
             copy.active = active;
-            map[this] = copy;
             foreach (Component c in components)
             {
                 Component cc = c.CloneComponent();
-                map[c] = cc;
                 copy.Attach(cc);
                 if (c == transform)
                 {
@@ -218,14 +204,7 @@ namespace UnityEngine
             Engine.Register(copy);
             foreach (Transform child in transform.children)
             {
-                child.gameObject.Clone(copy.transform, map);
-            }
-            if (parent == null)
-            {
-                foreach (Component cc in map.Values.OfType<Component>())
-                {
-                    cc.Remap(map);
-                }
+                child.gameObject.Clone(copy.transform);
             }
             return copy;
         }
@@ -241,7 +220,7 @@ namespace UnityEngine
         public T[] GetComponents<T>() { return gameObject.GetComponents<T>(); }
 
         /// <summary>
-        /// A field-by-field copy; a component with lists or events of its own copies those too.
+        /// A field-by-field copy; a component with events of its own copies those too.
         /// </summary>
         internal virtual Component CloneComponent()
         {
@@ -250,44 +229,12 @@ namespace UnityEngine
             foreach (FieldInfo field in Fields(GetType()))
             {
                 object value = field.GetValue(this);
-                if (value is Array)
-                {
-                    field.SetValue(copy, ((Array)value).Clone());
-                }
-                else if (value is System.Collections.IList && value.GetType().IsGenericType)
-                {
-                    field.SetValue(copy, Activator.CreateInstance(value.GetType(), value));
-                }
-                else if (value is Events.UnityEventBase)
+                if (value is Events.UnityEventBase)
                 {
                     field.SetValue(copy, ((Events.UnityEventBase)value).Copy());
                 }
             }
             return copy;
-        }
-
-        internal void Remap(Dictionary<Object, Object> map)
-        {
-            foreach (FieldInfo field in Fields(GetType()))
-            {
-                object value = field.GetValue(this);
-                Object reference = value as Object;
-                if (reference != null && map.ContainsKey(reference))
-                {
-                    field.SetValue(this, map[reference]);
-                }
-                Object[] array = value as Object[];
-                if (array != null)
-                {
-                    for (int i = 0; i < array.Length; i++)
-                    {
-                        if (array[i] != null && map.ContainsKey(array[i]))
-                        {
-                            array.SetValue(map[array[i]], i);
-                        }
-                    }
-                }
-            }
         }
 
         static IEnumerable<FieldInfo> Fields(Type type)

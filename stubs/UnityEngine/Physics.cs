@@ -40,10 +40,9 @@ namespace UnityEngine
     /// </summary>
     public class SphereCollider : Collider
     {
-        public Vector3 center { get; set; }
         public float radius { get; set; } = 0.5f;
 
-        internal override Vector3 Centre { get { return transform.TransformPoint(center); } }
+        internal override Vector3 Centre { get { return transform.position; } }
 
         internal override float Radius
         {

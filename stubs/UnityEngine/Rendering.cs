@@ -4,20 +4,18 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
     /// <summary>
-    /// Colours, texture offsets and scales by property name.
+    /// Colours and texture offsets by property name; nothing draws, so a texture scale is not kept.
     /// </summary>
     public class Material : Object
     {
         Dictionary<string, Color> colours = new Dictionary<string, Color>();
         Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>();
-        Dictionary<string, Vector2> scales = new Dictionary<string, Vector2>();
 
         public Color GetColor(string name) { Color c; return colours.TryGetValue(name, out c) ? c : Color.white; }
         public void SetColor(string name, Color color) { colours[name] = color; }
         public Vector2 GetTextureOffset(string name) { Vector2 v; return offsets.TryGetValue(name, out v) ? v : new Vector2(0, 0); }
         public void SetTextureOffset(string name, Vector2 value) { offsets[name] = value; }
-        public Vector2 GetTextureScale(string name) { Vector2 v; return scales.TryGetValue(name, out v) ? v : new Vector2(1, 1); }
-        public void SetTextureScale(string name, Vector2 value) { scales[name] = value; }
+        public void SetTextureScale(string name, Vector2 value) { }
 
         internal Material Copy()
         {
@@ -25,7 +23,6 @@ namespace UnityEngine
             copy.name = name;
             copy.colours = new Dictionary<string, Color>(colours);
             copy.offsets = new Dictionary<string, Vector2>(offsets);
-            copy.scales = new Dictionary<string, Vector2>(scales);
             return copy;
         }
     }

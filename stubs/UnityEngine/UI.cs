@@ -2,7 +2,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine.Events;
-using UnityEngine.EventSystems;
 
 namespace UnityEngine.Events
 {
@@ -61,9 +60,7 @@ namespace UnityEngine.Events
 
 namespace UnityEngine.EventSystems
 {
-    public class UIBehaviour : MonoBehaviour { }
-
-    public class EventSystem : UIBehaviour
+    public class EventSystem : MonoBehaviour
     {
         public static EventSystem current { get; } = new EventSystem();
 
@@ -97,22 +94,20 @@ namespace UnityEngine.EventSystems
 
 namespace UnityEngine.UI
 {
-    public class Graphic : UIBehaviour
+    public class Graphic : MonoBehaviour
     {
         public virtual Color color { get; set; } = Color.white;
         public RectTransform rectTransform { get { return transform as RectTransform; } }
     }
 
-    public class MaskableGraphic : Graphic { }
-
-    public class Text : MaskableGraphic
+    public class Text : Graphic
     {
         public virtual string text { get; set; } = "";
     }
 
-    public class RawImage : MaskableGraphic { }
+    public class RawImage : Graphic { }
 
-    public class Selectable : UIBehaviour
+    public class Selectable : MonoBehaviour
     {
         public bool interactable { get; set; } = true;
     }
@@ -150,28 +145,11 @@ namespace UnityEngine.UI
     }
 
     /// <summary>
-    /// Setting value to a new index tells onValueChanged; options are the labels.
+    /// options are the labels.
     /// </summary>
     public class Dropdown : Selectable
     {
-        public class DropdownEvent : UnityEvent<int> { }
-
-        int selected;
-
         public List<string> options { get; set; } = new List<string>();
-        public DropdownEvent onValueChanged { get; set; } = new DropdownEvent();
-
-        public int value
-        {
-            get { return selected; }
-            set
-            {
-                if (selected != value)
-                {
-                    selected = value;
-                    onValueChanged.Invoke(value);
-                }
-            }
-        }
+        public int value { get; set; }
     }
 }
