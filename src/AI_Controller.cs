@@ -292,7 +292,7 @@ public class AI_Controller : MonoBehaviour
                                         if (Planet[i].GetComponent<PlanetScript>().ship.Count != 0)
                                         {
                                             float friendlyForce = 0;
-                                            for (int x = 0; x < Planet[i].GetComponent<PlanetScript>().ship.Count - 1; x++)
+                                            for (int x = 0; x < Planet[i].GetComponent<PlanetScript>().ship.Count; x++)
                                             {
                                                 if (Planet[i].GetComponent<PlanetScript>().ship[x] && Planet[i].GetComponent<PlanetScript>().ship[x].transform.GetChild(0).GetComponent<ShipScript>().ownedBy != k)
                                                 {
@@ -567,7 +567,7 @@ public class AI_Controller : MonoBehaviour
                                         if (Planet[i].GetComponent<PlanetScript>().ship.Count != 0)
                                         {
                                             float friendlyForce = 0;
-                                            for (int x = 0; x < Planet[i].GetComponent<PlanetScript>().ship.Count - 1; x++)
+                                            for (int x = 0; x < Planet[i].GetComponent<PlanetScript>().ship.Count; x++)
                                             {
                                                 if (Planet[i].GetComponent<PlanetScript>().ship[x] && Planet[i].GetComponent<PlanetScript>().ship[x].transform.GetChild(0).GetComponent<ShipScript>().ownedBy != k)
                                                 {
@@ -789,7 +789,7 @@ public class AI_Controller : MonoBehaviour
                                                     }
                                                     for (int x = 0; x < 9; x++)
                                                     {
-                                                        if (f1 != x && GS.faction[f1].militaryPower > GS.faction[x].militaryPower)
+                                                        if (f1 != x && GS.faction[f1].militaryPower > GS.faction[strongestEnemy].militaryPower)
                                                         {
                                                             strongestEnemy = f1;
                                                         }
@@ -973,7 +973,7 @@ public class AI_Controller : MonoBehaviour
                                             }
                                         }
 
-                                        if (GS.faction[k].desiredAlly != GS.faction[k].desiredAlly && GS.faction[k].trust[GS.faction[k].desiredAlly] > 0)
+                                        if (GS.faction[k].desiredAlly != GS.faction[k].ally && GS.faction[k].trust[GS.faction[k].desiredAlly] > 0)
                                         {
                                             GlobalFunctions.Offer_Peace(GS, k, GS.faction[k].desiredAlly);
                                         }
@@ -1127,7 +1127,7 @@ public class AI_Controller : MonoBehaviour
                                         float enemyForce = 0;
                                         if (Planet[i].GetComponent<PlanetScript>().ship.Count != 0)
                                         {
-                                            for (int x = 0; x < Planet[i].GetComponent<PlanetScript>().ship.Count - 1; x++)
+                                            for (int x = 0; x < Planet[i].GetComponent<PlanetScript>().ship.Count; x++)
                                             {
                                                 if (Planet[i].GetComponent<PlanetScript>().ship[x] && Planet[i].GetComponent<PlanetScript>().ship[x].transform.GetChild(0).GetComponent<ShipScript>().ownedBy != k)
                                                 {
@@ -1174,7 +1174,7 @@ public class AI_Controller : MonoBehaviour
                                                 allied++;
                                             }
                                         }
-                                        percentAllied = allied / Planet[i].GetComponent<PlanetScript>().connections.Count;
+                                        percentAllied = (float)allied / Planet[i].GetComponent<PlanetScript>().connections.Count;
 
                                         w2 = percentAllied * 1;
                                         if (w2 > 1)
@@ -1479,7 +1479,7 @@ public class AI_Controller : MonoBehaviour
                                         float enemyForce = 0;
                                         if (Planet[i].GetComponent<PlanetScript>().ship.Count != 0)
                                         {
-                                            for (int x = 0; x < Planet[i].GetComponent<PlanetScript>().ship.Count - 1; x++)
+                                            for (int x = 0; x < Planet[i].GetComponent<PlanetScript>().ship.Count; x++)
                                             {
                                                 if (Planet[i].GetComponent<PlanetScript>().ship[x] && Planet[i].GetComponent<PlanetScript>().ship[x].transform.GetChild(0).GetComponent<ShipScript>().ownedBy != k)
                                                 {
@@ -1525,7 +1525,7 @@ public class AI_Controller : MonoBehaviour
                                                 allied++;
                                             }
                                         }
-                                        percentAllied = allied / Planet[i].GetComponent<PlanetScript>().connections.Count;
+                                        percentAllied = (float)allied / Planet[i].GetComponent<PlanetScript>().connections.Count;
 
                                         w2 = percentAllied * 1;
                                         if (w2 > 1)
@@ -1671,7 +1671,7 @@ public class AI_Controller : MonoBehaviour
                                                     float enemyForce1 = 0;
                                                     foreach (GameObject go in enemy.GetComponent<PlanetScript>().ship)
                                                     {
-                                                        if (go.transform.GetChild(0).GetComponent<ShipScript>().ownedBy != k)
+                                                        if (go && go.transform.GetChild(0).GetComponent<ShipScript>().ownedBy != k)
                                                         {
                                                             noEnemy = false;
                                                             enemyForce1 += go.transform.GetChild(0).GetComponent<ShipScript>().units;
@@ -1757,7 +1757,7 @@ public class AI_Controller : MonoBehaviour
                                                     }
                                                     for (int x = 0; x < 9; x++)
                                                     {
-                                                        if (f1 != x && GS.faction[f1].militaryPower > GS.faction[x].militaryPower)
+                                                        if (f1 != x && GS.faction[f1].militaryPower > GS.faction[strongestEnemy].militaryPower)
                                                         {
                                                             strongestEnemy = f1;
                                                         }
@@ -1865,14 +1865,14 @@ public class AI_Controller : MonoBehaviour
                                                         GS.faction[k].AI_allyDesire[f1] += desireValues[f1][x];
                                                     }
                                                 }
+                                                if (!GS.faction[f1].isAlive)
+                                                    GS.faction[k].AI_allyDesire[f1] = -100;
                                             }
 
                                             for (int f1 = 1; f1 < 9; f1++)
                                             {
                                                 if (f1 != k && GS.faction[k].AI_allyDesire[GS.faction[k].desiredAlly] < GS.faction[k].AI_allyDesire[f1])
                                                     GS.faction[k].desiredAlly = f1;
-                                                if (!GS.faction[f1].isAlive)
-                                                    GS.faction[k].AI_allyDesire[f1] = -100;
                                             }
 
                                             if (GS.faction[k].rivalCooldown < 0)
@@ -1940,7 +1940,7 @@ public class AI_Controller : MonoBehaviour
                                             }
                                         }
 
-                                        if (GS.faction[k].desiredAlly != GS.faction[k].desiredAlly && GS.faction[k].trust[GS.faction[k].desiredAlly] > 0)
+                                        if (GS.faction[k].desiredAlly != GS.faction[k].ally && GS.faction[k].trust[GS.faction[k].desiredAlly] > 0)
                                         {
                                             GlobalFunctions.Offer_Peace(GS, k, GS.faction[k].desiredAlly);
                                         }
@@ -2105,7 +2105,7 @@ public class AI_Controller : MonoBehaviour
                                         float enemyForce = 0;
                                         if (Planet[i].GetComponent<PlanetScript>().ship.Count != 0)
                                         {
-                                            for (int x = 0; x < Planet[i].GetComponent<PlanetScript>().ship.Count - 1; x++)
+                                            for (int x = 0; x < Planet[i].GetComponent<PlanetScript>().ship.Count; x++)
                                             {
                                                 if (Planet[i].GetComponent<PlanetScript>().ship[x] && Planet[i].GetComponent<PlanetScript>().ship[x].transform.GetChild(0).GetComponent<ShipScript>().ownedBy != k)
                                                 {
@@ -2151,7 +2151,7 @@ public class AI_Controller : MonoBehaviour
                                                 allied++;
                                             }
                                         }
-                                        percentAllied = allied / Planet[i].GetComponent<PlanetScript>().connections.Count;
+                                        percentAllied = (float)allied / Planet[i].GetComponent<PlanetScript>().connections.Count;
 
                                         w2 = percentAllied * 1;
                                         if (w2 > 1)
@@ -2382,7 +2382,7 @@ public class AI_Controller : MonoBehaviour
                                                     }
                                                     for (int x = 0; x < 9; x++)
                                                     {
-                                                        if (f1 != x && GS.faction[f1].militaryPower > GS.faction[x].militaryPower)
+                                                        if (f1 != x && GS.faction[f1].militaryPower > GS.faction[strongestEnemy].militaryPower)
                                                         {
                                                             strongestEnemy = f1;
                                                         }
@@ -2490,14 +2490,14 @@ public class AI_Controller : MonoBehaviour
                                                         GS.faction[k].AI_allyDesire[f1] += desireValues[f1][x];
                                                     }
                                                 }
+                                                if (!GS.faction[f1].isAlive)
+                                                    GS.faction[k].AI_allyDesire[f1] = -100;
                                             }
 
                                             for (int f1 = 1; f1 < 9; f1++)
                                             {
                                                 if (f1 != k && GS.faction[k].AI_allyDesire[GS.faction[k].desiredAlly] < GS.faction[k].AI_allyDesire[f1])
                                                     GS.faction[k].desiredAlly = f1;
-                                                if (!GS.faction[f1].isAlive)
-                                                    GS.faction[k].AI_allyDesire[f1] = -100;
                                             }
 
                                             if (GS.faction[k].rivalCooldown < 0)
@@ -2565,7 +2565,7 @@ public class AI_Controller : MonoBehaviour
                                             }
                                         }
 
-                                        if (GS.faction[k].desiredAlly != GS.faction[k].desiredAlly && GS.faction[k].trust[GS.faction[k].desiredAlly] > 0)
+                                        if (GS.faction[k].desiredAlly != GS.faction[k].ally && GS.faction[k].trust[GS.faction[k].desiredAlly] > 0)
                                         {
                                             GlobalFunctions.Offer_Peace(GS, k, GS.faction[k].desiredAlly);
                                         }
@@ -2599,7 +2599,7 @@ public class AI_Controller : MonoBehaviour
 
                 if (GS.faction[k].currentResearch != ResearchInfo.ResearchType.Total)
                 {
-                    GS.faction[k].researchPoints += GS.faction[k].researchRate * GlobalVar.GameSpeed;
+                    GS.faction[k].researchPoints += GS.faction[k].researchRate * Time.deltaTime * GlobalVar.GameSpeed;
                     if (GS.faction[k].researchPoints >= GS.faction[k].researchCost[(int)GS.faction[k].currentResearch])
                     {
                         GS.faction[k].Research[(int)GS.faction[k].currentResearch] = GS.faction[k].Research[(int)GS.faction[k].currentResearch] + 1;
@@ -2665,7 +2665,7 @@ public class AI_Controller : MonoBehaviour
 
 
                 int ii = 0;
-                while (GS_.faction[faction_].currentResearch == ResearchInfo.ResearchType.Total || ii < 10)
+                while (GS_.faction[faction_].currentResearch == ResearchInfo.ResearchType.Total && ii < 10)
                 {
                     ii++;
                     int pick = UnityEngine.Random.Range(0, 4);
@@ -2710,7 +2710,7 @@ public class AI_Controller : MonoBehaviour
 
 
                 int i2 = 0;
-                while (GS_.faction[faction_].currentResearch == ResearchInfo.ResearchType.Total || i2 < 10)
+                while (GS_.faction[faction_].currentResearch == ResearchInfo.ResearchType.Total && i2 < 10)
                 {
                     i2++;
                     int pick = UnityEngine.Random.Range(0, 4);
@@ -2961,7 +2961,7 @@ public class AI_Controller : MonoBehaviour
                     {
                         if(w1 == w2)
                         {
-                            if (GS_.faction[faction_].Research[(int)ResearchInfo.ResearchType.ShipConstruction] == GetComponent<ResearchInfo>().Research_[(int)ResearchInfo.ResearchType.ShipConstruction].MaxLevel)
+                            if (GS_.faction[faction_].Research[(int)ResearchInfo.ResearchType.ShipConstruction] != GetComponent<ResearchInfo>().Research_[(int)ResearchInfo.ResearchType.ShipConstruction].MaxLevel)
                             {
                                 GlobalActions.Set_Research((GlobalVar.Faction)faction_, ResearchInfo.ResearchType.ShipConstruction);
                             }

@@ -13,8 +13,8 @@ public class Billboard : MonoBehaviour
     void Update()
     {
         transform.LookAt(Camera.main.transform);
-        // This overrides the LookAt rotation, so the sprite copies the camera's rotation inverted
-        // rather than pointing at it.
-        transform.rotation = Quaternion.Inverse(Camera.main.transform.rotation);
+        // This overrides the LookAt rotation: the sprite takes the camera's rotation, so it faces
+        // the screen the way the camera sees it.
+        transform.rotation = Camera.main.transform.rotation;
     }
 }

@@ -35,9 +35,7 @@ public class CurResearchUpdate : MonoBehaviour
                 {
                     transform.GetChild(0).GetComponent<Text>().text = ScriptHolder.GetComponent<ResearchInfo>().Research_[((int)ScriptHolder.GetComponent<GameScript>().faction[((int)GlobalVar.playerFaction)].currentResearch)].name + " " + GlobalFunctions.IntToRoman(ScriptHolder.GetComponent<GameScript>().faction[((int)GlobalVar.playerFaction)].Research[((int)ScriptHolder.GetComponent<GameScript>().faction[((int)GlobalVar.playerFaction)].currentResearch)] + 1);
                 }
-                // Time.deltaTime is added to the rate, not multiplied, so progress per frame is
-                // mostly fixed and depends on frame rate.
-                ScriptHolder.GetComponent<GameScript>().faction[((int)GlobalVar.playerFaction)].researchPoints += (ScriptHolder.GetComponent<GameScript>().faction[((int)GlobalVar.playerFaction)].researchRate + Time.deltaTime)*GlobalVar.GameSpeed;
+                ScriptHolder.GetComponent<GameScript>().faction[((int)GlobalVar.playerFaction)].researchPoints += (ScriptHolder.GetComponent<GameScript>().faction[((int)GlobalVar.playerFaction)].researchRate * Time.deltaTime)*GlobalVar.GameSpeed;
                 //AQUIRE PERCENTAGE OF RESEARCH BAR
                 float temp = ScriptHolder.GetComponent<GameScript>().faction[((int)GlobalVar.playerFaction)].researchPoints / ScriptHolder.GetComponent<GameScript>().faction[((int)GlobalVar.playerFaction)].researchCost[((int)ScriptHolder.GetComponent<GameScript>().faction[((int)GlobalVar.playerFaction)].currentResearch)];
                 //MULTIPLY IT BY BAR WIDTH

@@ -64,32 +64,32 @@ public static class FuzzyMath
 
         if (_valTwo && _valTwo_)
         {
-            aa = GetX(A, L, valONE);
+            aa = GetX(A, L, valTWO);
             aa2 = -aa;
         }
         else if (_valTwo && !_valTwo_)
         {
-            aa = GetX(A, L, valONE);
-            aa2 = GetX(P, L, valONE);
+            aa = GetX(A, L, valTWO);
+            aa2 = GetX(P, L, valTWO);
         }
         else if (!_valTwo && _valTwo_)
         {
-            aa = GetX(N, L, valONE);
-            aa2 = GetX(A, L, valONE);
+            aa = GetX(N, L, valTWO);
+            aa2 = GetX(A, L, valTWO);
         }
         else
         {
-            aa = GetX(N, L, valONE);
-            aa2 = GetX(P, L, valONE);
+            aa = GetX(N, L, valTWO);
+            aa2 = GetX(P, L, valTWO);
         }
 
         if (_valThree)
         {
-            pp = GetX(P, R, valONE);
+            pp = GetX(P, R, valTHREE);
         }
         else
         {
-            pp = GetX(A, L, valONE);
+            pp = GetX(A, L, valTHREE);
         }
 
         //READJUSTING TALLEST POINT OF MID TO SORT THE SCALE ULTIMATELY
@@ -125,9 +125,7 @@ public static class FuzzyMath
         float m = (p2.y - p1.y) / (p2.x - p1.x);
         float c = p1.y - (m * p1.x);
 
-        // Uses m*c rather than c, so for this to be the true inverse of y = mx + c, m must be 1 or
-        // c must be 0.
-        float X = ((y - (m * c)) / m);
+        float X = ((y - c) / m);
 
         return X;
     }

@@ -203,6 +203,10 @@ public class GlobalFunctions : MonoBehaviour
             GS.faction[GS.faction[asker].ally].ally = 99;
             GS.faction[GS.faction[asker].ally].trust[asker] -= (100 + 150);
         }
+        if (GS.faction[receiver].ally != 99)
+        {
+            GS.faction[GS.faction[receiver].ally].ally = 99;
+        }
         //Alliance Formed
         GS.faction[asker].ally = receiver;
         GS.faction[receiver].ally = asker;

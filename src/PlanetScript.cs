@@ -44,7 +44,7 @@ public class PlanetScript : MonoBehaviour {
     /*-----------------------------------------------------*/
     public List<int> connections	= new List<int>();			//List of planets connected
 	public List<GameObject> ship = new List<GameObject>();		//List of ships sent to this planet
-	public GameObject[] c_go;
+	public GameObject[] c_go = new GameObject[0];
 	private GameObject[] planets;
     /*-----------------------------------------------------*/
     void Start () {
@@ -109,8 +109,7 @@ public class PlanetScript : MonoBehaviour {
         {
             isDeadend = true;
         }
-        // c_go is only built when there are connections; Update iterates it, so a planet with none
-        // leaves it null.
+        // c_go is only rebuilt when there are connections; a planet with none keeps it empty.
         if (connections.Count != 0) { 
             c_go = new GameObject[connections.Count];
             for(int x = 0; x < connections.Count; x++) { 
@@ -250,7 +249,7 @@ public class PlanetScript : MonoBehaviour {
                     needHelp = 0;
                 }
             }
-            if (needHelp != 1000)  // Not in emergency
+            if (needHelp != 1000 && needHelp != 1005)  // Not in emergency
             {
                 // Outside an emergency, help requests spread through own planets, each step one
                 // lower, e.g. a 1000 neighbour gives 999, and its neighbour 998.

@@ -52,13 +52,14 @@ public class ShipScript : MonoBehaviour {
                 ScriptHolder.GetComponent<GameScript>().faction[ownedBy].timeSinceAttacked[col.gameObject.GetComponent<ShipScript>().ownedBy] = 0;
 
                 // This side acts only when it has at least as many units as the other ship. The
-                // other ship's handler covers the reverse. Example: 30 against 20 leaves 10 here
-                // and removes the other.
+                // other ship's handler covers the reverse; a ship already beaten has 0 units, so its
+                // handler does nothing. Example: 30 against 20 leaves 10 here and removes the other.
                 if (col.gameObject.GetComponent<ShipScript>().units - units <= 0)
                 {
                     units -= col.gameObject.GetComponent<ShipScript>().units;
                     gameObject.transform.GetChild(0).GetComponent<TextMesh>().text = units.ToString();
-                    target.gameObject.GetComponent<PlanetScript>().ship.Remove(col.gameObject.transform.parent.gameObject);
+                    col.gameObject.GetComponent<ShipScript>().units = 0;
+                    col.gameObject.GetComponent<ShipScript>().target.GetComponent<PlanetScript>().ship.Remove(col.gameObject.transform.parent.gameObject);
                     Destroy(col.gameObject.transform.parent.gameObject);
                 }
             }

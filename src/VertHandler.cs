@@ -20,10 +20,11 @@ public class VertHandler : MonoBehaviour
         verts = mesh.vertices;
 
         // creating handles
-        foreach (Vector3 vert in verts)
+        handles = new GameObject[verts.Length];
+        for (int i = 0; i < verts.Length; i++)
         {
             //get world vector from vertPos
-            vertPos = transform.TransformPoint(vert);
+            vertPos = transform.TransformPoint(verts[i]);
 
             // One child per vertex, tagged "handle". That tag must exist in the project.
             GameObject handle = new GameObject("handle");
@@ -32,6 +33,7 @@ public class VertHandler : MonoBehaviour
             // original vertex.
             handle.transform.parent = transform;
             handle.tag = "handle";
+            handles[i] = handle;
 
             print(vertPos);
         }
@@ -39,8 +41,7 @@ public class VertHandler : MonoBehaviour
 
     void OnDisable()
     {
-        // Removes every object tagged "handle" in the scene, not only this object's children.
-        GameObject[] handles = GameObject.FindGameObjectsWithTag("handle");
+        // Removes this object's own handles.
         foreach (GameObject handle in handles)
         {
             DestroyImmediate(handle);
@@ -49,12 +50,10 @@ public class VertHandler : MonoBehaviour
 
     void Update()
     {
-        handles = GameObject.FindGameObjectsWithTag("handle");
         //vert positions become the local positions of the handles
         for (int i = 0; i < verts.Length; i++)
         {
-            // Handle i is matched to vertex i in the order FindGameObjectsWithTag returns them.
-            // This relies on there being exactly one handle per vertex.
+            // Handle i is the one OnEnable made for vertex i.
             verts[i] = handles[i].transform.localPosition;
         }
         mesh.vertices = verts;
