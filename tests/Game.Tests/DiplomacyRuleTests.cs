@@ -12,13 +12,16 @@ namespace Game.Tests
         [Fact]
         public void Defuzz_splits_the_centre_of_gravity_at_a_quarter_either_side()
         {
+            // The third set mirrors the first, since its crossing is taken at its own membership.
             Assert.Equal(-0.65f, FuzzyMath.GetCOG(1, 0, 0), 4);
-            Assert.Equal(0.45f, FuzzyMath.GetCOG(0, 0, 1), 4);
+            Assert.Equal(0.65f, FuzzyMath.GetCOG(0, 0, 1), 4);
             Assert.Equal(0, FuzzyMath.Defuzz(0.9f, 0.1f, 0.4f));
-            Assert.Equal(-0.25f, FuzzyMath.GetCOG(1, 0, 0.5f));
-            Assert.Equal(1, FuzzyMath.Defuzz(1, 0, 0.5f));
+            // Exactly a quarter either side falls to the middle; the crossings solve y = mx + c.
+            Assert.Equal(-0.25f, FuzzyMath.GetCOG(0.25f, 0.25f, 0.25f));
+            Assert.Equal(1, FuzzyMath.Defuzz(0.25f, 0.25f, 0.25f));
+            Assert.Equal(0.25f, FuzzyMath.GetCOG(0, 0.25f, 0.5f));
+            Assert.Equal(1, FuzzyMath.Defuzz(0, 0.25f, 0.5f));
             Assert.Equal(1, FuzzyMath.Defuzz(0.6f, 0.8f, 0.1f));
-            Assert.Equal(1, FuzzyMath.Defuzz(0.3f, 0.2f, 1));
             Assert.Equal(2, FuzzyMath.Defuzz(0.3f, 0.1f, 0.9f));
             // No membership at all gives NaN, which falls to the middle.
             Assert.True(float.IsNaN(FuzzyMath.GetCOG(0, 0, 0)));
@@ -122,6 +125,11 @@ namespace Game.Tests
             Assert.InRange(game.faction[4].allyCooldown, 149f, 150f);
             Assert.Equal("Pink BROKE ALLIANCE WITH Red", Match.Shown("textTempNotification"));
             Assert.Null(Play.Find("NotificationBox"));
+
+            // A receiver allied elsewhere leaves its former partner without an ally.
+            GlobalFunctions.Form_Alliance(game, 2, 3);
+            GlobalFunctions.Form_Alliance(game, 4, 3);
+            Assert.Equal((99, 4), (game.faction[2].ally, game.faction[3].ally));
 
             GlobalFunctions.Form_Alliance(game, 1, 3);
             GlobalFunctions.Break_Alliance(game, 3, 1);

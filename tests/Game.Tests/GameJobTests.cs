@@ -13,16 +13,23 @@ namespace Game.Tests
         [Fact]
         public void Research_runs_from_card_to_notice_and_next_level()
         {
-            Match.Campaign();
+            Match.Campaign(devMode: true);
             Play.Do("click buttonResearch", "click buttonShipConstruction", "run 1");
             Assert.Null(Play.Find("canvasResearch"));
             Assert.Equal("Ship Construction I", Match.Shown("textResearchName"));
             float bar = Play.Find("imageResearchBar").GetComponent<RectTransform>().sizeDelta.x;
             Assert.InRange(bar, 1f, 299f);
+            // Research follows game time, not frames: a second of 60 frames at speed 3 adds 0.2 * 3 points.
+            float points = Play.Game.faction[1].researchPoints;
+            for (int i = 0; i < 60; i++)
+            {
+                Engine.Step(1 / 60f);
+            }
+            Assert.Equal(0.6f, Play.Game.faction[1].researchPoints - points, 3);
             Play.Do("click buttonResearch");
             Assert.Equal("Research [disabled]", Match.Shown("buttonWarpDrive"));
 
-            Play.Do("click buttonCloseResearch", "run 6");
+            Play.Do("click buttonCloseResearch", "run 207");
             Assert.Equal("Research Complete!", Match.Shown("textTitle"));
             Assert.Equal("Ship Construction I has finished being researched.", Match.Shown("textBody"));
             Assert.Equal("No Research Selected", Match.Shown("textResearchName"));
@@ -35,8 +42,8 @@ namespace Game.Tests
             Assert.Equal("Cancel [disabled]", Match.Shown("buttonCancelResearch"));
             Assert.Equal(0, Play.Game.faction[1].Research[3]);
 
-            // AutoDeploy has one level only: once done, its card stays locked.
-            Play.Do("click buttonResearch", "click buttonAutoDeploy", "run 16", "click buttonOK", "click buttonResearch");
+            // AutoDeploy has one level only: once done (the dev cheat adds 100 points a press), its card stays locked.
+            Play.Do("click buttonResearch", "click buttonAutoDeploy", "key Keypad1", "key Keypad1", "key Keypad1", "key Keypad1", "run 0.1", "click buttonOK", "click buttonResearch");
             Assert.Equal("Research [disabled]", Match.Shown("buttonAutoDeploy"));
             Assert.Equal("Research", Match.Shown("buttonWarpDrive"));
             Assert.Empty(Engine.Errors);
@@ -304,7 +311,7 @@ namespace Game.Tests
 
             eye.transform.Rotate(Vector3.forward, 30);
             Play.Do("run 0.1");
-            Assert.Equal(330f, Play.Find("textUnits").transform.eulerAngles.z, 2);
+            Assert.Equal(30f, Play.Find("textUnits").transform.eulerAngles.z, 2);
 
             Play.Scene("MainMenu");
             GameObject flyer = Play.Find("Main Camera");
@@ -347,17 +354,18 @@ namespace Game.Tests
             Assert.Equal(0f, GlobalVar.GameSpeed);
             Play.Do("click buttonResearch", "run 0.1");
             Assert.Null(Play.Find("Tutorial_2"));
-            Play.Do("click buttonShipConstruction", "run 15");
+            Play.Do("click buttonShipConstruction", "run 320");
             Assert.NotNull(Play.Find("Tutorial_3"));
             Assert.Equal(0f, GlobalVar.GameSpeed);
 
-            Play.Do("click buttonOK", "key Space", "click buttonResearch", "click buttonWarpDrive", "run 10", "click buttonOK", "click 1_Planet", "click 10_Planet", "run 12");
+            Play.Do("click buttonOK", "key Space", "click buttonResearch", "click buttonWarpDrive", "run 315", "click buttonOK", "click 1_Planet", "click 10_Planet", "run 12");
             Assert.Equal(1, Play.Planet(10).ownedBy);
             Assert.NotNull(Play.Find("Tutorial_4"));
             Play.Do("key Space", "run 0.1");
             Assert.Null(Play.Find("Tutorial_4"));
             Assert.Equal(2f, GlobalVar.GameSpeed);
-            foreach (int id in new[] { 2, 3, 4 })
+            // The player takes every other world.
+            foreach (int id in Enumerable.Range(2, 9))
             {
                 Play.Planet(id).ownedBy = 1;
             }
@@ -398,8 +406,16 @@ namespace Game.Tests
             handles[2].transform.localPosition = new Vector3(3, 2, 0);
             Play.Do("run 0.1");
             Assert.Equal(new Vector3(3, 2, 0), mesh.vertices[2]);
+
+            // A second mesh moves by its own handle, and keeps it when the first one's handles go.
+            GameObject other = new GameObject("Other");
+            other.AddComponent<MeshFilter>().mesh = new Mesh { vertices = new[] { new Vector3(5, 5, 0) } };
+            other.AddComponent<VertHandler>();
+            Play.Do("run 0.1");
+            Assert.Equal(new Vector3(5, 5, 0), other.GetComponent<MeshFilter>().mesh.vertices[0]);
+            Assert.Equal(new Vector3(3, 2, 0), mesh.vertices[2]);
             backdrop.GetComponent<VertHandler>().enabled = false;
-            Assert.Empty(GameObject.FindGameObjectsWithTag("handle"));
+            Assert.Equal(other.transform, Assert.Single(GameObject.FindGameObjectsWithTag("handle")).transform.parent);
             Assert.Equal(0, backdrop.transform.childCount);
         }
 

@@ -74,6 +74,8 @@ namespace Game.Tests
             Play.Scene("TestGame");
             GlobalVar.playerFaction = GlobalVar.Faction.F1;
             GlobalVar.isBeacons = true;
+            // A planet with no links still runs its labels.
+            Play.Planet(4).connections.Clear();
             Play.Do("run 0.1");
             Blue.Research[(int)ResearchInfo.ResearchType.ShipConstruction] = 10;
             Blue.Research[(int)ResearchInfo.ResearchType.PlanetShields] = 10;
@@ -86,6 +88,8 @@ namespace Game.Tests
             Assert.Contains("1_Planet/textShields: 7\n", screen.Replace("\r", ""));
             Assert.Contains("1_Planet/textType: B", screen);
             Assert.Contains("1_Planet/textNeedHelp: 0", screen);
+            Assert.Contains("4_Planet/textType: B", screen);
+            Assert.Empty(Engine.Errors);
             Assert.Equal(GlobalVar.Colour[1], Ring(1));
             Assert.Equal(GlobalVar.Colour[0], Ring(5));
             Assert.Equal(14, Engine.Objects.Count(go => go.GetComponent<LineRenderer>() != null));

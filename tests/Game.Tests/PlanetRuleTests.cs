@@ -101,7 +101,7 @@ namespace Game.Tests
             Play.Planet(8).ownedBy = 2;
             Play.Planet(1).units = 30;
             Play.Planet(8).units = 20;
-            // The smaller ship is launched first, so its handler runs first; launched second, both ships are lost.
+            // The smaller ship is launched first, so its handler runs first.
             Assert.True(Send(8, 1, 100));
             Assert.True(Send(1, 8, 100));
             Play.Do("run 1.8");
@@ -111,6 +111,17 @@ namespace Game.Tests
             // Each side loses a fifth of its own ship's units in trust toward the other; neighbouring worlds cost about 2 more.
             Assert.InRange(Play.Game.faction[1].trust[2], -9f, -6f);
             Assert.InRange(Play.Game.faction[2].trust[1], -6f, -4f);
+
+            // Launched second, the smaller ship's handler runs after the bigger one has beaten it, and does nothing.
+            Campaign(2);
+            Play.Planet(8).ownedBy = 2;
+            Play.Planet(1).units = 30;
+            Play.Planet(8).units = 20;
+            Assert.True(Send(1, 8, 100));
+            Assert.True(Send(8, 1, 100));
+            Play.Do("run 1.8");
+            ship = Assert.Single(GameObject.FindGameObjectsWithTag("Ship"));
+            Assert.Equal("10", ship.transform.GetChild(0).GetComponent<TextMesh>().text);
         }
 
         [Fact]
