@@ -56,6 +56,24 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void With_three_factions_left_an_advanced_AI_asks_its_trusted_desired_ally()
+        {
+            // Dropdown 1, 3, 4: A_RuleBase, A_FuzzyLogic, SA_FuzzyLogic.
+            foreach (int aiType in new[] { 1, 3, 4 })
+            {
+                Match.Campaign(aiType: aiType);
+                Play.Game.faction[2].desiredAlly = 1;
+                Play.Planet(4).ownedBy = 3;
+                Play.Do("run 6");
+                Assert.Equal(3, GlobalVar.aliveFactions);
+                Assert.Equal(250f, Play.Game.faction[2].trust[1]);
+                Assert.Equal("Will you become my Ally? -- Red", Match.Shown("textBody"));
+                Play.Do("click buttonAccept");
+                Assert.Equal(1, Play.Game.faction[2].ally);
+            }
+        }
+
+        [Fact]
         public void A_player_offer_is_answered_after_the_delay_and_sets_the_cooldown()
         {
             Match.Campaign();

@@ -276,7 +276,7 @@ namespace Game.Tests
             for (int type = 0; type < 5; type++)
             {
                 Play.Scene("MainMenu");
-                Play.Do("key Space", "click buttonStart", "click buttonCampaign", "choose dropdownAIType " + type, "click buttonCampaignBack", "click buttonAIOnly", "run 0.1", "key Alpha5", "run 150");
+                Play.Do("key Space", "click buttonStart", "click buttonCampaign", "choose dropdownAIType " + type, "click buttonCampaignBack", "click buttonAIOnly", "run 0.1", "key Alpha5", "run 250");
                 GameScript game = Play.Game;
                 GlobalVar.AIType kind = (GlobalVar.AIType)(type + 1);
                 Assert.All(Enumerable.Range(1, 4), f => Assert.Equal(kind, game.faction[f].AIType));
@@ -285,6 +285,36 @@ namespace Game.Tests
                 bool single = kind == GlobalVar.AIType.S_RuleBase || kind == GlobalVar.AIType.S_FuzzyLogic;
                 Assert.Equal(!single, Enumerable.Range(1, 8).Any(f => game.faction[f].rival != 0));
             }
+
+            // AI research runs per second of game time: one second in 30 frames or in 60 gives the same points.
+            Play.Scene("MainMenu");
+            Play.Do("key Space", "click buttonStart", "click buttonAIOnly", "run 10");
+            Faction red = Play.Game.faction[2];
+            float[] gained = new float[2];
+            for (int n = 0; n < 2; n++)
+            {
+                float before = red.researchPoints;
+                for (int i = 0; i < 30 << n; i++)
+                {
+                    Engine.Step(1f / (30 << n));
+                }
+                gained[n] = red.researchPoints - before;
+            }
+            Assert.Equal(red.researchRate * GlobalVar.GameSpeed, gained[0], 3);
+            Assert.Equal(gained[0], gained[1], 3);
+
+            // A single enemy ship heading for an S_RuleBase world is seen: the world's units retreat to its neighbour.
+            Match.Campaign();
+            Play.Game.faction[1].Research[3] = Play.Game.faction[2].Research[3] = 1;
+            Play.Planet(6).ownedBy = 1;
+            Play.Planet(6).units = 100;
+            Play.Planet(9).ownedBy = 2;
+            Play.Planet(9).units = 100;
+            Play.Planet(2).units = 30;
+            Play.Do("run 0.1", "click 6_Planet", "click 2_Planet", "run 5");
+            Assert.NotNull(Play.Find("6_2_SHIP"));
+            Assert.True(Play.Planet(2).retreating);
+            Assert.NotNull(Play.Find("2_9_SHIP"));
         }
 
         [Fact]
