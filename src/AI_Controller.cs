@@ -977,7 +977,7 @@ public class AI_Controller : MonoBehaviour
                                         {
                                             GlobalFunctions.Offer_Peace(GS, k, GS.faction[k].desiredAlly);
                                         }
-                                        else if (GS.faction[k].trust[GS.faction[k].desiredAlly] > 0)
+                                        else if (GS.faction[k].trust[GS.faction[k].desiredAlly] <= 0)
                                         {
                                             GS.faction[k].ally = 99;
                                         }
@@ -1944,7 +1944,7 @@ public class AI_Controller : MonoBehaviour
                                         {
                                             GlobalFunctions.Offer_Peace(GS, k, GS.faction[k].desiredAlly);
                                         }
-                                        else if (GS.faction[k].trust[GS.faction[k].desiredAlly] > 0)
+                                        else if (GS.faction[k].trust[GS.faction[k].desiredAlly] <= 0)
                                         {
                                             GS.faction[k].ally = 99;
                                         }
@@ -2569,7 +2569,7 @@ public class AI_Controller : MonoBehaviour
                                         {
                                             GlobalFunctions.Offer_Peace(GS, k, GS.faction[k].desiredAlly);
                                         }
-                                        else if (GS.faction[k].trust[GS.faction[k].desiredAlly] > 0)
+                                        else if (GS.faction[k].trust[GS.faction[k].desiredAlly] <= 0)
                                         {
                                             GS.faction[k].ally = 99;
                                         }

@@ -73,6 +73,10 @@ namespace Game.Tests
                 Assert.Equal("Will you become my Ally? -- Red", Match.Shown("textBody"));
                 Play.Do("click buttonAccept");
                 Assert.Equal(1, Play.Game.faction[2].ally);
+                // Once allied, the AI keeps its ally and does not ask again.
+                Play.Do("run 6");
+                Assert.Equal(1, Play.Game.faction[2].ally);
+                Assert.Null(Play.Find("NotificationBox"));
             }
         }
 

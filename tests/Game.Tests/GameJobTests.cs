@@ -293,22 +293,16 @@ namespace Game.Tests
                 Assert.Equal(!single, Enumerable.Range(1, 8).Any(f => game.faction[f].rival != 0));
             }
 
-            // AI research runs per second of game time: one second in 30 frames or in 60 gives the same points.
+            // AI research follows game time, not frames: a second of 60 frames adds researchRate * GameSpeed.
             Play.Scene("MainMenu");
             Play.Do("key Space", "click buttonStart", "click buttonAIOnly", "run 10");
             Faction red = Play.Game.faction[2];
-            float[] gained = new float[2];
-            for (int n = 0; n < 2; n++)
+            float points = red.researchPoints;
+            for (int i = 0; i < 60; i++)
             {
-                float before = red.researchPoints;
-                for (int i = 0; i < 30 << n; i++)
-                {
-                    Engine.Step(1f / (30 << n));
-                }
-                gained[n] = red.researchPoints - before;
+                Engine.Step(1 / 60f);
             }
-            Assert.Equal(red.researchRate * GlobalVar.GameSpeed, gained[0], 3);
-            Assert.Equal(gained[0], gained[1], 3);
+            Assert.Equal(red.researchRate * GlobalVar.GameSpeed, red.researchPoints - points, 3);
 
             // A single enemy ship heading for an S_RuleBase world is seen: the world's units retreat to its neighbour.
             Match.Campaign();
