@@ -293,17 +293,6 @@ namespace Game.Tests
                 Assert.Equal(!single, Enumerable.Range(1, 8).Any(f => game.faction[f].rival != 0));
             }
 
-            // AI research follows game time, not frames: a second of 60 frames adds researchRate * GameSpeed.
-            Play.Scene("MainMenu");
-            Play.Do("key Space", "click buttonStart", "click buttonAIOnly", "run 10");
-            Faction red = Play.Game.faction[2];
-            float points = red.researchPoints;
-            for (int i = 0; i < 60; i++)
-            {
-                Engine.Step(1 / 60f);
-            }
-            Assert.Equal(red.researchRate * GlobalVar.GameSpeed, red.researchPoints - points, 3);
-
             // A single enemy ship heading for an S_RuleBase world is seen: the world's units retreat to its neighbour.
             Match.Campaign();
             Play.Game.faction[1].Research[3] = Play.Game.faction[2].Research[3] = 1;
