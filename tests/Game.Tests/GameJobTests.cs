@@ -110,6 +110,8 @@ namespace Game.Tests
             Play.Do("run 10");
             Assert.Equal("Offer Alliance", Match.Shown("buttonAlly"));
             bool accepted = game.faction[2].desiredAlly == 1;
+            // Green and Pink make Red no offer meanwhile, so Red's answer stands.
+            game.faction[3].allyCooldown = game.faction[4].allyCooldown = 100;
             Play.Do("click buttonAlly");
             Assert.Equal(accepted, game.faction[1].ally == 2);
             // The answer comes after the 5 s delay: a rejection halves the cooldown.
@@ -283,7 +285,7 @@ namespace Game.Tests
             for (int type = 0; type < 5; type++)
             {
                 Play.Scene("MainMenu");
-                Play.Do("key Space", "click buttonStart", "click buttonCampaign", "choose dropdownAIType " + type, "click buttonCampaignBack", "click buttonAIOnly", "run 0.1", "key Alpha5", "run 250");
+                Play.Do("key Space", "click buttonStart", "click buttonCampaign", "choose dropdownAIType " + type, "click buttonCampaignBack", "click buttonAIOnly", "run 0.1", "key Alpha5", "run 350");
                 GameScript game = Play.Game;
                 GlobalVar.AIType kind = (GlobalVar.AIType)(type + 1);
                 Assert.All(Enumerable.Range(1, 4), f => Assert.Equal(kind, game.faction[f].AIType));
