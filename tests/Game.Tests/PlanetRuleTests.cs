@@ -97,31 +97,24 @@ namespace Game.Tests
         public void Ships_of_two_factions_meeting_in_flight_leave_the_bigger_one_with_the_difference()
         {
             // Warp Drive 2 at speed 3 moves 3 units a frame, so the two ships cannot pass through each other.
-            Campaign(2);
-            Play.Planet(8).ownedBy = 2;
-            Play.Planet(1).units = 30;
-            Play.Planet(8).units = 20;
-            // The smaller ship is launched first, so its handler runs first.
-            Assert.True(Send(8, 1, 100));
-            Assert.True(Send(1, 8, 100));
-            Play.Do("run 1.8");
-            GameObject ship = Assert.Single(GameObject.FindGameObjectsWithTag("Ship"));
-            Assert.Equal("1_8_SHIP", ship.transform.parent.name);
-            Assert.Equal("10", ship.transform.GetChild(0).GetComponent<TextMesh>().text);
-            // Each side loses a fifth of its own ship's units in trust toward the other; neighbouring worlds cost about 2 more.
+            // The ship launched first has its handler run first; a ship already beaten does nothing in its own.
+            foreach (bool biggerFirst in new[] { true, false })
+            {
+                Campaign(2);
+                Play.Planet(8).ownedBy = 2;
+                Play.Planet(1).units = 30;
+                Play.Planet(8).units = 20;
+                Assert.True(biggerFirst ? Send(1, 8, 100) : Send(8, 1, 100));
+                Assert.True(biggerFirst ? Send(8, 1, 100) : Send(1, 8, 100));
+                Play.Do("run 1.8");
+                GameObject ship = Assert.Single(GameObject.FindGameObjectsWithTag("Ship"));
+                Assert.Equal("1_8_SHIP", ship.transform.parent.name);
+                Assert.Equal("10", ship.transform.GetChild(0).GetComponent<TextMesh>().text);
+            }
+            // With the smaller ship's handler first, each side loses a fifth of its own ship's units in trust toward the
+            // other; neighbouring worlds cost about 2 more.
             Assert.InRange(Play.Game.faction[1].trust[2], -9f, -6f);
             Assert.InRange(Play.Game.faction[2].trust[1], -6f, -4f);
-
-            // Launched second, the smaller ship's handler runs after the bigger one has beaten it, and does nothing.
-            Campaign(2);
-            Play.Planet(8).ownedBy = 2;
-            Play.Planet(1).units = 30;
-            Play.Planet(8).units = 20;
-            Assert.True(Send(1, 8, 100));
-            Assert.True(Send(8, 1, 100));
-            Play.Do("run 1.8");
-            ship = Assert.Single(GameObject.FindGameObjectsWithTag("Ship"));
-            Assert.Equal("10", ship.transform.GetChild(0).GetComponent<TextMesh>().text);
         }
 
         [Fact]
