@@ -187,7 +187,7 @@ public class AI_Controller : MonoBehaviour
         {
             for (int i = 0; i < Planet.Length; i++)
             {
-                if (Planet[i] == true && Planet[i].GetComponent<PlanetScript>().id != 0)
+                if (Planet[i] && Planet[i].GetComponent<PlanetScript>().id != 0)
                 {
                     if (Planet[i].GetComponent<PlanetScript>()._size != PlanetScript.Size.Small)
                         totalNonSmallPlanets++;
@@ -197,7 +197,7 @@ public class AI_Controller : MonoBehaviour
             }
         }
 
-        GameScript GS = this.gameObject.GetComponent<GameScript>();
+        GameScript GS = gameObject.GetComponent<GameScript>();
         for (int k = 1; k < 9; k++)
         {
             if (GS.faction[k].isAlive && !GS.faction[k].isPlayer)
@@ -453,7 +453,7 @@ public class AI_Controller : MonoBehaviour
                                                             request = connection;
                                                         }
                                                     }
-                                                    if ((bool)request)
+                                                    if (request)
                                                     {
                                                         if (!request.GetComponent<PlanetScript>().retreating)
                                                         {
@@ -732,7 +732,7 @@ public class AI_Controller : MonoBehaviour
                                                             request = connection;
                                                         }
                                                     }
-                                                    if ((bool)request)
+                                                    if (request)
                                                     {
                                                         if (!request.GetComponent<PlanetScript>().retreating)
                                                         {
@@ -868,7 +868,7 @@ public class AI_Controller : MonoBehaviour
                                                     desireValues[f1].Add(dVal);
                                                     float dVal2 = GS.faction[f1].researchRate / GS.faction[k].researchRate;
                                                     desireValues[f1].Add(dVal2);
-                                                    float dVal3 = ((float)GS.faction[f1].ownedWorlds / (float)GS.faction[k].ownedWorlds);
+                                                    float dVal3 = ((float)GS.faction[f1].ownedWorlds / GS.faction[k].ownedWorlds);
                                                     desireValues[f1].Add(dVal3);
                                                     float dVal4 = (GS.faction[k].trust[f1] / 10);
                                                     desireValues[f1].Add(dVal4);
@@ -1035,7 +1035,7 @@ public class AI_Controller : MonoBehaviour
                                                 fuzz = 1;
                                         }
 
-                                        w1 = (fuzz * 0.5f) + ((float)GS.faction[k].Research[(int)ResearchInfo.ResearchType.PlanetShields] / (float)GetComponent<ResearchInfo>().Research_[(int)ResearchInfo.ResearchType.PlanetShields].MaxLevel) * 0.5f;
+                                        w1 = (fuzz * 0.5f) + ((float)GS.faction[k].Research[(int)ResearchInfo.ResearchType.PlanetShields] / GetComponent<ResearchInfo>().Research_[(int)ResearchInfo.ResearchType.PlanetShields].MaxLevel) * 0.5f;
 
 
                                         if (GS.faction[k].Research[(int)ResearchInfo.ResearchType.PlanetShields] == 0 || Planet[i].GetComponent<PlanetScript>()._size == PlanetScript.Size.Small)
@@ -1050,7 +1050,7 @@ public class AI_Controller : MonoBehaviour
                                             w2 = 0;
                                         }
 
-                                        w3 = ((float)HealthType / (float)9) * 0.6f + ((float)GS.faction[k].Research[(int)ResearchInfo.ResearchType.ShipConstruction] / (float)GetComponent<ResearchInfo>().Research_[(int)ResearchInfo.ResearchType.ShipConstruction].MaxLevel) * 0.4f;
+                                        w3 = ((float)HealthType / (float)9) * 0.6f + ((float)GS.faction[k].Research[(int)ResearchInfo.ResearchType.ShipConstruction] / GetComponent<ResearchInfo>().Research_[(int)ResearchInfo.ResearchType.ShipConstruction].MaxLevel) * 0.4f;
 
                                         float fuzz2 = 0;
                                         if (Planet[i].GetComponent<PlanetScript>().needHelp == 1000)
@@ -1058,7 +1058,7 @@ public class AI_Controller : MonoBehaviour
                                         else if (Planet[i].GetComponent<PlanetScript>().needHelp < 990)
                                             fuzz2 = 1;
                                         else
-                                            fuzz2 = 1 - (((float)Planet[i].GetComponent<PlanetScript>().needHelp - 990f) / 10f);
+                                            fuzz2 = 1 - ((Planet[i].GetComponent<PlanetScript>().needHelp - 990f) / 10f);
 
                                         float fuzz3 = 0;
                                         if (HealthType == 1)
@@ -1081,10 +1081,10 @@ public class AI_Controller : MonoBehaviour
                                         w4 = (fuzz2 * 0.3f) + (fuzz3 * 0.7f);
 
 
-                                        if ((float)GS.faction[k].Research[(int)ResearchInfo.ResearchType.PlanetShields] == (float)GetComponent<ResearchInfo>().Research_[(int)ResearchInfo.ResearchType.PlanetShields].MaxLevel &&
-                                            (float)GS.faction[k].Research[(int)ResearchInfo.ResearchType.ShipConstruction] == (float)GetComponent<ResearchInfo>().Research_[(int)ResearchInfo.ResearchType.ShipConstruction].MaxLevel &&
-                                            (float)GS.faction[k].Research[(int)ResearchInfo.ResearchType.AutoDeploy] == (float)GetComponent<ResearchInfo>().Research_[(int)ResearchInfo.ResearchType.AutoDeploy].MaxLevel &&
-                                            (float)GS.faction[k].Research[(int)ResearchInfo.ResearchType.WarpDrive] == (float)GetComponent<ResearchInfo>().Research_[(int)ResearchInfo.ResearchType.WarpDrive].MaxLevel)
+                                        if (GS.faction[k].Research[(int)ResearchInfo.ResearchType.PlanetShields] == GetComponent<ResearchInfo>().Research_[(int)ResearchInfo.ResearchType.PlanetShields].MaxLevel &&
+                                            GS.faction[k].Research[(int)ResearchInfo.ResearchType.ShipConstruction] == GetComponent<ResearchInfo>().Research_[(int)ResearchInfo.ResearchType.ShipConstruction].MaxLevel &&
+                                            GS.faction[k].Research[(int)ResearchInfo.ResearchType.AutoDeploy] == GetComponent<ResearchInfo>().Research_[(int)ResearchInfo.ResearchType.AutoDeploy].MaxLevel &&
+                                            GS.faction[k].Research[(int)ResearchInfo.ResearchType.WarpDrive] == GetComponent<ResearchInfo>().Research_[(int)ResearchInfo.ResearchType.WarpDrive].MaxLevel)
                                         {
                                             w4 = 0;
                                         }
@@ -1275,7 +1275,7 @@ public class AI_Controller : MonoBehaviour
                                                             request = connection;
                                                         }
                                                     }
-                                                    if ((bool)request)
+                                                    if (request)
                                                     {
                                                         if (!request.GetComponent<PlanetScript>().retreating)
                                                         {
@@ -1387,7 +1387,7 @@ public class AI_Controller : MonoBehaviour
                                             else
                                                 fuzz = (Planet[i].GetComponent<PlanetScript>().needHelp - (990 + 7)) / 2.5f;
 
-                                            w1 = (fuzz * 0.5f) + ((float)GS.faction[k].Research[(int)ResearchInfo.ResearchType.PlanetShields] / (float)GetComponent<ResearchInfo>().Research_[(int)ResearchInfo.ResearchType.PlanetShields].MaxLevel) * 0.5f;
+                                            w1 = (fuzz * 0.5f) + ((float)GS.faction[k].Research[(int)ResearchInfo.ResearchType.PlanetShields] / GetComponent<ResearchInfo>().Research_[(int)ResearchInfo.ResearchType.PlanetShields].MaxLevel) * 0.5f;
 
 
                                             if (GS.faction[k].Research[(int)ResearchInfo.ResearchType.PlanetShields] == 0 || Planet[i].GetComponent<PlanetScript>()._size == PlanetScript.Size.Small)
@@ -1402,7 +1402,7 @@ public class AI_Controller : MonoBehaviour
                                                 w2 = 0;
                                             }
 
-                                            w3 = ((float)HealthType / (float)9) * 0.6f + ((float)GS.faction[k].Research[(int)ResearchInfo.ResearchType.ShipConstruction] / (float)GetComponent<ResearchInfo>().Research_[(int)ResearchInfo.ResearchType.ShipConstruction].MaxLevel) * 0.4f;
+                                            w3 = ((float)HealthType / (float)9) * 0.6f + ((float)GS.faction[k].Research[(int)ResearchInfo.ResearchType.ShipConstruction] / GetComponent<ResearchInfo>().Research_[(int)ResearchInfo.ResearchType.ShipConstruction].MaxLevel) * 0.4f;
 
                                             float fuzz2 = 0;
                                             if (Planet[i].GetComponent<PlanetScript>().needHelp == 1000)
@@ -1410,7 +1410,7 @@ public class AI_Controller : MonoBehaviour
                                             else if (Planet[i].GetComponent<PlanetScript>().needHelp < 990)
                                                 fuzz2 = 1;
                                             else
-                                                fuzz2 = 1 - (((float)Planet[i].GetComponent<PlanetScript>().needHelp - 990f) / 10f);
+                                                fuzz2 = 1 - ((Planet[i].GetComponent<PlanetScript>().needHelp - 990f) / 10f);
 
                                             float fuzz3 = 0;
                                             if (HealthType == 1)
@@ -1433,10 +1433,10 @@ public class AI_Controller : MonoBehaviour
                                             w4 = (fuzz2 * 0.3f) + (fuzz3 * 0.7f);
 
 
-                                            if ((float)GS.faction[k].Research[(int)ResearchInfo.ResearchType.PlanetShields] == (float)GetComponent<ResearchInfo>().Research_[(int)ResearchInfo.ResearchType.PlanetShields].MaxLevel &&
-                                                (float)GS.faction[k].Research[(int)ResearchInfo.ResearchType.ShipConstruction] == (float)GetComponent<ResearchInfo>().Research_[(int)ResearchInfo.ResearchType.ShipConstruction].MaxLevel &&
-                                                (float)GS.faction[k].Research[(int)ResearchInfo.ResearchType.AutoDeploy] == (float)GetComponent<ResearchInfo>().Research_[(int)ResearchInfo.ResearchType.AutoDeploy].MaxLevel &&
-                                                (float)GS.faction[k].Research[(int)ResearchInfo.ResearchType.WarpDrive] == (float)GetComponent<ResearchInfo>().Research_[(int)ResearchInfo.ResearchType.WarpDrive].MaxLevel)
+                                            if (GS.faction[k].Research[(int)ResearchInfo.ResearchType.PlanetShields] == GetComponent<ResearchInfo>().Research_[(int)ResearchInfo.ResearchType.PlanetShields].MaxLevel &&
+                                                GS.faction[k].Research[(int)ResearchInfo.ResearchType.ShipConstruction] == GetComponent<ResearchInfo>().Research_[(int)ResearchInfo.ResearchType.ShipConstruction].MaxLevel &&
+                                                GS.faction[k].Research[(int)ResearchInfo.ResearchType.AutoDeploy] == GetComponent<ResearchInfo>().Research_[(int)ResearchInfo.ResearchType.AutoDeploy].MaxLevel &&
+                                                GS.faction[k].Research[(int)ResearchInfo.ResearchType.WarpDrive] == GetComponent<ResearchInfo>().Research_[(int)ResearchInfo.ResearchType.WarpDrive].MaxLevel)
                                             {
                                                 w4 = 0;
                                             }
@@ -1640,7 +1640,7 @@ public class AI_Controller : MonoBehaviour
                                                             request = connection;
                                                         }
                                                     }
-                                                    if ((bool)request)
+                                                    if (request)
                                                     {
                                                         if (!request.GetComponent<PlanetScript>().retreating)
                                                         {
@@ -1836,7 +1836,7 @@ public class AI_Controller : MonoBehaviour
                                                     desireValues[f1].Add(dVal);
                                                     float dVal2 = GS.faction[f1].researchRate / GS.faction[k].researchRate;
                                                     desireValues[f1].Add(dVal2);
-                                                    float dVal3 = ((float)GS.faction[f1].ownedWorlds / (float)GS.faction[k].ownedWorlds);
+                                                    float dVal3 = ((float)GS.faction[f1].ownedWorlds / GS.faction[k].ownedWorlds);
                                                     desireValues[f1].Add(dVal3);
                                                     float dVal4 = (GS.faction[k].trust[f1] / 10);
                                                     desireValues[f1].Add(dVal4);
@@ -2005,7 +2005,7 @@ public class AI_Controller : MonoBehaviour
                                             else
                                                 fuzz = (Planet[i].GetComponent<PlanetScript>().needHelp - (990 + 7)) / 2.5f;
 
-                                            w1 = (fuzz * 0.5f) + ((float)GS.faction[k].Research[(int)ResearchInfo.ResearchType.PlanetShields] / (float)GetComponent<ResearchInfo>().Research_[(int)ResearchInfo.ResearchType.PlanetShields].MaxLevel) * 0.5f;
+                                            w1 = (fuzz * 0.5f) + ((float)GS.faction[k].Research[(int)ResearchInfo.ResearchType.PlanetShields] / GetComponent<ResearchInfo>().Research_[(int)ResearchInfo.ResearchType.PlanetShields].MaxLevel) * 0.5f;
 
 
                                             if (GS.faction[k].Research[(int)ResearchInfo.ResearchType.PlanetShields] == 0 || Planet[i].GetComponent<PlanetScript>()._size == PlanetScript.Size.Small)
@@ -2024,7 +2024,7 @@ public class AI_Controller : MonoBehaviour
                                             if (w2 > 1)
                                                 w2 = 1;
 
-                                            w3 = ((float)HealthType / (float)9) * 0.6f + ((float)GS.faction[k].Research[(int)ResearchInfo.ResearchType.ShipConstruction] / (float)GetComponent<ResearchInfo>().Research_[(int)ResearchInfo.ResearchType.ShipConstruction].MaxLevel) * 0.4f;
+                                            w3 = ((float)HealthType / (float)9) * 0.6f + ((float)GS.faction[k].Research[(int)ResearchInfo.ResearchType.ShipConstruction] / GetComponent<ResearchInfo>().Research_[(int)ResearchInfo.ResearchType.ShipConstruction].MaxLevel) * 0.4f;
                                             if (w3 > 1)
                                                 w3 = 1;
 
@@ -2034,7 +2034,7 @@ public class AI_Controller : MonoBehaviour
                                             else if (Planet[i].GetComponent<PlanetScript>().needHelp < 990)
                                                 fuzz2 = 1;
                                             else
-                                                fuzz2 = 1 - (((float)Planet[i].GetComponent<PlanetScript>().needHelp - 990f) / 10f);
+                                                fuzz2 = 1 - ((Planet[i].GetComponent<PlanetScript>().needHelp - 990f) / 10f);
 
                                             float fuzz3 = 0;
                                             if (HealthType == 1)
@@ -2057,10 +2057,10 @@ public class AI_Controller : MonoBehaviour
                                             w4 = (fuzz2 * 0.3f) + (fuzz3 * 0.7f);
 
 
-                                            if ((float)GS.faction[k].Research[(int)ResearchInfo.ResearchType.PlanetShields] == (float)GetComponent<ResearchInfo>().Research_[(int)ResearchInfo.ResearchType.PlanetShields].MaxLevel &&
-                                                (float)GS.faction[k].Research[(int)ResearchInfo.ResearchType.ShipConstruction] == (float)GetComponent<ResearchInfo>().Research_[(int)ResearchInfo.ResearchType.ShipConstruction].MaxLevel &&
-                                                (float)GS.faction[k].Research[(int)ResearchInfo.ResearchType.AutoDeploy] == (float)GetComponent<ResearchInfo>().Research_[(int)ResearchInfo.ResearchType.AutoDeploy].MaxLevel &&
-                                                (float)GS.faction[k].Research[(int)ResearchInfo.ResearchType.WarpDrive] == (float)GetComponent<ResearchInfo>().Research_[(int)ResearchInfo.ResearchType.WarpDrive].MaxLevel)
+                                            if (GS.faction[k].Research[(int)ResearchInfo.ResearchType.PlanetShields] == GetComponent<ResearchInfo>().Research_[(int)ResearchInfo.ResearchType.PlanetShields].MaxLevel &&
+                                                GS.faction[k].Research[(int)ResearchInfo.ResearchType.ShipConstruction] == GetComponent<ResearchInfo>().Research_[(int)ResearchInfo.ResearchType.ShipConstruction].MaxLevel &&
+                                                GS.faction[k].Research[(int)ResearchInfo.ResearchType.AutoDeploy] == GetComponent<ResearchInfo>().Research_[(int)ResearchInfo.ResearchType.AutoDeploy].MaxLevel &&
+                                                GS.faction[k].Research[(int)ResearchInfo.ResearchType.WarpDrive] == GetComponent<ResearchInfo>().Research_[(int)ResearchInfo.ResearchType.WarpDrive].MaxLevel)
                                             {
                                                 w4 = 0;
                                             }
@@ -2274,7 +2274,7 @@ public class AI_Controller : MonoBehaviour
                                                         request = connection;
                                                     }
                                                 }
-                                                if ((bool)request)
+                                                if (request)
                                                 {
                                                     if (!request.GetComponent<PlanetScript>().retreating)
                                                     {
@@ -2461,7 +2461,7 @@ public class AI_Controller : MonoBehaviour
                                                     desireValues[f1].Add(dVal);
                                                     float dVal2 = GS.faction[f1].researchRate / GS.faction[k].researchRate;
                                                     desireValues[f1].Add(dVal2);
-                                                    float dVal3 = ((float)GS.faction[f1].ownedWorlds / (float)GS.faction[k].ownedWorlds);
+                                                    float dVal3 = ((float)GS.faction[f1].ownedWorlds / GS.faction[k].ownedWorlds);
                                                     desireValues[f1].Add(dVal3);
                                                     float dVal4 = (GS.faction[k].trust[f1] / 10);
                                                     desireValues[f1].Add(dVal4);
@@ -2748,7 +2748,7 @@ public class AI_Controller : MonoBehaviour
                     if (TotalPlanets == 0)
                         TotalPlanets = 1;
 
-                    w1 = ((float)TotalPlanets / (float)((float)totalNonSmallPlanets * maxAmountFactions)) * (SmallShield / (float)TotalPlanets);
+                    w1 = (TotalPlanets / (totalNonSmallPlanets * maxAmountFactions)) * (SmallShield / TotalPlanets);
                     if (w1 > 1)
                         w1 = 1;
                 }
@@ -2768,7 +2768,7 @@ public class AI_Controller : MonoBehaviour
                         }
                     }
 
-                    w2 = (float)currentAmount / (float)GlobalVar.aliveFactions;
+                    w2 = (float)currentAmount / GlobalVar.aliveFactions;
 
                 }
 
@@ -2785,16 +2785,16 @@ public class AI_Controller : MonoBehaviour
                             nConnections++;
                         }
 
-                        if ((float)nAlliedConnections / (float)Planet[i].GetComponent<PlanetScript>().connections.Count > w4 && GS_.faction[faction_].Research[(int)ResearchInfo.ResearchType.AutoDeploy] != GetComponent<ResearchInfo>().Research_[(int)ResearchInfo.ResearchType.AutoDeploy].MaxLevel)
+                        if ((float)nAlliedConnections / Planet[i].GetComponent<PlanetScript>().connections.Count > w4 && GS_.faction[faction_].Research[(int)ResearchInfo.ResearchType.AutoDeploy] != GetComponent<ResearchInfo>().Research_[(int)ResearchInfo.ResearchType.AutoDeploy].MaxLevel)
                         {
-                            w4 = (float)nAlliedConnections / (float)Planet[i].GetComponent<PlanetScript>().connections.Count;
+                            w4 = (float)nAlliedConnections / Planet[i].GetComponent<PlanetScript>().connections.Count;
                         }
                     }
                 }
 
                 if (GS_.faction[faction_].Research[(int)ResearchInfo.ResearchType.WarpDrive] != GetComponent<ResearchInfo>().Research_[(int)ResearchInfo.ResearchType.WarpDrive].MaxLevel)
                 {
-                    w3 = (float)nConnections / (totalConnections * maxAmountFactions);
+                    w3 = nConnections / (totalConnections * maxAmountFactions);
                 }
 
                 if (GS_.faction[faction_].Research[(int)ResearchInfo.ResearchType.WarpDrive] == 0 && w2 != 1)
@@ -2870,7 +2870,7 @@ public class AI_Controller : MonoBehaviour
                     if (TotalPlanets == 0)
                         TotalPlanets = 1;
 
-                    w1 = ((float)TotalPlanets / (float)((float)totalNonSmallPlanets * maxAmountFactions)) * (SmallShield / (float)TotalPlanets);
+                    w1 = (TotalPlanets / (totalNonSmallPlanets * maxAmountFactions)) * (SmallShield / TotalPlanets);
                     if (w1 > 1)
                         w1 = 1;
                 }
@@ -2890,7 +2890,7 @@ public class AI_Controller : MonoBehaviour
                         }
                     }
 
-                    w2 = (float)currentAmount / (float)GlobalVar.aliveFactions;
+                    w2 = (float)currentAmount / GlobalVar.aliveFactions;
 
                 }
 
@@ -2907,16 +2907,16 @@ public class AI_Controller : MonoBehaviour
                             nConnections++;
                         }
 
-                        if ((float)nAlliedConnections / (float)Planet[i].GetComponent<PlanetScript>().connections.Count > w4 && GS_.faction[faction_].Research[(int)ResearchInfo.ResearchType.AutoDeploy] != GetComponent<ResearchInfo>().Research_[(int)ResearchInfo.ResearchType.AutoDeploy].MaxLevel)
+                        if ((float)nAlliedConnections / Planet[i].GetComponent<PlanetScript>().connections.Count > w4 && GS_.faction[faction_].Research[(int)ResearchInfo.ResearchType.AutoDeploy] != GetComponent<ResearchInfo>().Research_[(int)ResearchInfo.ResearchType.AutoDeploy].MaxLevel)
                         {
-                            w4 = (float)nAlliedConnections / (float)Planet[i].GetComponent<PlanetScript>().connections.Count;
+                            w4 = (float)nAlliedConnections / Planet[i].GetComponent<PlanetScript>().connections.Count;
                         }
                     }
                 }
 
                 if (GS_.faction[faction_].Research[(int)ResearchInfo.ResearchType.WarpDrive] != GetComponent<ResearchInfo>().Research_[(int)ResearchInfo.ResearchType.WarpDrive].MaxLevel)
                 {
-                    w3 = (float)nConnections / (totalConnections * maxAmountFactions);
+                    w3 = nConnections / (totalConnections * maxAmountFactions);
                 }
 
                 if (GS_.faction[faction_].Research[(int)ResearchInfo.ResearchType.WarpDrive] == 0 && w2 != 1)
@@ -3002,7 +3002,7 @@ public class AI_Controller : MonoBehaviour
                     if (TotalPlanets == 0)
                         TotalPlanets = 1;
 
-                    w1 = ((float)TotalPlanets / (float)((float)totalNonSmallPlanets * maxAmountFactions)) * (SmallShield / (float)TotalPlanets);
+                    w1 = (TotalPlanets / (totalNonSmallPlanets * maxAmountFactions)) * (SmallShield / TotalPlanets);
                     if (w1 > 1)
                         w1 = 1;
                 }
@@ -3022,7 +3022,7 @@ public class AI_Controller : MonoBehaviour
                         }
                     }
 
-                    w2 = (float)currentAmount / (float)GlobalVar.aliveFactions;
+                    w2 = (float)currentAmount / GlobalVar.aliveFactions;
 
                 }
 
@@ -3039,16 +3039,16 @@ public class AI_Controller : MonoBehaviour
                             nConnections++;
                         }
 
-                        if ((float)nAlliedConnections / (float)Planet[i].GetComponent<PlanetScript>().connections.Count > w4 && GS_.faction[faction_].Research[(int)ResearchInfo.ResearchType.AutoDeploy] != GetComponent<ResearchInfo>().Research_[(int)ResearchInfo.ResearchType.AutoDeploy].MaxLevel)
+                        if ((float)nAlliedConnections / Planet[i].GetComponent<PlanetScript>().connections.Count > w4 && GS_.faction[faction_].Research[(int)ResearchInfo.ResearchType.AutoDeploy] != GetComponent<ResearchInfo>().Research_[(int)ResearchInfo.ResearchType.AutoDeploy].MaxLevel)
                         {
-                            w4 = (float)nAlliedConnections / (float)Planet[i].GetComponent<PlanetScript>().connections.Count;
+                            w4 = (float)nAlliedConnections / Planet[i].GetComponent<PlanetScript>().connections.Count;
                         }
                     }
                 }
 
                 if (GS_.faction[faction_].Research[(int)ResearchInfo.ResearchType.WarpDrive] != GetComponent<ResearchInfo>().Research_[(int)ResearchInfo.ResearchType.WarpDrive].MaxLevel)
                 {
-                    w3 = (float)nConnections / (totalConnections * maxAmountFactions);
+                    w3 = nConnections / (totalConnections * maxAmountFactions);
                 }
 
                 if (GS_.faction[faction_].Research[(int)ResearchInfo.ResearchType.WarpDrive] == 0 && w2 != 1)
@@ -3116,7 +3116,6 @@ public class AI_Controller : MonoBehaviour
         percent *= 10;
         percent = Math.Ceiling(percent);
         percent *= 10;
-        float p1 = (float)percent;
-        return p1;
+        return (float)percent;
     }
 }

@@ -69,11 +69,11 @@ public class DiploWindowUpdate : MonoBehaviour
             }
 
             //RIVAL
-            transform.GetChild(4).GetComponent<Text>().text = GS.faction[(int)GS.faction[GlobalVar.diploSelectedFaction].rival].name;
+            transform.GetChild(4).GetComponent<Text>().text = GS.faction[GS.faction[GlobalVar.diploSelectedFaction].rival].name;
             //ALLY
             if (GS.faction[GlobalVar.diploSelectedFaction].ally != 99)
             {
-                transform.GetChild(5).GetComponent<Text>().text = GS.faction[(int)GS.faction[GlobalVar.diploSelectedFaction].ally].name;
+                transform.GetChild(5).GetComponent<Text>().text = GS.faction[GS.faction[GlobalVar.diploSelectedFaction].ally].name;
             }
             else
             {
@@ -104,7 +104,7 @@ public class DiploWindowUpdate : MonoBehaviour
         {
             GS.faction[((int)GlobalVar.playerFaction)].rivalCooldown = GS.faction[((int)GlobalVar.playerFaction)].o_rivalCooldown;
             GS.faction[((int)GlobalVar.playerFaction)].rival = GlobalVar.diploSelectedFaction;
-            TempNotifications.Push(GS.faction[((int)GlobalVar.playerFaction)].colour, GS.faction[((int)GlobalVar.playerFaction)].name + " has declared " + GS.faction[(int)GS.faction[((int)GlobalVar.playerFaction)].rival].name + " their Rival");
+            TempNotifications.Push(GS.faction[((int)GlobalVar.playerFaction)].colour, GS.faction[((int)GlobalVar.playerFaction)].name + " has declared " + GS.faction[GS.faction[((int)GlobalVar.playerFaction)].rival].name + " their Rival");
         }
     }
 

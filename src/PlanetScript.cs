@@ -425,7 +425,7 @@ public class PlanetScript : MonoBehaviour {
 			
 			// Units are rounded before and after applying the percent, e.g. 47.6 units at 50%
 			// gives 48 then 24.
-			float temp = Mathf.Round((origin.GetComponent<PlanetScript>().units * 1 ) / 1);
+			float temp = Mathf.Round(origin.GetComponent<PlanetScript>().units);
 			temp *= (percent / 100);											//Send %
 			temp = Mathf.Round(temp);
             // Add to ship
