@@ -11,12 +11,12 @@ public class AI_Controller : MonoBehaviour
 
     private int totalNonSmallPlanets = 0, totalConnections = 0;
 
-    private float[,,] reactionMatrix = new float[7, (int)ReactionTo.Total, (int)ReactionType.Total];
-    float[,] ReactionTimer = new float[9, (int)ReactionTo.Total];
+    private float[,,] reactionMatrix = new float[(int)SkillLevel.Total, (int)ReactionTo.Total, (int)ReactionType.Total];
+    float[,] ReactionTimer = new float[(int)GlobalVar.Faction.Total, (int)ReactionTo.Total];
 
-    List<float>[] desireValues = new List<float>[9];
+    List<float>[] desireValues = new List<float>[(int)GlobalVar.Faction.Total];
 
-    float upgradeCost = 10;
+    float upgradeCost = PlanetScript.upgradeCost;
 
 
     float basicAISkillManip = 2;
@@ -29,7 +29,7 @@ public class AI_Controller : MonoBehaviour
             Planet[i] = GameObject.Find(i + "_Planet");
         }
 
-        for (int i = 1; i < 9; i++)
+        for (int i = 1; i < (int)GlobalVar.Faction.Total; i++)
         {
             for(int j = 0; j < (int)ReactionTo.Total; j++)
             {
@@ -40,100 +40,100 @@ public class AI_Controller : MonoBehaviour
         }
         basicAISkillManip *= GlobalVar.basicAISkill;
 
-        reactionMatrix[0, 0, 0] = 4.75f;
-        reactionMatrix[0, 0, 1] = 5.1f;
+        reactionMatrix[(int)SkillLevel.Noob, (int)ReactionTo.Standard, (int)ReactionType.Min] = 4.75f;
+        reactionMatrix[(int)SkillLevel.Noob, (int)ReactionTo.Standard, (int)ReactionType.Max] = 5.1f;
 
-        reactionMatrix[0, 1, 0] = 4.75f;
-        reactionMatrix[0, 1, 1] = 56.2f;
+        reactionMatrix[(int)SkillLevel.Noob, (int)ReactionTo.Research, (int)ReactionType.Min] = 4.75f;
+        reactionMatrix[(int)SkillLevel.Noob, (int)ReactionTo.Research, (int)ReactionType.Max] = 56.2f;
 
-        reactionMatrix[0, 2, 0] = 4.75f;
-        reactionMatrix[0, 2, 1] = 22.48f;
+        reactionMatrix[(int)SkillLevel.Noob, (int)ReactionTo.Upgrading, (int)ReactionType.Min] = 4.75f;
+        reactionMatrix[(int)SkillLevel.Noob, (int)ReactionTo.Upgrading, (int)ReactionType.Max] = 22.48f;
 
-        reactionMatrix[0, 3, 0] = 4.75f;
-        reactionMatrix[0, 3, 1] = 33.72f;
+        reactionMatrix[(int)SkillLevel.Noob, (int)ReactionTo.Units, (int)ReactionType.Min] = 4.75f;
+        reactionMatrix[(int)SkillLevel.Noob, (int)ReactionTo.Units, (int)ReactionType.Max] = 33.72f;
 
-        reactionMatrix[0, 4, 0] = 9.5f;
-        reactionMatrix[0, 4, 1] = 12;
-
-
-        reactionMatrix[1, 0, 0] = 4.6f;
-        reactionMatrix[1, 0, 1] = 4.75f;
-
-        reactionMatrix[1, 1, 0] = 4.6f;
-        reactionMatrix[1, 1, 1] = 53.6f;
-
-        reactionMatrix[1, 2, 0] = 4.6f;
-        reactionMatrix[1, 2, 1] = 21.44f;
-
-        reactionMatrix[1, 3, 0] = 4.6f;
-        reactionMatrix[1, 3, 1] = 32.16f;
-
-        reactionMatrix[1, 4, 0] = 9.2f;
-        reactionMatrix[1, 4, 1] = 9.5f;
+        reactionMatrix[(int)SkillLevel.Noob, (int)ReactionTo.Trust, (int)ReactionType.Min] = 9.5f;
+        reactionMatrix[(int)SkillLevel.Noob, (int)ReactionTo.Trust, (int)ReactionType.Max] = 12;
 
 
-        reactionMatrix[2, 0, 0] = 4.1f;
-        reactionMatrix[2, 0, 1] = 4.6f;
+        reactionMatrix[(int)SkillLevel.Beginner, (int)ReactionTo.Standard, (int)ReactionType.Min] = 4.6f;
+        reactionMatrix[(int)SkillLevel.Beginner, (int)ReactionTo.Standard, (int)ReactionType.Max] = 4.75f;
 
-        reactionMatrix[2, 1, 0] = 4.1f;
-        reactionMatrix[2, 1, 1] = 50.0f;
+        reactionMatrix[(int)SkillLevel.Beginner, (int)ReactionTo.Research, (int)ReactionType.Min] = 4.6f;
+        reactionMatrix[(int)SkillLevel.Beginner, (int)ReactionTo.Research, (int)ReactionType.Max] = 53.6f;
 
-        reactionMatrix[2, 2, 0] = 4.1f;
-        reactionMatrix[2, 2, 1] = 20.0f;
+        reactionMatrix[(int)SkillLevel.Beginner, (int)ReactionTo.Upgrading, (int)ReactionType.Min] = 4.6f;
+        reactionMatrix[(int)SkillLevel.Beginner, (int)ReactionTo.Upgrading, (int)ReactionType.Max] = 21.44f;
 
-        reactionMatrix[2, 3, 0] = 4.1f;
-        reactionMatrix[2, 3, 1] = 30;
+        reactionMatrix[(int)SkillLevel.Beginner, (int)ReactionTo.Units, (int)ReactionType.Min] = 4.6f;
+        reactionMatrix[(int)SkillLevel.Beginner, (int)ReactionTo.Units, (int)ReactionType.Max] = 32.16f;
 
-        reactionMatrix[2, 4, 0] = 8.2f;
-        reactionMatrix[2, 4, 1] = 9.2f;
-
-
-        reactionMatrix[3, 0, 0] = 3.6f;
-        reactionMatrix[3, 0, 1] = 4.1f;
-
-        reactionMatrix[3, 1, 0] = 3.6f;
-        reactionMatrix[3, 1, 1] = 43.9f;
-
-        reactionMatrix[3, 2, 0] = 3.6f;
-        reactionMatrix[3, 2, 1] = 17.56f;
-
-        reactionMatrix[3, 3, 0] = 3.6f;
-        reactionMatrix[3, 3, 1] = 26.34f;
-
-        reactionMatrix[3, 4, 0] = 7.8f;
-        reactionMatrix[3, 4, 1] = 8.2f;
+        reactionMatrix[(int)SkillLevel.Beginner, (int)ReactionTo.Trust, (int)ReactionType.Min] = 9.2f;
+        reactionMatrix[(int)SkillLevel.Beginner, (int)ReactionTo.Trust, (int)ReactionType.Max] = 9.5f;
 
 
-        reactionMatrix[4, 0, 0] = 3.0f;
-        reactionMatrix[4, 0, 1] = 3.6f;
+        reactionMatrix[(int)SkillLevel.Gamer, (int)ReactionTo.Standard, (int)ReactionType.Min] = 4.1f;
+        reactionMatrix[(int)SkillLevel.Gamer, (int)ReactionTo.Standard, (int)ReactionType.Max] = 4.6f;
 
-        reactionMatrix[4, 1, 0] = 3.0f;
-        reactionMatrix[4, 1, 1] = 36.27f;
+        reactionMatrix[(int)SkillLevel.Gamer, (int)ReactionTo.Research, (int)ReactionType.Min] = 4.1f;
+        reactionMatrix[(int)SkillLevel.Gamer, (int)ReactionTo.Research, (int)ReactionType.Max] = 50.0f;
 
-        reactionMatrix[4, 2, 0] = 3.0f;
-        reactionMatrix[4, 2, 1] = 14.51f;
+        reactionMatrix[(int)SkillLevel.Gamer, (int)ReactionTo.Upgrading, (int)ReactionType.Min] = 4.1f;
+        reactionMatrix[(int)SkillLevel.Gamer, (int)ReactionTo.Upgrading, (int)ReactionType.Max] = 20.0f;
 
-        reactionMatrix[4, 3, 0] = 3.0f;
-        reactionMatrix[4, 3, 1] = 21.76f;
+        reactionMatrix[(int)SkillLevel.Gamer, (int)ReactionTo.Units, (int)ReactionType.Min] = 4.1f;
+        reactionMatrix[(int)SkillLevel.Gamer, (int)ReactionTo.Units, (int)ReactionType.Max] = 30;
 
-        reactionMatrix[4, 4, 0] = 6.0f;
-        reactionMatrix[4, 4, 1] = 7.8f;
+        reactionMatrix[(int)SkillLevel.Gamer, (int)ReactionTo.Trust, (int)ReactionType.Min] = 8.2f;
+        reactionMatrix[(int)SkillLevel.Gamer, (int)ReactionTo.Trust, (int)ReactionType.Max] = 9.2f;
 
 
-        reactionMatrix[5, 0, 0] = 1.0f;
-        reactionMatrix[5, 0, 1] = 2.5f;
+        reactionMatrix[(int)SkillLevel.SemiPro, (int)ReactionTo.Standard, (int)ReactionType.Min] = 3.6f;
+        reactionMatrix[(int)SkillLevel.SemiPro, (int)ReactionTo.Standard, (int)ReactionType.Max] = 4.1f;
 
-        reactionMatrix[5, 1, 0] = 1.0f;
-        reactionMatrix[5, 1, 1] = 7.38f;
+        reactionMatrix[(int)SkillLevel.SemiPro, (int)ReactionTo.Research, (int)ReactionType.Min] = 3.6f;
+        reactionMatrix[(int)SkillLevel.SemiPro, (int)ReactionTo.Research, (int)ReactionType.Max] = 43.9f;
 
-        reactionMatrix[5, 2, 0] = 1.0f;
-        reactionMatrix[5, 2, 1] = 2.95f;
+        reactionMatrix[(int)SkillLevel.SemiPro, (int)ReactionTo.Upgrading, (int)ReactionType.Min] = 3.6f;
+        reactionMatrix[(int)SkillLevel.SemiPro, (int)ReactionTo.Upgrading, (int)ReactionType.Max] = 17.56f;
 
-        reactionMatrix[5, 3, 0] = 1.0f;
-        reactionMatrix[5, 3, 1] = 4.43f;
+        reactionMatrix[(int)SkillLevel.SemiPro, (int)ReactionTo.Units, (int)ReactionType.Min] = 3.6f;
+        reactionMatrix[(int)SkillLevel.SemiPro, (int)ReactionTo.Units, (int)ReactionType.Max] = 26.34f;
 
-        reactionMatrix[5, 4, 0] = 2.0f;
-        reactionMatrix[5, 4, 1] = 5;
+        reactionMatrix[(int)SkillLevel.SemiPro, (int)ReactionTo.Trust, (int)ReactionType.Min] = 7.8f;
+        reactionMatrix[(int)SkillLevel.SemiPro, (int)ReactionTo.Trust, (int)ReactionType.Max] = 8.2f;
+
+
+        reactionMatrix[(int)SkillLevel.Pro, (int)ReactionTo.Standard, (int)ReactionType.Min] = 3.0f;
+        reactionMatrix[(int)SkillLevel.Pro, (int)ReactionTo.Standard, (int)ReactionType.Max] = 3.6f;
+
+        reactionMatrix[(int)SkillLevel.Pro, (int)ReactionTo.Research, (int)ReactionType.Min] = 3.0f;
+        reactionMatrix[(int)SkillLevel.Pro, (int)ReactionTo.Research, (int)ReactionType.Max] = 36.27f;
+
+        reactionMatrix[(int)SkillLevel.Pro, (int)ReactionTo.Upgrading, (int)ReactionType.Min] = 3.0f;
+        reactionMatrix[(int)SkillLevel.Pro, (int)ReactionTo.Upgrading, (int)ReactionType.Max] = 14.51f;
+
+        reactionMatrix[(int)SkillLevel.Pro, (int)ReactionTo.Units, (int)ReactionType.Min] = 3.0f;
+        reactionMatrix[(int)SkillLevel.Pro, (int)ReactionTo.Units, (int)ReactionType.Max] = 21.76f;
+
+        reactionMatrix[(int)SkillLevel.Pro, (int)ReactionTo.Trust, (int)ReactionType.Min] = 6.0f;
+        reactionMatrix[(int)SkillLevel.Pro, (int)ReactionTo.Trust, (int)ReactionType.Max] = 7.8f;
+
+
+        reactionMatrix[(int)SkillLevel.Elite, (int)ReactionTo.Standard, (int)ReactionType.Min] = 1.0f;
+        reactionMatrix[(int)SkillLevel.Elite, (int)ReactionTo.Standard, (int)ReactionType.Max] = 2.5f;
+
+        reactionMatrix[(int)SkillLevel.Elite, (int)ReactionTo.Research, (int)ReactionType.Min] = 1.0f;
+        reactionMatrix[(int)SkillLevel.Elite, (int)ReactionTo.Research, (int)ReactionType.Max] = 7.38f;
+
+        reactionMatrix[(int)SkillLevel.Elite, (int)ReactionTo.Upgrading, (int)ReactionType.Min] = 1.0f;
+        reactionMatrix[(int)SkillLevel.Elite, (int)ReactionTo.Upgrading, (int)ReactionType.Max] = 2.95f;
+
+        reactionMatrix[(int)SkillLevel.Elite, (int)ReactionTo.Units, (int)ReactionType.Min] = 1.0f;
+        reactionMatrix[(int)SkillLevel.Elite, (int)ReactionTo.Units, (int)ReactionType.Max] = 4.43f;
+
+        reactionMatrix[(int)SkillLevel.Elite, (int)ReactionTo.Trust, (int)ReactionType.Min] = 2.0f;
+        reactionMatrix[(int)SkillLevel.Elite, (int)ReactionTo.Trust, (int)ReactionType.Max] = 5;
 
 
         if (GlobalVar.basicAISkill != 0)
@@ -141,43 +141,43 @@ public class AI_Controller : MonoBehaviour
             if (GlobalVar.isTuring || GlobalVar.isBrawl)
                 basicAISkillManip = 3;
 
-            reactionMatrix[6, 0, 0] = basicAISkillManip;
-            reactionMatrix[6, 0, 1] = basicAISkillManip;
-            reactionMatrix[6, 1, 0] = basicAISkillManip;
-            reactionMatrix[6, 1, 1] = basicAISkillManip;
-            reactionMatrix[6, 2, 0] = basicAISkillManip;
-            reactionMatrix[6, 2, 1] = basicAISkillManip;
-            reactionMatrix[6, 3, 0] = basicAISkillManip;
-            reactionMatrix[6, 3, 1] = basicAISkillManip;
-            reactionMatrix[6, 4, 0] = basicAISkillManip;
-            reactionMatrix[6, 4, 1] = basicAISkillManip;
+            reactionMatrix[(int)SkillLevel.FIXED, (int)ReactionTo.Standard, (int)ReactionType.Min] = basicAISkillManip;
+            reactionMatrix[(int)SkillLevel.FIXED, (int)ReactionTo.Standard, (int)ReactionType.Max] = basicAISkillManip;
+            reactionMatrix[(int)SkillLevel.FIXED, (int)ReactionTo.Research, (int)ReactionType.Min] = basicAISkillManip;
+            reactionMatrix[(int)SkillLevel.FIXED, (int)ReactionTo.Research, (int)ReactionType.Max] = basicAISkillManip;
+            reactionMatrix[(int)SkillLevel.FIXED, (int)ReactionTo.Upgrading, (int)ReactionType.Min] = basicAISkillManip;
+            reactionMatrix[(int)SkillLevel.FIXED, (int)ReactionTo.Upgrading, (int)ReactionType.Max] = basicAISkillManip;
+            reactionMatrix[(int)SkillLevel.FIXED, (int)ReactionTo.Units, (int)ReactionType.Min] = basicAISkillManip;
+            reactionMatrix[(int)SkillLevel.FIXED, (int)ReactionTo.Units, (int)ReactionType.Max] = basicAISkillManip;
+            reactionMatrix[(int)SkillLevel.FIXED, (int)ReactionTo.Trust, (int)ReactionType.Min] = basicAISkillManip;
+            reactionMatrix[(int)SkillLevel.FIXED, (int)ReactionTo.Trust, (int)ReactionType.Max] = basicAISkillManip;
         }
         else
         {
             int Temp = UnityEngine.Random.Range(4, 16);
 
-            reactionMatrix[6, 0, 0] = Temp;
-            reactionMatrix[6, 0, 1] = Temp;
+            reactionMatrix[(int)SkillLevel.FIXED, (int)ReactionTo.Standard, (int)ReactionType.Min] = Temp;
+            reactionMatrix[(int)SkillLevel.FIXED, (int)ReactionTo.Standard, (int)ReactionType.Max] = Temp;
 
             Temp = UnityEngine.Random.Range(4, 16);
 
-            reactionMatrix[6, 1, 0] = Temp;
-            reactionMatrix[6, 1, 1] = Temp;
+            reactionMatrix[(int)SkillLevel.FIXED, (int)ReactionTo.Research, (int)ReactionType.Min] = Temp;
+            reactionMatrix[(int)SkillLevel.FIXED, (int)ReactionTo.Research, (int)ReactionType.Max] = Temp;
 
             Temp = UnityEngine.Random.Range(4, 16);
 
-            reactionMatrix[6, 2, 0] = Temp;
-            reactionMatrix[6, 2, 1] = Temp;
+            reactionMatrix[(int)SkillLevel.FIXED, (int)ReactionTo.Upgrading, (int)ReactionType.Min] = Temp;
+            reactionMatrix[(int)SkillLevel.FIXED, (int)ReactionTo.Upgrading, (int)ReactionType.Max] = Temp;
 
             Temp = UnityEngine.Random.Range(4, 16);
 
-            reactionMatrix[6, 3, 0] = Temp;
-            reactionMatrix[6, 3, 1] = Temp;
+            reactionMatrix[(int)SkillLevel.FIXED, (int)ReactionTo.Units, (int)ReactionType.Min] = Temp;
+            reactionMatrix[(int)SkillLevel.FIXED, (int)ReactionTo.Units, (int)ReactionType.Max] = Temp;
 
             Temp = UnityEngine.Random.Range(4, 16);
 
-            reactionMatrix[6, 4, 0] = Temp;
-            reactionMatrix[6, 4, 1] = Temp;
+            reactionMatrix[(int)SkillLevel.FIXED, (int)ReactionTo.Trust, (int)ReactionType.Min] = Temp;
+            reactionMatrix[(int)SkillLevel.FIXED, (int)ReactionTo.Trust, (int)ReactionType.Max] = Temp;
         }
     }
 
@@ -198,13 +198,13 @@ public class AI_Controller : MonoBehaviour
         }
 
         GameScript GS = gameObject.GetComponent<GameScript>();
-        for (int k = 1; k < 9; k++)
+        for (int k = 1; k < (int)GlobalVar.Faction.Total; k++)
         {
             if (GS.faction[k].isAlive && !GS.faction[k].isPlayer)
             {
                 if (ReactionTimer[k,(int)ReactionTo.Standard] < 0)
                 {
-                    ReactionTimer[k, (int)ReactionTo.Standard] = UnityEngine.Random.Range(reactionMatrix[(int)GS.faction[k].AISkill, 0, 0], reactionMatrix[(int)GS.faction[k].AISkill, 0, 1]);
+                    ReactionTimer[k, (int)ReactionTo.Standard] = UnityEngine.Random.Range(reactionMatrix[(int)GS.faction[k].AISkill, (int)ReactionTo.Standard, (int)ReactionType.Min], reactionMatrix[(int)GS.faction[k].AISkill, (int)ReactionTo.Standard, (int)ReactionType.Max]);
 
                     int HealthType = 1;
 
@@ -261,7 +261,7 @@ public class AI_Controller : MonoBehaviour
                                         else
                                         {
                                             bool n_true = false;
-                                            for (int x = 1; x < 9; x++)
+                                            for (int x = 1; x < (int)GlobalVar.Faction.Total; x++)
                                             {
                                                 if (!n_true)
                                                 {
@@ -366,7 +366,7 @@ public class AI_Controller : MonoBehaviour
                                                         }
                                                         else if (!enemyNearby && Planet[Planet[i].GetComponent<PlanetScript>().connections[j]].GetComponent<PlanetScript>().ship.Count == 0)
                                                         {
-                                                            float chance = reactionMatrix[(int)GS.faction[k].AISkill, 3, 1] * 10 / 3.0f;
+                                                            float chance = reactionMatrix[(int)GS.faction[k].AISkill, (int)ReactionTo.Units, (int)ReactionType.Max] * 10 / 3.0f;
                                                             float Exploration = UnityEngine.Random.Range(0, chance);
                                                             if (Exploration > 1 && Planet[i].GetComponent<PlanetScript>().units >= 11)
                                                             {
@@ -484,7 +484,7 @@ public class AI_Controller : MonoBehaviour
                             {
                                 if (ReactionTimer[k, (int)ReactionTo.Research] < 0)
                                 {
-                                    ReactionTimer[k, (int)ReactionTo.Research] = UnityEngine.Random.Range(reactionMatrix[(int)GS.faction[k].AISkill, 1, 0], reactionMatrix[(int)GS.faction[k].AISkill, 1, 1]);
+                                    ReactionTimer[k, (int)ReactionTo.Research] = UnityEngine.Random.Range(reactionMatrix[(int)GS.faction[k].AISkill, (int)ReactionTo.Research, (int)ReactionType.Min], reactionMatrix[(int)GS.faction[k].AISkill, (int)ReactionTo.Research, (int)ReactionType.Max]);
                                     Decide_Research(GlobalVar.AIType.A_RuleBase, k, GS);
                                 }
                             }
@@ -496,7 +496,7 @@ public class AI_Controller : MonoBehaviour
                                     //2. Pick Planet Type
                                     if (ReactionTimer[k, (int)ReactionTo.Upgrading] < 0)
                                     {
-                                        ReactionTimer[k, (int)ReactionTo.Upgrading] = UnityEngine.Random.Range(reactionMatrix[(int)GS.faction[k].AISkill, 2, 0], reactionMatrix[(int)GS.faction[k].AISkill, 2, 1]);
+                                        ReactionTimer[k, (int)ReactionTo.Upgrading] = UnityEngine.Random.Range(reactionMatrix[(int)GS.faction[k].AISkill, (int)ReactionTo.Upgrading, (int)ReactionType.Min], reactionMatrix[(int)GS.faction[k].AISkill, (int)ReactionTo.Upgrading, (int)ReactionType.Max]);
                                         if (Planet[i].GetComponent<PlanetScript>().units >= upgradeCost)
                                         {
                                             bool needsAggressive = false;
@@ -535,7 +535,7 @@ public class AI_Controller : MonoBehaviour
                                             else
                                             {
                                                 bool n_true = false;
-                                                for (int x = 1; x < 9; x++)
+                                                for (int x = 1; x < (int)GlobalVar.Faction.Total; x++)
                                                 {
                                                     if (!n_true)
                                                     {
@@ -592,13 +592,13 @@ public class AI_Controller : MonoBehaviour
                                                                         if (!Planet[i].GetComponent<PlanetScript>().retreating && ReactionTimer[k, (int)ReactionTo.Units] < 0)
                                                                         {
                                                                             if (Planet[i].GetComponent<PlanetScript>().SpawnShip(Planet[Planet[i].GetComponent<PlanetScript>().connections[j]], Planet[i]))
-                                                                                ReactionTimer[k, (int)ReactionTo.Units] = UnityEngine.Random.Range(reactionMatrix[(int)GS.faction[k].AISkill, 3, 0], reactionMatrix[(int)GS.faction[k].AISkill, 3, 1]);
+                                                                                ReactionTimer[k, (int)ReactionTo.Units] = UnityEngine.Random.Range(reactionMatrix[(int)GS.faction[k].AISkill, (int)ReactionTo.Units, (int)ReactionType.Min], reactionMatrix[(int)GS.faction[k].AISkill, (int)ReactionTo.Units, (int)ReactionType.Max]);
                                                                         }
                                                                     }
                                                                     else if (ReactionTimer[k, (int)ReactionTo.Units] < 0)
                                                                     {
                                                                         if (Planet[Planet[i].GetComponent<PlanetScript>().connections[j]].GetComponent<PlanetScript>().SpawnShip(Planet[i], Planet[Planet[i].GetComponent<PlanetScript>().connections[j]]))
-                                                                            ReactionTimer[k, (int)ReactionTo.Units] = UnityEngine.Random.Range(reactionMatrix[(int)GS.faction[k].AISkill, 3, 0], reactionMatrix[(int)GS.faction[k].AISkill, 3, 1]);
+                                                                            ReactionTimer[k, (int)ReactionTo.Units] = UnityEngine.Random.Range(reactionMatrix[(int)GS.faction[k].AISkill, (int)ReactionTo.Units, (int)ReactionType.Min], reactionMatrix[(int)GS.faction[k].AISkill, (int)ReactionTo.Units, (int)ReactionType.Max]);
                                                                         Planet[i].GetComponent<PlanetScript>().retreating = true;
                                                                     }
                                                                 }
@@ -641,25 +641,25 @@ public class AI_Controller : MonoBehaviour
                                                             if (Planet[i].GetComponent<PlanetScript>().units > enemyForce && ReactionTimer[k, (int)ReactionTo.Units] < 0)
                                                             {
                                                                 if (Planet[Planet[i].GetComponent<PlanetScript>().connections[j]].GetComponent<PlanetScript>().SpawnShip(Planet[i], Planet[Planet[i].GetComponent<PlanetScript>().connections[j]], GetPercent(Planet[i], enemyForce, Planet[i].GetComponent<PlanetScript>().units)))
-                                                                    ReactionTimer[k, (int)ReactionTo.Units] = UnityEngine.Random.Range(reactionMatrix[(int)GS.faction[k].AISkill, 3, 0], reactionMatrix[(int)GS.faction[k].AISkill, 3, 1]);
+                                                                    ReactionTimer[k, (int)ReactionTo.Units] = UnityEngine.Random.Range(reactionMatrix[(int)GS.faction[k].AISkill, (int)ReactionTo.Units, (int)ReactionType.Min], reactionMatrix[(int)GS.faction[k].AISkill, (int)ReactionTo.Units, (int)ReactionType.Max]);
                                                             }
                                                         }
                                                         else if (!enemyNearby && Planet[Planet[i].GetComponent<PlanetScript>().connections[j]].GetComponent<PlanetScript>().ship.Count == 0)
                                                         {
-                                                            float chance = reactionMatrix[(int)GS.faction[k].AISkill, 3, 1] * 10 / 3.0f;
+                                                            float chance = reactionMatrix[(int)GS.faction[k].AISkill, (int)ReactionTo.Units, (int)ReactionType.Max] * 10 / 3.0f;
                                                             float Exploration = UnityEngine.Random.Range(0, chance);
                                                             if (Exploration > 1 && Planet[i].GetComponent<PlanetScript>().units >= 11)
                                                             {
                                                                 if (ReactionTimer[k, (int)ReactionTo.Units] < 0)
                                                                 {
                                                                     if (Planet[Planet[i].GetComponent<PlanetScript>().connections[j]].GetComponent<PlanetScript>().SpawnShip(Planet[i], Planet[Planet[i].GetComponent<PlanetScript>().connections[j]], 10))
-                                                                        ReactionTimer[k, (int)ReactionTo.Units] = UnityEngine.Random.Range(reactionMatrix[(int)GS.faction[k].AISkill, 3, 0], reactionMatrix[(int)GS.faction[k].AISkill, 3, 1]);
+                                                                        ReactionTimer[k, (int)ReactionTo.Units] = UnityEngine.Random.Range(reactionMatrix[(int)GS.faction[k].AISkill, (int)ReactionTo.Units, (int)ReactionType.Min], reactionMatrix[(int)GS.faction[k].AISkill, (int)ReactionTo.Units, (int)ReactionType.Max]);
                                                                 }
                                                             }
                                                             else if (Exploration < 1 && ReactionTimer[k, (int)ReactionTo.Units] < 0)
                                                             {
                                                                 if (Planet[Planet[i].GetComponent<PlanetScript>().connections[j]].GetComponent<PlanetScript>().SpawnShip(Planet[i], Planet[Planet[i].GetComponent<PlanetScript>().connections[j]]))
-                                                                    ReactionTimer[k, (int)ReactionTo.Units] = UnityEngine.Random.Range(reactionMatrix[(int)GS.faction[k].AISkill, 3, 0], reactionMatrix[(int)GS.faction[k].AISkill, 3, 1]);
+                                                                    ReactionTimer[k, (int)ReactionTo.Units] = UnityEngine.Random.Range(reactionMatrix[(int)GS.faction[k].AISkill, (int)ReactionTo.Units, (int)ReactionType.Min], reactionMatrix[(int)GS.faction[k].AISkill, (int)ReactionTo.Units, (int)ReactionType.Max]);
                                                             }
                                                         }
                                                     }
@@ -692,7 +692,7 @@ public class AI_Controller : MonoBehaviour
                                                                             }
                                                                         }
                                                                         if (Planet[Planet[i].GetComponent<PlanetScript>().connections[j]].GetComponent<PlanetScript>().SpawnShip(Planet[i], target, GetPercent(Planet[i], Planet[Planet[i].GetComponent<PlanetScript>().connections[j]].GetComponent<PlanetScript>().units + Planet[Planet[i].GetComponent<PlanetScript>().connections[j]].GetComponent<PlanetScript>().shields, Planet[i].GetComponent<PlanetScript>().units)))
-                                                                            ReactionTimer[k, (int)ReactionTo.Units] = UnityEngine.Random.Range(reactionMatrix[(int)GS.faction[k].AISkill, 3, 0], reactionMatrix[(int)GS.faction[k].AISkill, 3, 1]);
+                                                                            ReactionTimer[k, (int)ReactionTo.Units] = UnityEngine.Random.Range(reactionMatrix[(int)GS.faction[k].AISkill, (int)ReactionTo.Units, (int)ReactionType.Min], reactionMatrix[(int)GS.faction[k].AISkill, (int)ReactionTo.Units, (int)ReactionType.Max]);
                                                                     }
                                                                 }
                                                             }
@@ -711,7 +711,7 @@ public class AI_Controller : MonoBehaviour
                                                         if (enemyForce != 0 && Planet[i].GetComponent<PlanetScript>().units > enemyForce && !Planet[Planet[i].GetComponent<PlanetScript>().connections[j]].GetComponent<PlanetScript>().retreating && Planet[Planet[i].GetComponent<PlanetScript>().connections[j]].GetComponent<PlanetScript>().ownedBy != k && ReactionTimer[k, (int)ReactionTo.Units] < 0)
                                                         {
                                                             if (Planet[Planet[i].GetComponent<PlanetScript>().connections[j]].GetComponent<PlanetScript>().SpawnShip(Planet[i], Planet[Planet[i].GetComponent<PlanetScript>().connections[j]], GetPercent(Planet[i], enemyForce, Planet[i].GetComponent<PlanetScript>().units)))
-                                                                ReactionTimer[k, (int)ReactionTo.Units] = UnityEngine.Random.Range(reactionMatrix[(int)GS.faction[k].AISkill, 3, 0], reactionMatrix[(int)GS.faction[k].AISkill, 3, 1]);
+                                                                ReactionTimer[k, (int)ReactionTo.Units] = UnityEngine.Random.Range(reactionMatrix[(int)GS.faction[k].AISkill, (int)ReactionTo.Units, (int)ReactionType.Min], reactionMatrix[(int)GS.faction[k].AISkill, (int)ReactionTo.Units, (int)ReactionType.Max]);
                                                         }
                                                     }
                                                 }
@@ -758,10 +758,10 @@ public class AI_Controller : MonoBehaviour
                                     {
                                         if (ReactionTimer[k, (int)ReactionTo.Trust] < 0)
                                         {
-                                            ReactionTimer[k, (int)ReactionTo.Trust] = UnityEngine.Random.Range(reactionMatrix[(int)GS.faction[k].AISkill, 4, 0], reactionMatrix[(int)GS.faction[k].AISkill, 4, 1]);
+                                            ReactionTimer[k, (int)ReactionTo.Trust] = UnityEngine.Random.Range(reactionMatrix[(int)GS.faction[k].AISkill, (int)ReactionTo.Trust, (int)ReactionType.Min], reactionMatrix[(int)GS.faction[k].AISkill, (int)ReactionTo.Trust, (int)ReactionType.Max]);
 
                                             int strongestEnemy = 0;
-                                            for (int f1 = 1; f1 < 9; f1++)
+                                            for (int f1 = 1; f1 < (int)GlobalVar.Faction.Total; f1++)
                                             {
                                                 if (f1 != GS.faction[k].rival)
                                                 {
@@ -787,7 +787,7 @@ public class AI_Controller : MonoBehaviour
                                                     {
                                                         GS.faction[k].trust[f1] += 0.5f;
                                                     }
-                                                    for (int x = 0; x < 9; x++)
+                                                    for (int x = 0; x < (int)GlobalVar.Faction.Total; x++)
                                                     {
                                                         if (f1 != x && GS.faction[f1].militaryPower > GS.faction[strongestEnemy].militaryPower)
                                                         {
@@ -809,7 +809,7 @@ public class AI_Controller : MonoBehaviour
                                             }
 
 
-                                            for (int f1 = 1; f1 < 9; f1++)
+                                            for (int f1 = 1; f1 < (int)GlobalVar.Faction.Total; f1++)
                                             {
                                                 if (f1 != k && GS.faction[f1].rival == k)
                                                 {
@@ -824,7 +824,7 @@ public class AI_Controller : MonoBehaviour
                                             if (GS.faction[k].rival != 0)
                                             {
                                                 GS.faction[k].trust[GS.faction[k].rival] -= 0.5f;
-                                                for (int y = 0; y < 9; y++)
+                                                for (int y = 0; y < (int)GlobalVar.Faction.Total; y++)
                                                 {
                                                     if (k != y)
                                                     {
@@ -842,7 +842,7 @@ public class AI_Controller : MonoBehaviour
                                             }
 
 
-                                            for (int f1 = 1; f1 < 9; f1++)
+                                            for (int f1 = 1; f1 < (int)GlobalVar.Faction.Total; f1++)
                                             {
                                                 if (GS.faction[k].trust[f1] > 500)
                                                 {
@@ -854,7 +854,7 @@ public class AI_Controller : MonoBehaviour
                                                 }
                                             }
 
-                                            for (int f1 = 1; f1 < 9; f1++)
+                                            for (int f1 = 1; f1 < (int)GlobalVar.Faction.Total; f1++)
                                             {
                                                 desireValues[f1].Clear();
                                                 if (f1 != k)
@@ -887,7 +887,7 @@ public class AI_Controller : MonoBehaviour
 
                                                 }
                                             }
-                                            for (int f1 = 1; f1 < 9; f1++)
+                                            for (int f1 = 1; f1 < (int)GlobalVar.Faction.Total; f1++)
                                             {
                                                 GS.faction[k].AI_allyDesire[f1] = 0;
                                                 if (f1 != k)
@@ -901,7 +901,7 @@ public class AI_Controller : MonoBehaviour
                                                     GS.faction[k].AI_allyDesire[f1] = -100;
                                             }
 
-                                            for (int f1 = 1; f1 < 9; f1++)
+                                            for (int f1 = 1; f1 < (int)GlobalVar.Faction.Total; f1++)
                                             {
                                                 if (f1 != k && GS.faction[k].AI_allyDesire[GS.faction[k].desiredAlly] < GS.faction[k].AI_allyDesire[f1])
                                                     GS.faction[k].desiredAlly = f1;
@@ -920,7 +920,7 @@ public class AI_Controller : MonoBehaviour
                                                     potential = 2;
                                                 }
 
-                                                for (int x = 1; x < 9; x++)
+                                                for (int x = 1; x < (int)GlobalVar.Faction.Total; x++)
                                                 {
                                                     if (x != k && x != potential && GS.faction[k].trust[potential] > GS.faction[k].trust[x])
                                                     {
@@ -954,7 +954,7 @@ public class AI_Controller : MonoBehaviour
                                     else if (GlobalVar.aliveFactions == 3)
                                     {
                                         int strongestEnemy = 0;
-                                        for (int f1 = 1; f1 < 9; f1++)
+                                        for (int f1 = 1; f1 < (int)GlobalVar.Faction.Total; f1++)
                                         {
                                             if (GS.faction[f1].militaryPower > GS.faction[strongestEnemy].militaryPower)
                                             {
@@ -964,7 +964,7 @@ public class AI_Controller : MonoBehaviour
                                         if (strongestEnemy != k)
                                             GS.faction[k].trust[strongestEnemy] = -500;
 
-                                        for (int x = 1; x < 9; x++)
+                                        for (int x = 1; x < (int)GlobalVar.Faction.Total; x++)
                                         {
                                             if (GS.faction[x].isAlive && x != k && x != strongestEnemy)
                                             {
@@ -984,11 +984,11 @@ public class AI_Controller : MonoBehaviour
                                     }
                                     else if (GlobalVar.aliveFactions == 2)
                                     {
-                                        for (int x = 1; x < 9; x++)
+                                        for (int x = 1; x < (int)GlobalVar.Faction.Total; x++)
                                         {
                                             if (GS.faction[x].isAlive)
                                             {
-                                                for (int y = 1; y < 9; y++)
+                                                for (int y = 1; y < (int)GlobalVar.Faction.Total; y++)
                                                     GS.faction[x].trust[y] = -500;
                                             }
                                         }
@@ -1001,7 +1001,7 @@ public class AI_Controller : MonoBehaviour
                             }
                             break;
                         case GlobalVar.AIType.S_FuzzyLogic:
-                            for (int j = 1; j < 9; j++)
+                            for (int j = 1; j < (int)GlobalVar.Faction.Total; j++)
                             {
                                 if (j != k && GS.faction[j].militaryPower > GS.faction[k].militaryPower)
                                     HealthType++;
@@ -1043,14 +1043,14 @@ public class AI_Controller : MonoBehaviour
                                             w1 = 0;
                                         }
 
-                                        w2 = ((Planet[i].GetComponent<PlanetScript>().shields / Planet[i].GetComponent<PlanetScript>().max_Shields) * 0.75f) + ((1 - ((float)HealthType / (float)9)) * 0.25f);
+                                        w2 = ((Planet[i].GetComponent<PlanetScript>().shields / Planet[i].GetComponent<PlanetScript>().max_Shields) * 0.75f) + ((1 - ((float)HealthType / (int)GlobalVar.Faction.Total)) * 0.25f);
 
                                         if (Planet[i].GetComponent<PlanetScript>()._size == PlanetScript.Size.Small)
                                         {
                                             w2 = 0;
                                         }
 
-                                        w3 = ((float)HealthType / (float)9) * 0.6f + ((float)GS.faction[k].Research[(int)ResearchInfo.ResearchType.ShipConstruction] / GetComponent<ResearchInfo>().Research_[(int)ResearchInfo.ResearchType.ShipConstruction].MaxLevel) * 0.4f;
+                                        w3 = ((float)HealthType / (int)GlobalVar.Faction.Total) * 0.6f + ((float)GS.faction[k].Research[(int)ResearchInfo.ResearchType.ShipConstruction] / GetComponent<ResearchInfo>().Research_[(int)ResearchInfo.ResearchType.ShipConstruction].MaxLevel) * 0.4f;
 
                                         float fuzz2 = 0;
                                         if (Planet[i].GetComponent<PlanetScript>().needHelp == 1000)
@@ -1064,7 +1064,7 @@ public class AI_Controller : MonoBehaviour
                                         if (HealthType == 1)
                                         {
                                             int HighestEnemy = 0;
-                                            for (int j = 1; j < 9; j++)
+                                            for (int j = 1; j < (int)GlobalVar.Faction.Total; j++)
                                             {
                                                 if (j != k && GS.faction[j].militaryPower > GS.faction[HighestEnemy].militaryPower)
                                                     HighestEnemy = j;
@@ -1350,7 +1350,7 @@ public class AI_Controller : MonoBehaviour
                             }
                             break;
                         case GlobalVar.AIType.A_FuzzyLogic:
-                            for (int j = 1; j < 9; j++)
+                            for (int j = 1; j < (int)GlobalVar.Faction.Total; j++)
                             {
                                 if (j != k && GS.faction[j].militaryPower > GS.faction[k].militaryPower)
                                     HealthType++;
@@ -1360,7 +1360,7 @@ public class AI_Controller : MonoBehaviour
                             {
                                 if (ReactionTimer[k, (int)ReactionTo.Research] < 0)
                                 {
-                                    ReactionTimer[k, (int)ReactionTo.Research] = UnityEngine.Random.Range(reactionMatrix[(int)GS.faction[k].AISkill, 1, 0], reactionMatrix[(int)GS.faction[k].AISkill, 1, 1]);
+                                    ReactionTimer[k, (int)ReactionTo.Research] = UnityEngine.Random.Range(reactionMatrix[(int)GS.faction[k].AISkill, (int)ReactionTo.Research, (int)ReactionType.Min], reactionMatrix[(int)GS.faction[k].AISkill, (int)ReactionTo.Research, (int)ReactionType.Max]);
                                     Decide_Research(GlobalVar.AIType.S_FuzzyLogic, k, GS);
                                 }
                             }
@@ -1373,7 +1373,7 @@ public class AI_Controller : MonoBehaviour
                                     //2. Pick Planet Type
                                     if (ReactionTimer[k, (int)ReactionTo.Upgrading] < 0)
                                     {
-                                        ReactionTimer[k, (int)ReactionTo.Upgrading] = UnityEngine.Random.Range(reactionMatrix[(int)GS.faction[k].AISkill, 2, 0], reactionMatrix[(int)GS.faction[k].AISkill, 2, 1]);
+                                        ReactionTimer[k, (int)ReactionTo.Upgrading] = UnityEngine.Random.Range(reactionMatrix[(int)GS.faction[k].AISkill, (int)ReactionTo.Upgrading, (int)ReactionType.Min], reactionMatrix[(int)GS.faction[k].AISkill, (int)ReactionTo.Upgrading, (int)ReactionType.Max]);
                                         if (Planet[i].GetComponent<PlanetScript>().units > upgradeCost)
                                         {
                                             float w1 = 0, w2 = 0, w3 = 0, w4 = 0;
@@ -1395,14 +1395,14 @@ public class AI_Controller : MonoBehaviour
                                                 w1 = 0;
                                             }
 
-                                            w2 = ((Planet[i].GetComponent<PlanetScript>().shields / Planet[i].GetComponent<PlanetScript>().max_Shields) * 0.75f) + ((1 - ((float)HealthType / (float)9)) * 0.25f);
+                                            w2 = ((Planet[i].GetComponent<PlanetScript>().shields / Planet[i].GetComponent<PlanetScript>().max_Shields) * 0.75f) + ((1 - ((float)HealthType / (int)GlobalVar.Faction.Total)) * 0.25f);
 
                                             if (Planet[i].GetComponent<PlanetScript>()._size == PlanetScript.Size.Small)
                                             {
                                                 w2 = 0;
                                             }
 
-                                            w3 = ((float)HealthType / (float)9) * 0.6f + ((float)GS.faction[k].Research[(int)ResearchInfo.ResearchType.ShipConstruction] / GetComponent<ResearchInfo>().Research_[(int)ResearchInfo.ResearchType.ShipConstruction].MaxLevel) * 0.4f;
+                                            w3 = ((float)HealthType / (int)GlobalVar.Faction.Total) * 0.6f + ((float)GS.faction[k].Research[(int)ResearchInfo.ResearchType.ShipConstruction] / GetComponent<ResearchInfo>().Research_[(int)ResearchInfo.ResearchType.ShipConstruction].MaxLevel) * 0.4f;
 
                                             float fuzz2 = 0;
                                             if (Planet[i].GetComponent<PlanetScript>().needHelp == 1000)
@@ -1416,7 +1416,7 @@ public class AI_Controller : MonoBehaviour
                                             if (HealthType == 1)
                                             {
                                                 int HighestEnemy = 0;
-                                                for (int j = 1; j < 9; j++)
+                                                for (int j = 1; j < (int)GlobalVar.Faction.Total; j++)
                                                 {
                                                     if (j != k && GS.faction[j].militaryPower > GS.faction[HighestEnemy].militaryPower)
                                                         HighestEnemy = j;
@@ -1653,7 +1653,7 @@ public class AI_Controller : MonoBehaviour
                                                         if (!Planet[Planet[i].GetComponent<PlanetScript>().connections[randomConnection]].GetComponent<PlanetScript>().retreating && !Planet[Planet[i].GetComponent<PlanetScript>().connections[randomConnection]].GetComponent<PlanetScript>().isDeadend && ReactionTimer[k, (int)ReactionTo.Units] < 0)
                                                         {
                                                             if (Planet[Planet[i].GetComponent<PlanetScript>().connections[randomConnection]].GetComponent<PlanetScript>().SpawnShip(Planet[i], Planet[Planet[i].GetComponent<PlanetScript>().connections[randomConnection]]))
-                                                                ReactionTimer[k, (int)ReactionTo.Units] = UnityEngine.Random.Range(reactionMatrix[(int)GS.faction[k].AISkill, 3, 0], reactionMatrix[(int)GS.faction[k].AISkill, 3, 1]);
+                                                                ReactionTimer[k, (int)ReactionTo.Units] = UnityEngine.Random.Range(reactionMatrix[(int)GS.faction[k].AISkill, (int)ReactionTo.Units, (int)ReactionType.Min], reactionMatrix[(int)GS.faction[k].AISkill, (int)ReactionTo.Units, (int)ReactionType.Max]);
                                                         }
                                                     }
 
@@ -1684,13 +1684,13 @@ public class AI_Controller : MonoBehaviour
                                                         if (exploration > enemy.GetComponent<PlanetScript>().connections.Count / 10f && ReactionTimer[k, (int)ReactionTo.Units] < 0)
                                                         {
                                                             if (enemy.GetComponent<PlanetScript>().SpawnShip(Planet[i], enemy, GetPercent(Planet[i], enemy.GetComponent<PlanetScript>().units + enemy.GetComponent<PlanetScript>().shields + enemyForce1, Planet[i].GetComponent<PlanetScript>().units) * (1 + FuzzyMath.GetCOG(w1, w2, w3))))
-                                                                ReactionTimer[k, (int)ReactionTo.Units] = UnityEngine.Random.Range(reactionMatrix[(int)GS.faction[k].AISkill, 3, 0], reactionMatrix[(int)GS.faction[k].AISkill, 3, 1]);
+                                                                ReactionTimer[k, (int)ReactionTo.Units] = UnityEngine.Random.Range(reactionMatrix[(int)GS.faction[k].AISkill, (int)ReactionTo.Units, (int)ReactionType.Min], reactionMatrix[(int)GS.faction[k].AISkill, (int)ReactionTo.Units, (int)ReactionType.Max]);
                                                         }
                                                     }
                                                     else if (Planet[i].GetComponent<PlanetScript>().units > enemyForce1 + enemy.GetComponent<PlanetScript>().units + enemy.GetComponent<PlanetScript>().shields && ReactionTimer[k, (int)ReactionTo.Units] < 0)
                                                     {
                                                         if (enemy.GetComponent<PlanetScript>().SpawnShip(Planet[i], enemy, GetPercent(Planet[i], enemy.GetComponent<PlanetScript>().units + enemy.GetComponent<PlanetScript>().shields + enemyForce1, Planet[i].GetComponent<PlanetScript>().units) * (1 + FuzzyMath.GetCOG(w1, w2, w3))))
-                                                            ReactionTimer[k, (int)ReactionTo.Units] = UnityEngine.Random.Range(reactionMatrix[(int)GS.faction[k].AISkill, 3, 0], reactionMatrix[(int)GS.faction[k].AISkill, 3, 1]);
+                                                            ReactionTimer[k, (int)ReactionTo.Units] = UnityEngine.Random.Range(reactionMatrix[(int)GS.faction[k].AISkill, (int)ReactionTo.Units, (int)ReactionType.Min], reactionMatrix[(int)GS.faction[k].AISkill, (int)ReactionTo.Units, (int)ReactionType.Max]);
                                                     }
                                                 }
                                                 else
@@ -1706,12 +1706,12 @@ public class AI_Controller : MonoBehaviour
                                                     if (friendlyForce != 0)
                                                     {
                                                         if (friendlyForce < enemy.GetComponent<PlanetScript>().units + enemy.GetComponent<PlanetScript>().shields && ReactionTimer[k, (int)ReactionTo.Units] < 0 && enemy.GetComponent<PlanetScript>().SpawnShip(Planet[i], enemy, GetPercent(Planet[i], enemy.GetComponent<PlanetScript>().units + enemy.GetComponent<PlanetScript>().shields, Planet[i].GetComponent<PlanetScript>().units) * (1 + FuzzyMath.GetCOG(w1, w2, w3))))
-                                                            ReactionTimer[k, (int)ReactionTo.Units] = UnityEngine.Random.Range(reactionMatrix[(int)GS.faction[k].AISkill, 3, 0], reactionMatrix[(int)GS.faction[k].AISkill, 3, 1]);
+                                                            ReactionTimer[k, (int)ReactionTo.Units] = UnityEngine.Random.Range(reactionMatrix[(int)GS.faction[k].AISkill, (int)ReactionTo.Units, (int)ReactionType.Min], reactionMatrix[(int)GS.faction[k].AISkill, (int)ReactionTo.Units, (int)ReactionType.Max]);
                                                     }
                                                     else if (ReactionTimer[k, (int)ReactionTo.Units] < 0)
                                                     {
                                                         if (enemy.GetComponent<PlanetScript>().SpawnShip(Planet[i], enemy, GetPercent(Planet[i], enemy.GetComponent<PlanetScript>().units + enemy.GetComponent<PlanetScript>().shields, Planet[i].GetComponent<PlanetScript>().units) * (1 + FuzzyMath.GetCOG(w1, w2, w3))))
-                                                            ReactionTimer[k, (int)ReactionTo.Units] = UnityEngine.Random.Range(reactionMatrix[(int)GS.faction[k].AISkill, 3, 0], reactionMatrix[(int)GS.faction[k].AISkill, 3, 1]);
+                                                            ReactionTimer[k, (int)ReactionTo.Units] = UnityEngine.Random.Range(reactionMatrix[(int)GS.faction[k].AISkill, (int)ReactionTo.Units, (int)ReactionType.Min], reactionMatrix[(int)GS.faction[k].AISkill, (int)ReactionTo.Units, (int)ReactionType.Max]);
                                                     }
                                                 }
                                                 break;
@@ -1726,10 +1726,10 @@ public class AI_Controller : MonoBehaviour
                                     {
                                         if (ReactionTimer[k, (int)ReactionTo.Trust] < 0)
                                         {
-                                            ReactionTimer[k, (int)ReactionTo.Trust] = UnityEngine.Random.Range(reactionMatrix[(int)GS.faction[k].AISkill, 4, 0], reactionMatrix[(int)GS.faction[k].AISkill, 4, 1]);
+                                            ReactionTimer[k, (int)ReactionTo.Trust] = UnityEngine.Random.Range(reactionMatrix[(int)GS.faction[k].AISkill, (int)ReactionTo.Trust, (int)ReactionType.Min], reactionMatrix[(int)GS.faction[k].AISkill, (int)ReactionTo.Trust, (int)ReactionType.Max]);
 
                                             int strongestEnemy = 0;
-                                            for (int f1 = 1; f1 < 9; f1++)
+                                            for (int f1 = 1; f1 < (int)GlobalVar.Faction.Total; f1++)
                                             {
                                                 if (f1 != GS.faction[k].rival)
                                                 {
@@ -1755,7 +1755,7 @@ public class AI_Controller : MonoBehaviour
                                                     {
                                                         GS.faction[k].trust[f1] += 0.5f;
                                                     }
-                                                    for (int x = 0; x < 9; x++)
+                                                    for (int x = 0; x < (int)GlobalVar.Faction.Total; x++)
                                                     {
                                                         if (f1 != x && GS.faction[f1].militaryPower > GS.faction[strongestEnemy].militaryPower)
                                                         {
@@ -1777,7 +1777,7 @@ public class AI_Controller : MonoBehaviour
                                             }
 
 
-                                            for (int f1 = 1; f1 < 9; f1++)
+                                            for (int f1 = 1; f1 < (int)GlobalVar.Faction.Total; f1++)
                                             {
                                                 if (f1 != k && GS.faction[f1].rival == k)
                                                 {
@@ -1792,7 +1792,7 @@ public class AI_Controller : MonoBehaviour
                                             if (GS.faction[k].rival != 0)
                                             {
                                                 GS.faction[k].trust[GS.faction[k].rival] -= 0.5f;
-                                                for (int y = 0; y < 9; y++)
+                                                for (int y = 0; y < (int)GlobalVar.Faction.Total; y++)
                                                 {
                                                     if (k != y)
                                                     {
@@ -1810,7 +1810,7 @@ public class AI_Controller : MonoBehaviour
                                             }
 
 
-                                            for (int f1 = 1; f1 < 9; f1++)
+                                            for (int f1 = 1; f1 < (int)GlobalVar.Faction.Total; f1++)
                                             {
                                                 if (GS.faction[k].trust[f1] > 500)
                                                 {
@@ -1822,7 +1822,7 @@ public class AI_Controller : MonoBehaviour
                                                 }
                                             }
 
-                                            for (int f1 = 1; f1 < 9; f1++)
+                                            for (int f1 = 1; f1 < (int)GlobalVar.Faction.Total; f1++)
                                             {
                                                 desireValues[f1].Clear();
                                                 if (f1 != k)
@@ -1855,7 +1855,7 @@ public class AI_Controller : MonoBehaviour
 
                                                 }
                                             }
-                                            for (int f1 = 1; f1 < 9; f1++)
+                                            for (int f1 = 1; f1 < (int)GlobalVar.Faction.Total; f1++)
                                             {
                                                 GS.faction[k].AI_allyDesire[f1] = 0;
                                                 if (f1 != k)
@@ -1869,7 +1869,7 @@ public class AI_Controller : MonoBehaviour
                                                     GS.faction[k].AI_allyDesire[f1] = -100;
                                             }
 
-                                            for (int f1 = 1; f1 < 9; f1++)
+                                            for (int f1 = 1; f1 < (int)GlobalVar.Faction.Total; f1++)
                                             {
                                                 if (f1 != k && GS.faction[k].AI_allyDesire[GS.faction[k].desiredAlly] < GS.faction[k].AI_allyDesire[f1])
                                                     GS.faction[k].desiredAlly = f1;
@@ -1888,7 +1888,7 @@ public class AI_Controller : MonoBehaviour
                                                     potential = 2;
                                                 }
 
-                                                for (int x = 1; x < 9; x++)
+                                                for (int x = 1; x < (int)GlobalVar.Faction.Total; x++)
                                                 {
                                                     if (x != k && x != potential && GS.faction[k].trust[potential] > GS.faction[k].trust[x])
                                                     {
@@ -1921,7 +1921,7 @@ public class AI_Controller : MonoBehaviour
                                     else if (GlobalVar.aliveFactions == 3)
                                     {
                                         int strongestEnemy = 0;
-                                        for (int f1 = 1; f1 < 9; f1++)
+                                        for (int f1 = 1; f1 < (int)GlobalVar.Faction.Total; f1++)
                                         {
                                             if (GS.faction[f1].militaryPower > GS.faction[strongestEnemy].militaryPower)
                                             {
@@ -1931,7 +1931,7 @@ public class AI_Controller : MonoBehaviour
                                         if (strongestEnemy != k)
                                             GS.faction[k].trust[strongestEnemy] = -500;
 
-                                        for (int x = 1; x < 9; x++)
+                                        for (int x = 1; x < (int)GlobalVar.Faction.Total; x++)
                                         {
                                             if (GS.faction[x].isAlive && x != k && x != strongestEnemy)
                                             {
@@ -1951,11 +1951,11 @@ public class AI_Controller : MonoBehaviour
                                     }
                                     else if (GlobalVar.aliveFactions == 2)
                                     {
-                                        for (int x = 1; x < 9; x++)
+                                        for (int x = 1; x < (int)GlobalVar.Faction.Total; x++)
                                         {
                                             if (GS.faction[x].isAlive)
                                             {
-                                                for (int y = 1; y < 9; y++)
+                                                for (int y = 1; y < (int)GlobalVar.Faction.Total; y++)
                                                     GS.faction[x].trust[y] = -500;
                                             }
                                         }
@@ -1968,7 +1968,7 @@ public class AI_Controller : MonoBehaviour
                             }
                             break;
                         case GlobalVar.AIType.SA_FuzzyLogic:
-                            for (int j = 1; j < 9; j++)
+                            for (int j = 1; j < (int)GlobalVar.Faction.Total; j++)
                             {
                                 if (j != k && GS.faction[j].militaryPower > GS.faction[k].militaryPower)
                                     HealthType++;
@@ -1978,7 +1978,7 @@ public class AI_Controller : MonoBehaviour
                             {
                                 if (ReactionTimer[k, (int)ReactionTo.Research] < 0)
                                 {
-                                    ReactionTimer[k, (int)ReactionTo.Research] = UnityEngine.Random.Range(reactionMatrix[(int)GS.faction[k].AISkill, 1, 0], reactionMatrix[(int)GS.faction[k].AISkill, 1, 1]);
+                                    ReactionTimer[k, (int)ReactionTo.Research] = UnityEngine.Random.Range(reactionMatrix[(int)GS.faction[k].AISkill, (int)ReactionTo.Research, (int)ReactionType.Min], reactionMatrix[(int)GS.faction[k].AISkill, (int)ReactionTo.Research, (int)ReactionType.Max]);
                                     Decide_Research(GlobalVar.AIType.S_FuzzyLogic, k, GS);
                                 }
                             }
@@ -1991,7 +1991,7 @@ public class AI_Controller : MonoBehaviour
                                     //2. Pick Planet Type
                                     if (ReactionTimer[k, (int)ReactionTo.Upgrading] < 0)
                                     {
-                                        ReactionTimer[k, (int)ReactionTo.Upgrading] = UnityEngine.Random.Range(reactionMatrix[(int)GS.faction[k].AISkill, 2, 0], reactionMatrix[(int)GS.faction[k].AISkill, 2, 1]);
+                                        ReactionTimer[k, (int)ReactionTo.Upgrading] = UnityEngine.Random.Range(reactionMatrix[(int)GS.faction[k].AISkill, (int)ReactionTo.Upgrading, (int)ReactionType.Min], reactionMatrix[(int)GS.faction[k].AISkill, (int)ReactionTo.Upgrading, (int)ReactionType.Max]);
                                         if (Planet[i].GetComponent<PlanetScript>().units > upgradeCost)
                                         {
                                             float w1 = 0, w2 = 0, w3 = 0, w4 = 0;
@@ -2015,7 +2015,7 @@ public class AI_Controller : MonoBehaviour
                                             if (w1 > 1)
                                                 w1 = 1;
 
-                                            w2 = ((Planet[i].GetComponent<PlanetScript>().shields / Planet[i].GetComponent<PlanetScript>().max_Shields) * 0.75f) + ((1 - ((float)HealthType / (float)9)) * 0.25f);
+                                            w2 = ((Planet[i].GetComponent<PlanetScript>().shields / Planet[i].GetComponent<PlanetScript>().max_Shields) * 0.75f) + ((1 - ((float)HealthType / (int)GlobalVar.Faction.Total)) * 0.25f);
 
                                             if (Planet[i].GetComponent<PlanetScript>()._size == PlanetScript.Size.Small)
                                             {
@@ -2024,7 +2024,7 @@ public class AI_Controller : MonoBehaviour
                                             if (w2 > 1)
                                                 w2 = 1;
 
-                                            w3 = ((float)HealthType / (float)9) * 0.6f + ((float)GS.faction[k].Research[(int)ResearchInfo.ResearchType.ShipConstruction] / GetComponent<ResearchInfo>().Research_[(int)ResearchInfo.ResearchType.ShipConstruction].MaxLevel) * 0.4f;
+                                            w3 = ((float)HealthType / (int)GlobalVar.Faction.Total) * 0.6f + ((float)GS.faction[k].Research[(int)ResearchInfo.ResearchType.ShipConstruction] / GetComponent<ResearchInfo>().Research_[(int)ResearchInfo.ResearchType.ShipConstruction].MaxLevel) * 0.4f;
                                             if (w3 > 1)
                                                 w3 = 1;
 
@@ -2040,7 +2040,7 @@ public class AI_Controller : MonoBehaviour
                                             if (HealthType == 1)
                                             {
                                                 int HighestEnemy = 0;
-                                                for (int j = 1; j < 9; j++)
+                                                for (int j = 1; j < (int)GlobalVar.Faction.Total; j++)
                                                 {
                                                     if (j != k && GS.faction[j].militaryPower > GS.faction[HighestEnemy].militaryPower)
                                                         HighestEnemy = j;
@@ -2241,7 +2241,7 @@ public class AI_Controller : MonoBehaviour
                                                                     if (!Planet[i].GetComponent<PlanetScript>().retreating && ReactionTimer[k, (int)ReactionTo.Units] < 0)
                                                                     {
                                                                         if (Planet[i].GetComponent<PlanetScript>().SpawnShip(Planet[Planet[i].GetComponent<PlanetScript>().connections[j]], Planet[i]))
-                                                                            ReactionTimer[k, (int)ReactionTo.Units] = UnityEngine.Random.Range(reactionMatrix[(int)GS.faction[k].AISkill, 3, 0], reactionMatrix[(int)GS.faction[k].AISkill, 3, 1]);
+                                                                            ReactionTimer[k, (int)ReactionTo.Units] = UnityEngine.Random.Range(reactionMatrix[(int)GS.faction[k].AISkill, (int)ReactionTo.Units, (int)ReactionType.Min], reactionMatrix[(int)GS.faction[k].AISkill, (int)ReactionTo.Units, (int)ReactionType.Max]);
                                                                     }
                                                                 }
                                                                 else
@@ -2249,7 +2249,7 @@ public class AI_Controller : MonoBehaviour
                                                                     if (ReactionTimer[k, (int)ReactionTo.Units] < 0)
                                                                     {
                                                                         if (Planet[Planet[i].GetComponent<PlanetScript>().connections[j]].GetComponent<PlanetScript>().SpawnShip(Planet[i], Planet[Planet[i].GetComponent<PlanetScript>().connections[j]]))
-                                                                            ReactionTimer[k, (int)ReactionTo.Units] = UnityEngine.Random.Range(reactionMatrix[(int)GS.faction[k].AISkill, 3, 0], reactionMatrix[(int)GS.faction[k].AISkill, 3, 1]);
+                                                                            ReactionTimer[k, (int)ReactionTo.Units] = UnityEngine.Random.Range(reactionMatrix[(int)GS.faction[k].AISkill, (int)ReactionTo.Units, (int)ReactionType.Min], reactionMatrix[(int)GS.faction[k].AISkill, (int)ReactionTo.Units, (int)ReactionType.Max]);
                                                                     }
                                                                     Planet[i].GetComponent<PlanetScript>().retreating = true;
                                                                 }
@@ -2287,7 +2287,7 @@ public class AI_Controller : MonoBehaviour
                                                     if (!Planet[Planet[i].GetComponent<PlanetScript>().connections[randomConnection]].GetComponent<PlanetScript>().retreating && !Planet[Planet[i].GetComponent<PlanetScript>().connections[randomConnection]].GetComponent<PlanetScript>().isDeadend && ReactionTimer[k, (int)ReactionTo.Units] < 0)
                                                     {
                                                         if (Planet[Planet[i].GetComponent<PlanetScript>().connections[randomConnection]].GetComponent<PlanetScript>().SpawnShip(Planet[i], Planet[Planet[i].GetComponent<PlanetScript>().connections[randomConnection]]))
-                                                            ReactionTimer[k, (int)ReactionTo.Units] = UnityEngine.Random.Range(reactionMatrix[(int)GS.faction[k].AISkill, 3, 0], reactionMatrix[(int)GS.faction[k].AISkill, 3, 1]);
+                                                            ReactionTimer[k, (int)ReactionTo.Units] = UnityEngine.Random.Range(reactionMatrix[(int)GS.faction[k].AISkill, (int)ReactionTo.Units, (int)ReactionType.Min], reactionMatrix[(int)GS.faction[k].AISkill, (int)ReactionTo.Units, (int)ReactionType.Max]);
                                                     }
                                                 }
 
@@ -2318,7 +2318,7 @@ public class AI_Controller : MonoBehaviour
                                                         if (ReactionTimer[k, (int)ReactionTo.Units] < 0)
                                                         {
                                                             if (enemy.GetComponent<PlanetScript>().SpawnShip(Planet[i], enemy, GetPercent(Planet[i], enemy.GetComponent<PlanetScript>().units + enemy.GetComponent<PlanetScript>().shields, Planet[i].GetComponent<PlanetScript>().units) * (1 + FuzzyMath.GetCOG(w1, w2, w3))))
-                                                                ReactionTimer[k, (int)ReactionTo.Units] = UnityEngine.Random.Range(reactionMatrix[(int)GS.faction[k].AISkill, 3, 0], reactionMatrix[(int)GS.faction[k].AISkill, 3, 1]);
+                                                                ReactionTimer[k, (int)ReactionTo.Units] = UnityEngine.Random.Range(reactionMatrix[(int)GS.faction[k].AISkill, (int)ReactionTo.Units, (int)ReactionType.Min], reactionMatrix[(int)GS.faction[k].AISkill, (int)ReactionTo.Units, (int)ReactionType.Max]);
                                                         }
                                                 }
                                             }
@@ -2335,12 +2335,12 @@ public class AI_Controller : MonoBehaviour
                                                 if (enemyForcesNearby != 0)
                                                 {
                                                     if (enemyForcesNearby < enemy.GetComponent<PlanetScript>().units + enemy.GetComponent<PlanetScript>().shields && ReactionTimer[k, (int)ReactionTo.Units] < 0 && enemy.GetComponent<PlanetScript>().SpawnShip(Planet[i], enemy, GetPercent(Planet[i], enemy.GetComponent<PlanetScript>().units + enemy.GetComponent<PlanetScript>().shields, Planet[i].GetComponent<PlanetScript>().units) * (1 + FuzzyMath.GetCOG(w1, w2, w3))))
-                                                        ReactionTimer[k, (int)ReactionTo.Units] = UnityEngine.Random.Range(reactionMatrix[(int)GS.faction[k].AISkill, 3, 0], reactionMatrix[(int)GS.faction[k].AISkill, 3, 1]);
+                                                        ReactionTimer[k, (int)ReactionTo.Units] = UnityEngine.Random.Range(reactionMatrix[(int)GS.faction[k].AISkill, (int)ReactionTo.Units, (int)ReactionType.Min], reactionMatrix[(int)GS.faction[k].AISkill, (int)ReactionTo.Units, (int)ReactionType.Max]);
                                                 }
                                                 else if (ReactionTimer[k, (int)ReactionTo.Units] < 0)
                                                 {
                                                     if (enemy.GetComponent<PlanetScript>().SpawnShip(Planet[i], enemy, GetPercent(Planet[i], enemy.GetComponent<PlanetScript>().units + enemy.GetComponent<PlanetScript>().shields, Planet[i].GetComponent<PlanetScript>().units) * (1 + FuzzyMath.GetCOG(w1, w2, w3))))
-                                                        ReactionTimer[k, (int)ReactionTo.Units] = UnityEngine.Random.Range(reactionMatrix[(int)GS.faction[k].AISkill, 3, 0], reactionMatrix[(int)GS.faction[k].AISkill, 3, 1]);
+                                                        ReactionTimer[k, (int)ReactionTo.Units] = UnityEngine.Random.Range(reactionMatrix[(int)GS.faction[k].AISkill, (int)ReactionTo.Units, (int)ReactionType.Min], reactionMatrix[(int)GS.faction[k].AISkill, (int)ReactionTo.Units, (int)ReactionType.Max]);
                                                 }
                                             }
                                         }
@@ -2351,10 +2351,10 @@ public class AI_Controller : MonoBehaviour
                                     {
                                         if (ReactionTimer[k, (int)ReactionTo.Trust] < 0)
                                         {
-                                            ReactionTimer[k, (int)ReactionTo.Trust] = UnityEngine.Random.Range(reactionMatrix[(int)GS.faction[k].AISkill, 4, 0], reactionMatrix[(int)GS.faction[k].AISkill, 4, 1]);
+                                            ReactionTimer[k, (int)ReactionTo.Trust] = UnityEngine.Random.Range(reactionMatrix[(int)GS.faction[k].AISkill, (int)ReactionTo.Trust, (int)ReactionType.Min], reactionMatrix[(int)GS.faction[k].AISkill, (int)ReactionTo.Trust, (int)ReactionType.Max]);
 
                                             int strongestEnemy = 0;
-                                            for (int f1 = 1; f1 < 9; f1++)
+                                            for (int f1 = 1; f1 < (int)GlobalVar.Faction.Total; f1++)
                                             {
                                                 if (f1 != GS.faction[k].rival)
                                                 {
@@ -2380,7 +2380,7 @@ public class AI_Controller : MonoBehaviour
                                                     {
                                                         GS.faction[k].trust[f1] += 0.5f;
                                                     }
-                                                    for (int x = 0; x < 9; x++)
+                                                    for (int x = 0; x < (int)GlobalVar.Faction.Total; x++)
                                                     {
                                                         if (f1 != x && GS.faction[f1].militaryPower > GS.faction[strongestEnemy].militaryPower)
                                                         {
@@ -2402,7 +2402,7 @@ public class AI_Controller : MonoBehaviour
                                             }
 
 
-                                            for (int f1 = 1; f1 < 9; f1++)
+                                            for (int f1 = 1; f1 < (int)GlobalVar.Faction.Total; f1++)
                                             {
                                                 if (f1 != k && GS.faction[f1].rival == k)
                                                 {
@@ -2417,7 +2417,7 @@ public class AI_Controller : MonoBehaviour
                                             if (GS.faction[k].rival != 0)
                                             {
                                                 GS.faction[k].trust[GS.faction[k].rival] -= 0.5f;
-                                                for (int y = 0; y < 9; y++)
+                                                for (int y = 0; y < (int)GlobalVar.Faction.Total; y++)
                                                 {
                                                     if (k != y)
                                                     {
@@ -2435,7 +2435,7 @@ public class AI_Controller : MonoBehaviour
                                             }
 
 
-                                            for (int f1 = 1; f1 < 9; f1++)
+                                            for (int f1 = 1; f1 < (int)GlobalVar.Faction.Total; f1++)
                                             {
                                                 if (GS.faction[k].trust[f1] > 500)
                                                 {
@@ -2447,7 +2447,7 @@ public class AI_Controller : MonoBehaviour
                                                 }
                                             }
 
-                                            for (int f1 = 1; f1 < 9; f1++)
+                                            for (int f1 = 1; f1 < (int)GlobalVar.Faction.Total; f1++)
                                             {
                                                 desireValues[f1].Clear();
                                                 if (f1 != k)
@@ -2480,7 +2480,7 @@ public class AI_Controller : MonoBehaviour
 
                                                 }
                                             }
-                                            for (int f1 = 1; f1 < 9; f1++)
+                                            for (int f1 = 1; f1 < (int)GlobalVar.Faction.Total; f1++)
                                             {
                                                 GS.faction[k].AI_allyDesire[f1] = 0;
                                                 if (f1 != k)
@@ -2494,7 +2494,7 @@ public class AI_Controller : MonoBehaviour
                                                     GS.faction[k].AI_allyDesire[f1] = -100;
                                             }
 
-                                            for (int f1 = 1; f1 < 9; f1++)
+                                            for (int f1 = 1; f1 < (int)GlobalVar.Faction.Total; f1++)
                                             {
                                                 if (f1 != k && GS.faction[k].AI_allyDesire[GS.faction[k].desiredAlly] < GS.faction[k].AI_allyDesire[f1])
                                                     GS.faction[k].desiredAlly = f1;
@@ -2513,7 +2513,7 @@ public class AI_Controller : MonoBehaviour
                                                     potential = 2;
                                                 }
 
-                                                for (int x = 1; x < 9; x++)
+                                                for (int x = 1; x < (int)GlobalVar.Faction.Total; x++)
                                                 {
                                                     if (x != k && x != potential && GS.faction[k].trust[potential] > GS.faction[k].trust[x])
                                                     {
@@ -2546,7 +2546,7 @@ public class AI_Controller : MonoBehaviour
                                     else if (GlobalVar.aliveFactions == 3)
                                     {
                                         int strongestEnemy = 0;
-                                        for (int f1 = 1; f1 < 9; f1++)
+                                        for (int f1 = 1; f1 < (int)GlobalVar.Faction.Total; f1++)
                                         {
                                             if (GS.faction[f1].militaryPower > GS.faction[strongestEnemy].militaryPower)
                                             {
@@ -2556,7 +2556,7 @@ public class AI_Controller : MonoBehaviour
                                         if (strongestEnemy != k)
                                             GS.faction[k].trust[strongestEnemy] = -500;
 
-                                        for (int x = 1; x < 9; x++)
+                                        for (int x = 1; x < (int)GlobalVar.Faction.Total; x++)
                                         {
                                             if (GS.faction[x].isAlive && x != k && x != strongestEnemy)
                                             {
@@ -2576,11 +2576,11 @@ public class AI_Controller : MonoBehaviour
                                     }
                                     else if (GlobalVar.aliveFactions == 2)
                                     {
-                                        for (int x = 1; x < 9; x++)
+                                        for (int x = 1; x < (int)GlobalVar.Faction.Total; x++)
                                         {
                                             if (GS.faction[x].isAlive)
                                             {
-                                                for (int y = 1; y < 9; y++)
+                                                for (int y = 1; y < (int)GlobalVar.Faction.Total; y++)
                                                     GS.faction[x].trust[y] = -500;
                                             }
                                         }
@@ -2651,9 +2651,9 @@ public class AI_Controller : MonoBehaviour
                     return;
                 }
 
-                for (int i = 0; i < 4; i++)
+                for (int i = 0; i < (int)ResearchInfo.ResearchType.Total; i++)
                 {
-                    for (int x = 0; x < 4; x++)
+                    for (int x = 0; x < (int)ResearchInfo.ResearchType.Total; x++)
                     {
                         if (GS_.faction[faction_].Research[i] > GS_.faction[faction_].Research[x] && GS_.faction[faction_].Research[x] < GetComponent<ResearchInfo>().Research_[x].MaxLevel)
                         {
@@ -2668,7 +2668,7 @@ public class AI_Controller : MonoBehaviour
                 while (GS_.faction[faction_].currentResearch == ResearchInfo.ResearchType.Total && ii < 10)
                 {
                     ii++;
-                    int pick = UnityEngine.Random.Range(0, 4);
+                    int pick = UnityEngine.Random.Range(0, (int)ResearchInfo.ResearchType.Total);
                     GlobalActions.Set_Research((GlobalVar.Faction)faction_, (ResearchInfo.ResearchType)pick);
                 }
 
@@ -2696,9 +2696,9 @@ public class AI_Controller : MonoBehaviour
                     return;
                 }
 
-                for (int i = 0; i < 4; i++)
+                for (int i = 0; i < (int)ResearchInfo.ResearchType.Total; i++)
                 {
-                    for (int x = 0; x < 4; x++)
+                    for (int x = 0; x < (int)ResearchInfo.ResearchType.Total; x++)
                     {
                         if (GS_.faction[faction_].Research[i] > GS_.faction[faction_].Research[x] && GS_.faction[faction_].Research[x] < GetComponent<ResearchInfo>().Research_[x].MaxLevel)
                         {
@@ -2713,7 +2713,7 @@ public class AI_Controller : MonoBehaviour
                 while (GS_.faction[faction_].currentResearch == ResearchInfo.ResearchType.Total && i2 < 10)
                 {
                     i2++;
-                    int pick = UnityEngine.Random.Range(0, 4);
+                    int pick = UnityEngine.Random.Range(0, (int)ResearchInfo.ResearchType.Total);
                     GlobalActions.Set_Research((GlobalVar.Faction)faction_, (ResearchInfo.ResearchType)pick);
                 }
 
@@ -2760,7 +2760,7 @@ public class AI_Controller : MonoBehaviour
                 else if (GS_.faction[faction_].Research[(int)ResearchInfo.ResearchType.ShipConstruction] != GetComponent<ResearchInfo>().Research_[(int)ResearchInfo.ResearchType.ShipConstruction].MaxLevel)
                 {
                     int currentAmount = 1;
-                    for (int i = 0; i < 9; i++)
+                    for (int i = 0; i < (int)GlobalVar.Faction.Total; i++)
                     {
                         if (i != faction_ && GS_.faction[i].isAlive && GS_.faction[i].militaryPower > GS_.faction[faction_].militaryPower)
                         {
@@ -2882,7 +2882,7 @@ public class AI_Controller : MonoBehaviour
                 else if (GS_.faction[faction_].Research[(int)ResearchInfo.ResearchType.ShipConstruction] != GetComponent<ResearchInfo>().Research_[(int)ResearchInfo.ResearchType.ShipConstruction].MaxLevel)
                 {
                     int currentAmount = 1;
-                    for (int i = 0; i < 9; i++)
+                    for (int i = 0; i < (int)GlobalVar.Faction.Total; i++)
                     {
                         if (i != faction_ && GS_.faction[i].isAlive && GS_.faction[i].militaryPower > GS_.faction[faction_].militaryPower)
                         {
@@ -3014,7 +3014,7 @@ public class AI_Controller : MonoBehaviour
                 else if (GS_.faction[faction_].Research[(int)ResearchInfo.ResearchType.ShipConstruction] != GetComponent<ResearchInfo>().Research_[(int)ResearchInfo.ResearchType.ShipConstruction].MaxLevel)
                 {
                     int currentAmount = 1;
-                    for (int i = 0; i < 9; i++)
+                    for (int i = 0; i < (int)GlobalVar.Faction.Total; i++)
                     {
                         if (i != faction_ && GS_.faction[i].isAlive && GS_.faction[i].militaryPower > GS_.faction[faction_].militaryPower)
                         {

@@ -4,14 +4,14 @@ using UnityEngine.UI;
 public class BalanceOfPower : MonoBehaviour
 {
     private GameObject[] planet;
-    public RawImage[] FactionBar = new RawImage[9];
+    public RawImage[] FactionBar = new RawImage[(int)GlobalVar.Faction.Total];
     private float total_size = 1400f;
-    private float[] FactionPlanets = new float[9];
+    private float[] FactionPlanets = new float[(int)GlobalVar.Faction.Total];
 
 
     void Start()
     {
-        for (int i = 0; i < 9; i++)
+        for (int i = 0; i < (int)GlobalVar.Faction.Total; i++)
         {
             FactionBar[i].GetComponent<RawImage>().color = GlobalVar.Colour[i] + new Color(0,0,0,0.75f);
 
@@ -36,7 +36,7 @@ public class BalanceOfPower : MonoBehaviour
     {
         planet = GameObject.FindGameObjectsWithTag("Planet");
 
-        for(int i=0;i<9;i++)
+        for(int i=0;i<(int)GlobalVar.Faction.Total;i++)
         {
             FactionPlanets[i] = 0;
 

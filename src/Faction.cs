@@ -10,7 +10,7 @@ public class Faction
     public bool isPlayer;
 
     //RESEARCH
-    public int[] Research = new int[4];
+    public int[] Research = new int[(int)ResearchInfo.ResearchType.Total];
     /// <summary>
     /// Total means no research is selected.
     /// </summary>
@@ -18,14 +18,14 @@ public class Faction
     public float researchPoints;
     public const float o_researchRate = 0.2f;
     public float researchRate = o_researchRate;
-    public float[] researchCost = new float[4];
+    public float[] researchCost = new float[(int)ResearchInfo.ResearchType.Total];
 
     //STATS
     public int ownedWorlds, militaryPower;
     public AI_Controller.SkillLevel AISkill;
 
     //TRUST
-    public float[] trust = new float[9];
+    public float[] trust = new float[(int)GlobalVar.Faction.Total];
     public int desiredAlly;//the faction that they would like to allt with
     public int rival;
     /// <summary>
@@ -36,10 +36,10 @@ public class Faction
     public float allyTimer = 10;
 
     //suprise attack react system
-    public float[] timeSinceAttacked = new float[9];
+    public float[] timeSinceAttacked = new float[(int)GlobalVar.Faction.Total];
 
     //Calculating desiredAlly
-    public float[] AI_allyDesire = new float[9];
+    public float[] AI_allyDesire = new float[(int)GlobalVar.Faction.Total];
 
     //Rival and ally cooldown
     public float o_rivalCooldown = 120;//2 mins
@@ -118,11 +118,11 @@ public class Faction
         }
 
         //initailise all stats
-        for (int j = 0; j < 4; j++)
+        for (int j = 0; j < (int)ResearchInfo.ResearchType.Total; j++)
         {
             Research[j] = 0;
         }
-        for (int j = 0; j < 9; j++)
+        for (int j = 0; j < (int)GlobalVar.Faction.Total; j++)
         {
             timeSinceAttacked[j] = 0;
             AI_allyDesire[j] = 0;

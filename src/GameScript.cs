@@ -87,7 +87,7 @@ public class GameScript : MonoBehaviour
         for (int i = 1; i < (int)GlobalVar.Faction.Total; i++)
         {
             //Update Research Cost
-            for (int x = 0; x < 4; x++)
+            for (int x = 0; x < (int)ResearchInfo.ResearchType.Total; x++)
             {
                 // Cost grows linearly with level; a base of 40 at level 2 costs (2+1) * 40 * 1.25
                 // = 150.

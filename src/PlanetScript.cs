@@ -40,7 +40,7 @@ public class PlanetScript : MonoBehaviour {
     private int orbit_Global, orbit_Local;
     public bool retreating;
     public int needHelp = 0;
-    public float[] trust_Manip = new float[9];
+    public float[] trust_Manip = new float[(int)GlobalVar.Faction.Total];
     /*-----------------------------------------------------*/
     public List<int> connections	= new List<int>();			//List of planets connected
 	public List<GameObject> ship = new List<GameObject>();		//List of ships sent to this planet
@@ -150,8 +150,8 @@ public class PlanetScript : MonoBehaviour {
                     route = 0;
             }
 			// Auto-deploy fires only when the timer has run out and the owner has at least one
-			// level in research slot 3; SpawnShip resets autoTimer to 10 on success.
-			if (autoTimer <= 0 && ScriptHolder.GetComponent<GameScript>().faction[ownedBy].Research[3] > 0) {
+			// level of Warp Drive; SpawnShip resets autoTimer to 10 on success.
+			if (autoTimer <= 0 && ScriptHolder.GetComponent<GameScript>().faction[ownedBy].Research[(int)ResearchInfo.ResearchType.WarpDrive] > 0) {
 				SpawnShip(gameObject, routePlanet, 100);
 			}
 
@@ -300,8 +300,8 @@ public class PlanetScript : MonoBehaviour {
 			}
 		}  else {																		//A Planet is selected
             // A ship is sent only when the clicked planet links to the selected one, no route
-            // target is pending and research slot 3 is at least level 1.
-            if(connections.Contains(GlobalVar.selectedPlanet) && GlobalVar.selectedPlanet2 == 0 && ScriptHolder.GetComponent<GameScript>().faction[(int)GlobalVar.playerFaction].Research[3] >= 1) {
+            // target is pending and Warp Drive is at least level 1.
+            if(connections.Contains(GlobalVar.selectedPlanet) && GlobalVar.selectedPlanet2 == 0 && ScriptHolder.GetComponent<GameScript>().faction[(int)GlobalVar.playerFaction].Research[(int)ResearchInfo.ResearchType.WarpDrive] >= 1) {
 				SpawnShip(GameObject.Find(GlobalVar.selectedPlanet + "_Planet"), gameObject, GlobalVar.SendPercent);
 			}
 			// Clicking the selected planet again cancels its route and hides the pointer.
@@ -339,7 +339,7 @@ public class PlanetScript : MonoBehaviour {
 				if(hit.collider.gameObject.GetComponent<PlanetScript>().connections.Contains(id)) {			//Is it Route
 					// Routes may be drawn only from the player's planet, not to an ally's planet,
 					// and only with AutoDeploy researched.
-					if(ownedBy == (int)GlobalVar.playerFaction && hit.collider.gameObject.GetComponent<PlanetScript>().ownedBy != GameObject.Find("Scripts").GetComponent<GameScript>().faction[(int)GlobalVar.playerFaction].ally && ScriptHolder.GetComponent<GameScript>().faction[(int)GlobalVar.playerFaction].Research[0] >= 1) {
+					if(ownedBy == (int)GlobalVar.playerFaction && hit.collider.gameObject.GetComponent<PlanetScript>().ownedBy != GameObject.Find("Scripts").GetComponent<GameScript>().faction[(int)GlobalVar.playerFaction].ally && ScriptHolder.GetComponent<GameScript>().faction[(int)GlobalVar.playerFaction].Research[(int)ResearchInfo.ResearchType.AutoDeploy] >= 1) {
 						int temp2 = int.Parse(temp[0]);
 
 						if(GlobalVar.selectedPlanet != temp2)

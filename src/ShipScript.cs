@@ -35,9 +35,9 @@ public class ShipScript : MonoBehaviour {
     }
 	void Update ()
 	{
-		// Speed is 25 * Research[3] * 0.6 * GameSpeed per second. For example, Research[3] = 2 at
+		// Speed is 25 * Warp Drive level * 0.6 * GameSpeed per second. For example, level 2 at
 		// GameSpeed 1 gives 30 per second. GameSpeed 0 freezes ships.
-		transform.position = Vector3.MoveTowards(transform.position, target.transform.position, 25.0f * (ScriptHolder.GetComponent<GameScript>().faction[ownedBy].Research[3] * 0.6f) * Time.deltaTime * GlobalVar.GameSpeed);
+		transform.position = Vector3.MoveTowards(transform.position, target.transform.position, 25.0f * (ScriptHolder.GetComponent<GameScript>().faction[ownedBy].Research[(int)ResearchInfo.ResearchType.WarpDrive] * 0.6f) * Time.deltaTime * GlobalVar.GameSpeed);
     }
 
 	void OnCollisionEnter (Collision col)

@@ -23,7 +23,7 @@ public class Stats : MonoBehaviour {
 	void Update ()
     {
         Ship = GameObject.FindGameObjectsWithTag("Ship");
-        for (int A = 1; A < 9; A++)
+        for (int A = 1; A < (int)GlobalVar.Faction.Total; A++)
         {
             GameScript_.faction[A].militaryPower = 0;
             GameScript_.faction[A].ownedWorlds = 0;
