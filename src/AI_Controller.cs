@@ -154,30 +154,30 @@ public class AI_Controller : MonoBehaviour
         }
         else
         {
-            int Temp = UnityEngine.Random.Range(4, 16);
+            int reactionTime = UnityEngine.Random.Range(4, 16);
 
-            reactionMatrix[(int)SkillLevel.FIXED, (int)ReactionTo.Standard, (int)ReactionType.Min] = Temp;
-            reactionMatrix[(int)SkillLevel.FIXED, (int)ReactionTo.Standard, (int)ReactionType.Max] = Temp;
+            reactionMatrix[(int)SkillLevel.FIXED, (int)ReactionTo.Standard, (int)ReactionType.Min] = reactionTime;
+            reactionMatrix[(int)SkillLevel.FIXED, (int)ReactionTo.Standard, (int)ReactionType.Max] = reactionTime;
 
-            Temp = UnityEngine.Random.Range(4, 16);
+            reactionTime = UnityEngine.Random.Range(4, 16);
 
-            reactionMatrix[(int)SkillLevel.FIXED, (int)ReactionTo.Research, (int)ReactionType.Min] = Temp;
-            reactionMatrix[(int)SkillLevel.FIXED, (int)ReactionTo.Research, (int)ReactionType.Max] = Temp;
+            reactionMatrix[(int)SkillLevel.FIXED, (int)ReactionTo.Research, (int)ReactionType.Min] = reactionTime;
+            reactionMatrix[(int)SkillLevel.FIXED, (int)ReactionTo.Research, (int)ReactionType.Max] = reactionTime;
 
-            Temp = UnityEngine.Random.Range(4, 16);
+            reactionTime = UnityEngine.Random.Range(4, 16);
 
-            reactionMatrix[(int)SkillLevel.FIXED, (int)ReactionTo.Upgrading, (int)ReactionType.Min] = Temp;
-            reactionMatrix[(int)SkillLevel.FIXED, (int)ReactionTo.Upgrading, (int)ReactionType.Max] = Temp;
+            reactionMatrix[(int)SkillLevel.FIXED, (int)ReactionTo.Upgrading, (int)ReactionType.Min] = reactionTime;
+            reactionMatrix[(int)SkillLevel.FIXED, (int)ReactionTo.Upgrading, (int)ReactionType.Max] = reactionTime;
 
-            Temp = UnityEngine.Random.Range(4, 16);
+            reactionTime = UnityEngine.Random.Range(4, 16);
 
-            reactionMatrix[(int)SkillLevel.FIXED, (int)ReactionTo.Units, (int)ReactionType.Min] = Temp;
-            reactionMatrix[(int)SkillLevel.FIXED, (int)ReactionTo.Units, (int)ReactionType.Max] = Temp;
+            reactionMatrix[(int)SkillLevel.FIXED, (int)ReactionTo.Units, (int)ReactionType.Min] = reactionTime;
+            reactionMatrix[(int)SkillLevel.FIXED, (int)ReactionTo.Units, (int)ReactionType.Max] = reactionTime;
 
-            Temp = UnityEngine.Random.Range(4, 16);
+            reactionTime = UnityEngine.Random.Range(4, 16);
 
-            reactionMatrix[(int)SkillLevel.FIXED, (int)ReactionTo.Trust, (int)ReactionType.Min] = Temp;
-            reactionMatrix[(int)SkillLevel.FIXED, (int)ReactionTo.Trust, (int)ReactionType.Max] = Temp;
+            reactionMatrix[(int)SkillLevel.FIXED, (int)ReactionTo.Trust, (int)ReactionType.Min] = reactionTime;
+            reactionMatrix[(int)SkillLevel.FIXED, (int)ReactionTo.Trust, (int)ReactionType.Max] = reactionTime;
         }
     }
 
@@ -206,7 +206,7 @@ public class AI_Controller : MonoBehaviour
                 {
                     ReactionTimer[k, (int)ReactionTo.Standard] = UnityEngine.Random.Range(reactionMatrix[(int)GS.faction[k].AISkill, (int)ReactionTo.Standard, (int)ReactionType.Min], reactionMatrix[(int)GS.faction[k].AISkill, (int)ReactionTo.Standard, (int)ReactionType.Max]);
 
-                    int HealthType = 1;
+                    int powerRank = 1;
 
                     switch (GS.faction[k].AIType)
                     {
@@ -260,22 +260,22 @@ public class AI_Controller : MonoBehaviour
                                         }
                                         else
                                         {
-                                            bool n_true = false;
+                                            bool matchedByAnother = false;
                                             for (int x = 1; x < (int)GlobalVar.Faction.Total; x++)
                                             {
-                                                if (!n_true)
+                                                if (!matchedByAnother)
                                                 {
                                                     if (x != k && ((GS.faction[x].militaryPower > GS.faction[k].militaryPower - (upgradeCost * 2)) || (GS.faction[x].ownedWorlds >= GS.faction[k].ownedWorlds)))
                                                     {
-                                                        n_true = true;
+                                                        matchedByAnother = true;
                                                     }
                                                     else
                                                     {
-                                                        n_true = false;
+                                                        matchedByAnother = false;
                                                     }
                                                 }
                                             }
-                                            if (n_true)
+                                            if (matchedByAnother)
                                             {
                                                 if (Planet[i].GetComponent<PlanetScript>()._type != PlanetScript.Type.Aggressive)
                                                     Planet[i].GetComponent<PlanetScript>().ChangeType(PlanetScript.Type.Aggressive);
@@ -291,22 +291,22 @@ public class AI_Controller : MonoBehaviour
                                         bool needsTransfer = false;
                                         if (Planet[i].GetComponent<PlanetScript>().ship.Count != 0)
                                         {
-                                            float friendlyForce = 0;
+                                            float enemyForce = 0;
                                             for (int x = 0; x < Planet[i].GetComponent<PlanetScript>().ship.Count; x++)
                                             {
                                                 if (Planet[i].GetComponent<PlanetScript>().ship[x] && Planet[i].GetComponent<PlanetScript>().ship[x].transform.GetChild(0).GetComponent<ShipScript>().ownedBy != k)
                                                 {
                                                     needsTransfer = true;
-                                                    friendlyForce += Planet[i].GetComponent<PlanetScript>().ship[x].transform.GetChild(0).GetComponent<ShipScript>().units;
+                                                    enemyForce += Planet[i].GetComponent<PlanetScript>().ship[x].transform.GetChild(0).GetComponent<ShipScript>().units;
                                                 }
                                             }
                                             if (needsTransfer)
                                             {
-                                                if (Planet[i].GetComponent<PlanetScript>().units < friendlyForce)
+                                                if (Planet[i].GetComponent<PlanetScript>().units < enemyForce)
                                                 {
                                                     for (int j = 0; j < Planet[i].GetComponent<PlanetScript>().connections.Count; j++)
                                                     {
-                                                        if (Planet[Planet[i].GetComponent<PlanetScript>().connections[j]].GetComponent<PlanetScript>().ownedBy == k && (Planet[Planet[i].GetComponent<PlanetScript>().connections[j]].GetComponent<PlanetScript>().units * 1.1f) + (Planet[i].GetComponent<PlanetScript>().units * 1.1f) > friendlyForce)
+                                                        if (Planet[Planet[i].GetComponent<PlanetScript>().connections[j]].GetComponent<PlanetScript>().ownedBy == k && (Planet[Planet[i].GetComponent<PlanetScript>().connections[j]].GetComponent<PlanetScript>().units * 1.1f) + (Planet[i].GetComponent<PlanetScript>().units * 1.1f) > enemyForce)
                                                         {
                                                             for (int y = 0; y < Planet[i].GetComponent<PlanetScript>().ship.Count; y++)
                                                             {
@@ -534,22 +534,22 @@ public class AI_Controller : MonoBehaviour
                                             }
                                             else
                                             {
-                                                bool n_true = false;
+                                                bool matchedByAnother = false;
                                                 for (int x = 1; x < (int)GlobalVar.Faction.Total; x++)
                                                 {
-                                                    if (!n_true)
+                                                    if (!matchedByAnother)
                                                     {
                                                         if (x != k && ((GS.faction[x].militaryPower > GS.faction[k].militaryPower - (upgradeCost * 2)) || (GS.faction[x].ownedWorlds >= GS.faction[k].ownedWorlds)))
                                                         {
-                                                            n_true = true;
+                                                            matchedByAnother = true;
                                                         }
                                                         else
                                                         {
-                                                            n_true = false;
+                                                            matchedByAnother = false;
                                                         }
                                                     }
                                                 }
-                                                if (n_true)
+                                                if (matchedByAnother)
                                                 {
                                                     if (Planet[i].GetComponent<PlanetScript>()._type != PlanetScript.Type.Aggressive)
                                                         Planet[i].GetComponent<PlanetScript>().ChangeType(PlanetScript.Type.Aggressive);
@@ -566,22 +566,22 @@ public class AI_Controller : MonoBehaviour
                                         bool needsTransfer = false;
                                         if (Planet[i].GetComponent<PlanetScript>().ship.Count != 0)
                                         {
-                                            float friendlyForce = 0;
+                                            float enemyForce = 0;
                                             for (int x = 0; x < Planet[i].GetComponent<PlanetScript>().ship.Count; x++)
                                             {
                                                 if (Planet[i].GetComponent<PlanetScript>().ship[x] && Planet[i].GetComponent<PlanetScript>().ship[x].transform.GetChild(0).GetComponent<ShipScript>().ownedBy != k)
                                                 {
                                                     needsTransfer = true;
-                                                    friendlyForce += Planet[i].GetComponent<PlanetScript>().ship[x].transform.GetChild(0).GetComponent<ShipScript>().units;
+                                                    enemyForce += Planet[i].GetComponent<PlanetScript>().ship[x].transform.GetChild(0).GetComponent<ShipScript>().units;
                                                 }
                                             }
                                             if (needsTransfer)
                                             {
-                                                if (Planet[i].GetComponent<PlanetScript>().units < friendlyForce)
+                                                if (Planet[i].GetComponent<PlanetScript>().units < enemyForce)
                                                 {
                                                     for (int j = 0; j < Planet[i].GetComponent<PlanetScript>().connections.Count; j++)
                                                     {
-                                                        if (Planet[Planet[i].GetComponent<PlanetScript>().connections[j]].GetComponent<PlanetScript>().ownedBy == k && (Planet[Planet[i].GetComponent<PlanetScript>().connections[j]].GetComponent<PlanetScript>().units * 1.1f) + (Planet[i].GetComponent<PlanetScript>().units * 1.1f) > friendlyForce)
+                                                        if (Planet[Planet[i].GetComponent<PlanetScript>().connections[j]].GetComponent<PlanetScript>().ownedBy == k && (Planet[Planet[i].GetComponent<PlanetScript>().connections[j]].GetComponent<PlanetScript>().units * 1.1f) + (Planet[i].GetComponent<PlanetScript>().units * 1.1f) > enemyForce)
                                                         {
                                                             for (int y = 0; y < Planet[i].GetComponent<PlanetScript>().ship.Count; y++)
                                                             {
@@ -1004,7 +1004,7 @@ public class AI_Controller : MonoBehaviour
                             for (int j = 1; j < (int)GlobalVar.Faction.Total; j++)
                             {
                                 if (j != k && GS.faction[j].militaryPower > GS.faction[k].militaryPower)
-                                    HealthType++;
+                                    powerRank++;
                             }
 
                             if (GS.faction[k].currentResearch == ResearchInfo.ResearchType.Total)
@@ -1043,14 +1043,14 @@ public class AI_Controller : MonoBehaviour
                                             w1 = 0;
                                         }
 
-                                        w2 = ((Planet[i].GetComponent<PlanetScript>().shields / Planet[i].GetComponent<PlanetScript>().max_Shields) * 0.75f) + ((1 - ((float)HealthType / (int)GlobalVar.Faction.Total)) * 0.25f);
+                                        w2 = ((Planet[i].GetComponent<PlanetScript>().shields / Planet[i].GetComponent<PlanetScript>().max_Shields) * 0.75f) + ((1 - ((float)powerRank / (int)GlobalVar.Faction.Total)) * 0.25f);
 
                                         if (Planet[i].GetComponent<PlanetScript>()._size == PlanetScript.Size.Small)
                                         {
                                             w2 = 0;
                                         }
 
-                                        w3 = ((float)HealthType / (int)GlobalVar.Faction.Total) * 0.6f + ((float)GS.faction[k].Research[(int)ResearchInfo.ResearchType.ShipConstruction] / GetComponent<ResearchInfo>().Research_[(int)ResearchInfo.ResearchType.ShipConstruction].MaxLevel) * 0.4f;
+                                        w3 = ((float)powerRank / (int)GlobalVar.Faction.Total) * 0.6f + ((float)GS.faction[k].Research[(int)ResearchInfo.ResearchType.ShipConstruction] / GetComponent<ResearchInfo>().Research_[(int)ResearchInfo.ResearchType.ShipConstruction].MaxLevel) * 0.4f;
 
                                         float fuzz2 = 0;
                                         if (Planet[i].GetComponent<PlanetScript>().needHelp == 1000)
@@ -1061,7 +1061,7 @@ public class AI_Controller : MonoBehaviour
                                             fuzz2 = 1 - ((Planet[i].GetComponent<PlanetScript>().needHelp - 990f) / 10f);
 
                                         float fuzz3 = 0;
-                                        if (HealthType == 1)
+                                        if (powerRank == 1)
                                         {
                                             int HighestEnemy = 0;
                                             for (int j = 1; j < (int)GlobalVar.Faction.Total; j++)
@@ -1353,7 +1353,7 @@ public class AI_Controller : MonoBehaviour
                             for (int j = 1; j < (int)GlobalVar.Faction.Total; j++)
                             {
                                 if (j != k && GS.faction[j].militaryPower > GS.faction[k].militaryPower)
-                                    HealthType++;
+                                    powerRank++;
                             }
 
                             if (GS.faction[k].currentResearch == ResearchInfo.ResearchType.Total)
@@ -1395,14 +1395,14 @@ public class AI_Controller : MonoBehaviour
                                                 w1 = 0;
                                             }
 
-                                            w2 = ((Planet[i].GetComponent<PlanetScript>().shields / Planet[i].GetComponent<PlanetScript>().max_Shields) * 0.75f) + ((1 - ((float)HealthType / (int)GlobalVar.Faction.Total)) * 0.25f);
+                                            w2 = ((Planet[i].GetComponent<PlanetScript>().shields / Planet[i].GetComponent<PlanetScript>().max_Shields) * 0.75f) + ((1 - ((float)powerRank / (int)GlobalVar.Faction.Total)) * 0.25f);
 
                                             if (Planet[i].GetComponent<PlanetScript>()._size == PlanetScript.Size.Small)
                                             {
                                                 w2 = 0;
                                             }
 
-                                            w3 = ((float)HealthType / (int)GlobalVar.Faction.Total) * 0.6f + ((float)GS.faction[k].Research[(int)ResearchInfo.ResearchType.ShipConstruction] / GetComponent<ResearchInfo>().Research_[(int)ResearchInfo.ResearchType.ShipConstruction].MaxLevel) * 0.4f;
+                                            w3 = ((float)powerRank / (int)GlobalVar.Faction.Total) * 0.6f + ((float)GS.faction[k].Research[(int)ResearchInfo.ResearchType.ShipConstruction] / GetComponent<ResearchInfo>().Research_[(int)ResearchInfo.ResearchType.ShipConstruction].MaxLevel) * 0.4f;
 
                                             float fuzz2 = 0;
                                             if (Planet[i].GetComponent<PlanetScript>().needHelp == 1000)
@@ -1413,7 +1413,7 @@ public class AI_Controller : MonoBehaviour
                                                 fuzz2 = 1 - ((Planet[i].GetComponent<PlanetScript>().needHelp - 990f) / 10f);
 
                                             float fuzz3 = 0;
-                                            if (HealthType == 1)
+                                            if (powerRank == 1)
                                             {
                                                 int HighestEnemy = 0;
                                                 for (int j = 1; j < (int)GlobalVar.Faction.Total; j++)
@@ -1971,7 +1971,7 @@ public class AI_Controller : MonoBehaviour
                             for (int j = 1; j < (int)GlobalVar.Faction.Total; j++)
                             {
                                 if (j != k && GS.faction[j].militaryPower > GS.faction[k].militaryPower)
-                                    HealthType++;
+                                    powerRank++;
                             }
 
                             if (GS.faction[k].currentResearch == ResearchInfo.ResearchType.Total)
@@ -2015,7 +2015,7 @@ public class AI_Controller : MonoBehaviour
                                             if (w1 > 1)
                                                 w1 = 1;
 
-                                            w2 = ((Planet[i].GetComponent<PlanetScript>().shields / Planet[i].GetComponent<PlanetScript>().max_Shields) * 0.75f) + ((1 - ((float)HealthType / (int)GlobalVar.Faction.Total)) * 0.25f);
+                                            w2 = ((Planet[i].GetComponent<PlanetScript>().shields / Planet[i].GetComponent<PlanetScript>().max_Shields) * 0.75f) + ((1 - ((float)powerRank / (int)GlobalVar.Faction.Total)) * 0.25f);
 
                                             if (Planet[i].GetComponent<PlanetScript>()._size == PlanetScript.Size.Small)
                                             {
@@ -2024,7 +2024,7 @@ public class AI_Controller : MonoBehaviour
                                             if (w2 > 1)
                                                 w2 = 1;
 
-                                            w3 = ((float)HealthType / (int)GlobalVar.Faction.Total) * 0.6f + ((float)GS.faction[k].Research[(int)ResearchInfo.ResearchType.ShipConstruction] / GetComponent<ResearchInfo>().Research_[(int)ResearchInfo.ResearchType.ShipConstruction].MaxLevel) * 0.4f;
+                                            w3 = ((float)powerRank / (int)GlobalVar.Faction.Total) * 0.6f + ((float)GS.faction[k].Research[(int)ResearchInfo.ResearchType.ShipConstruction] / GetComponent<ResearchInfo>().Research_[(int)ResearchInfo.ResearchType.ShipConstruction].MaxLevel) * 0.4f;
                                             if (w3 > 1)
                                                 w3 = 1;
 
@@ -2037,7 +2037,7 @@ public class AI_Controller : MonoBehaviour
                                                 fuzz2 = 1 - ((Planet[i].GetComponent<PlanetScript>().needHelp - 990f) / 10f);
 
                                             float fuzz3 = 0;
-                                            if (HealthType == 1)
+                                            if (powerRank == 1)
                                             {
                                                 int HighestEnemy = 0;
                                                 for (int j = 1; j < (int)GlobalVar.Faction.Total; j++)

@@ -31,65 +31,65 @@ public static class FuzzyMath
         Vector2 R = new Vector2(0.25f, 0.5f);
         Vector2 P = new Vector2(0.5f, 1f);
 
-        float aa, aa2, pp;
-        float aa_anti;
-        bool _valOne = false;
-        bool _valTwo = false, _valTwo_ = false;
-        bool _valThree = false;
+        float xTwoLeft, xTwoRight, xThree;
+        float xOne;
+        bool oneOverTwo = false;
+        bool twoOverOne = false, twoOverThree = false;
+        bool threeOverTwo = false;
         float mid, mid2;
 
         //sorting out falseLogicOR membership calcs
         if (valONE > valTWO)
-        { _valOne = true; }
+        { oneOverTwo = true; }
 
         if (valTWO > valONE)
-        { _valTwo = true; }
+        { twoOverOne = true; }
 
         if (valTWO > valTHREE)
-        { _valTwo_ = true; }
+        { twoOverThree = true; }
 
         if (valTHREE > valTWO)
-        { _valThree = true; }
+        { threeOverTwo = true; }
 
 
         //ONE SET OF x INTERSECTION VALUES
-        if (_valOne)
+        if (oneOverTwo)
         {
-            aa_anti = GetX(N, L, valONE);
+            xOne = GetX(N, L, valONE);
         }
         else
         {
-            aa_anti = GetX(A, L, valONE);
+            xOne = GetX(A, L, valONE);
         }
 
-        if (_valTwo && _valTwo_)
+        if (twoOverOne && twoOverThree)
         {
-            aa = GetX(A, L, valTWO);
-            aa2 = -aa;
+            xTwoLeft = GetX(A, L, valTWO);
+            xTwoRight = -xTwoLeft;
         }
-        else if (_valTwo && !_valTwo_)
+        else if (twoOverOne && !twoOverThree)
         {
-            aa = GetX(A, L, valTWO);
-            aa2 = GetX(P, L, valTWO);
+            xTwoLeft = GetX(A, L, valTWO);
+            xTwoRight = GetX(P, L, valTWO);
         }
-        else if (!_valTwo && _valTwo_)
+        else if (!twoOverOne && twoOverThree)
         {
-            aa = GetX(N, L, valTWO);
-            aa2 = GetX(A, L, valTWO);
+            xTwoLeft = GetX(N, L, valTWO);
+            xTwoRight = GetX(A, L, valTWO);
         }
         else
         {
-            aa = GetX(N, L, valTWO);
-            aa2 = GetX(P, L, valTWO);
+            xTwoLeft = GetX(N, L, valTWO);
+            xTwoRight = GetX(P, L, valTWO);
         }
 
-        if (_valThree)
+        if (threeOverTwo)
         {
-            pp = GetX(P, R, valTHREE);
+            xThree = GetX(P, R, valTHREE);
         }
         else
         {
-            pp = GetX(A, L, valTHREE);
+            xThree = GetX(A, L, valTHREE);
         }
 
         //READJUSTING TALLEST POINT OF MID TO SORT THE SCALE ULTIMATELY
@@ -109,7 +109,7 @@ public static class FuzzyMath
         // A weighted average of the x positions. Each value counts twice, once at its outer point
         // (-1 or +1) and once at its crossing, so it is NaN when all three are zero.
         float COG = (
-            (valONE * -1) + (valONE * aa_anti) + mid + (valTWO * aa) + (valTWO * aa2) + mid2 + (valTHREE * pp) + (valTHREE * 1)
+            (valONE * -1) + (valONE * xOne) + mid + (valTWO * xTwoLeft) + (valTWO * xTwoRight) + mid2 + (valTHREE * xThree) + (valTHREE * 1)
             ) /
             (valONE + valONE + checkMid(mid) + valTWO + valTWO + checkMid(mid2) + valTHREE + valTHREE
             );
@@ -125,9 +125,7 @@ public static class FuzzyMath
         float m = (p2.y - p1.y) / (p2.x - p1.x);
         float c = p1.y - (m * p1.x);
 
-        float X = ((y - c) / m);
-
-        return X;
+        return (y - c) / m;
     }
 
     static public float checkMid(float midP)
