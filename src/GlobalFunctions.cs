@@ -21,12 +21,12 @@ public class GlobalFunctions : MonoBehaviour
             new string[] { "", "M", "MM", "MMM" }
         };
         char[] Digits = number.ToString().Reverse().ToArray();
-        int Digits_Length = Digits.Length, o = Digits_Length;
+        int digit = Digits.Length;
         string Number = string.Empty;
         // Builds from the highest digit down: 1994 gives "M" + "CM" + "XC" + "IV".
-        while (o-- > 0)
+        while (digit-- > 0)
         {
-            Number += Decode_Key[o][Int32.Parse(Digits[o].ToString())];
+            Number += Decode_Key[digit][Int32.Parse(Digits[digit].ToString())];
         }
 
         return Number;
@@ -34,7 +34,7 @@ public class GlobalFunctions : MonoBehaviour
 
     public static int RomanToInt(string s)
     {
-        int number = 0, temp_number = 0, temp_number_2 = 0;
+        int number = 0, value = 0, previousValue = 0;
         
         // Reads right to left, subtracting a symbol smaller than the one to its right: "XIV" gives
         // 5 + 1 - 1... as 5, then -1, then +10 = 14.
@@ -43,32 +43,32 @@ public class GlobalFunctions : MonoBehaviour
           switch (s[i])
           {
             case 'I':
-              temp_number = 1;
+              value = 1;
               break;
             case 'V':
-              temp_number = 5;
+              value = 5;
               break;
             case 'X':
-              temp_number = 10;
+              value = 10;
               break;
             case 'L':
-              temp_number = 50;
+              value = 50;
               break;
             case 'C':
-              temp_number = 100;
+              value = 100;
               break;
             case 'D':
-              temp_number = 500;
+              value = 500;
               break;
             case 'M':
-              temp_number = 1000;
+              value = 1000;
               break;
             // An unknown character keeps the previous symbol's value and adds it again.
             default:
               break;
           }        
-          number += (temp_number < temp_number_2) ? -1 * temp_number : temp_number;
-          temp_number_2 = temp_number; 
+          number += (value < previousValue) ? -1 * value : value;
+          previousValue = value; 
         }
         return number;
     }

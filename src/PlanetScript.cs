@@ -77,15 +77,14 @@ public class PlanetScript : MonoBehaviour {
 		
 		units += upgradeCost;
         textUnits = gameObject.transform.GetChild(1).GetComponent<TextMesh>(); 		//Define TextMesh by finding the correct Child
-		string[] temp = gameObject.name.Split('_');
 		// The planet id comes from the name prefix before the first underscore, e.g. "7_Planet"
 		// gives 7; other scripts find planets by that same pattern.
-		id = int.Parse(temp[0]);
+		id = int.Parse(gameObject.name.Split('_')[0]);
         textUnits.text = (units).ToString();										//Update text
 		DrawLines();
 
-        Orbit[] tempOrbit = GetComponents<Orbit>();
-        foreach(Orbit o in tempOrbit)
+        Orbit[] orbits = GetComponents<Orbit>();
+        foreach(Orbit o in orbits)
         {
             if (o.isGlobal == true)
                 orbit_Global = o.orbit;
@@ -93,16 +92,16 @@ public class PlanetScript : MonoBehaviour {
                 orbit_Local = o.orbit;
         }
 
-        GameObject temp_ = Instantiate(Resources.Load("_Pointer", typeof(GameObject))) as GameObject;
-		temp_.transform.position = (gameObject.transform.position - Vector3.forward);
-		temp_.transform.parent = gameObject.transform;
-		temp_.transform.name = gameObject.name.Split('_')[0] +"_Pointer";
+        GameObject pointer = Instantiate(Resources.Load("_Pointer", typeof(GameObject))) as GameObject;
+		pointer.transform.position = (gameObject.transform.position - Vector3.forward);
+		pointer.transform.parent = gameObject.transform;
+		pointer.transform.name = gameObject.name.Split('_')[0] +"_Pointer";
 		if (_size == Size.Small)
-			temp_.transform.localScale *= 0.5f;
+			pointer.transform.localScale *= 0.5f;
 		else if (_size == Size.Large)
-			temp_.transform.localScale *= 2f;
-		temp_.SetActive(false) ;
-		startRot = temp_.transform.rotation;
+			pointer.transform.localScale *= 2f;
+		pointer.SetActive(false) ;
+		startRot = pointer.transform.rotation;
 		newRot = startRot;
 
         if(connections.Count == 1)
@@ -334,16 +333,16 @@ public class PlanetScript : MonoBehaviour {
 		Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 		RaycastHit hit;
 		if(Physics.Raycast(ray, out hit)) {												//Hit Registered
-			string[] temp = hit.collider.name.Split('_');
-			if(temp[1] == "Planet") {													//Its a planet
+			string[] hitParts = hit.collider.name.Split('_');
+			if(hitParts[1] == "Planet") {													//Its a planet
 				if(hit.collider.gameObject.GetComponent<PlanetScript>().connections.Contains(id)) {			//Is it Route
 					// Routes may be drawn only from the player's planet, not to an ally's planet,
 					// and only with AutoDeploy researched.
 					if(ownedBy == (int)GlobalVar.playerFaction && hit.collider.gameObject.GetComponent<PlanetScript>().ownedBy != GameObject.Find("Scripts").GetComponent<GameScript>().faction[(int)GlobalVar.playerFaction].ally && ScriptHolder.GetComponent<GameScript>().faction[(int)GlobalVar.playerFaction].Research[(int)ResearchInfo.ResearchType.AutoDeploy] >= 1) {
-						int temp2 = int.Parse(temp[0]);
+						int hitId = int.Parse(hitParts[0]);
 
-						if(GlobalVar.selectedPlanet != temp2)
-							GlobalVar.selectedPlanet2 = temp2;
+						if(GlobalVar.selectedPlanet != hitId)
+							GlobalVar.selectedPlanet2 = hitId;
 
 						GameObject child = transform.FindChild(id + "_Pointer").gameObject;
 						child.SetActive(true);
@@ -361,36 +360,34 @@ public class PlanetScript : MonoBehaviour {
 	}
 
 	private void DrawLines() {
-		GameObject[] tempGo = new GameObject[connections.Count];
+		GameObject[] lineObjects = new GameObject[connections.Count];
 		for(int i = 0 ; i < connections.Count ; i++) {
 			// Each link is drawn once: the planet whose Start runs first owns the line, and the
 			// other end skips it.
 			if(CheckDups(i)) {
-				tempGo[i] = new GameObject();
+				lineObjects[i] = new GameObject();
 				// Line names read "from_index_to_LINE"; CheckDups relies on fields 0 and 3 of this
 				// split.
-				tempGo[i].name = gameObject.transform.name + "_" + i + "_" + connections[i] + "_LINE";
-				string temp2 = connections[i].ToString();
-                tempGo[i].transform.position = (gameObject.transform.position);             
+				lineObjects[i].name = gameObject.transform.name + "_" + i + "_" + connections[i] + "_LINE";
+                lineObjects[i].transform.position = (gameObject.transform.position);             
                 
-                tempGo[i].AddComponent<LineRenderer>();
-				LineRenderer lRend 		= tempGo[i].GetComponent<LineRenderer>();
+                lineObjects[i].AddComponent<LineRenderer>();
+				LineRenderer lRend 		= lineObjects[i].GetComponent<LineRenderer>();
 				lRend.numPositions 		= 2;
-				lRend.SetPosition(0, tempGo[i].transform.position);
-                GameObject temp = GameObject.Find(temp2 + "_Planet");
-				lRend.SetPosition(1, temp.transform.position);
-                Material	mat 		= Resources.Load("lineMAT", typeof(Material)) as Material;
-				lRend.material 			= mat;
+				lRend.SetPosition(0, lineObjects[i].transform.position);
+                GameObject otherPlanet = GameObject.Find(connections[i] + "_Planet");
+				lRend.SetPosition(1, otherPlanet.transform.position);
+				lRend.material 			= Resources.Load("lineMAT", typeof(Material)) as Material;
 				lRend.startWidth 		= 10;
 				lRend.endWidth 			= 10;
-                float distance          = Vector3.Distance(tempGo[i].transform.position, temp.transform.position);
+                float distance          = Vector3.Distance(lineObjects[i].transform.position, otherPlanet.transform.position);
                 // Texture tiling follows length, e.g. a 500-unit link repeats the texture 5 times.
                 lRend.material.SetTextureScale("_MainTex", new Vector2(distance / 100, 1));    // Set tiling based on distance
 
                 lRend.material.SetColor("_EmissionColor", Color.white);
-                tempGo[i].AddComponent<LineUpdate>();
-                tempGo[i].GetComponent<LineUpdate>().from = gameObject;
-                tempGo[i].GetComponent<LineUpdate>().to = temp;
+                lineObjects[i].AddComponent<LineUpdate>();
+                lineObjects[i].GetComponent<LineUpdate>().from = gameObject;
+                lineObjects[i].GetComponent<LineUpdate>().to = otherPlanet;
 			}
 		}
 	}
@@ -399,13 +396,13 @@ public class PlanetScript : MonoBehaviour {
 
 		LineRenderer[] lines 		= (LineRenderer[])FindObjectsOfType(typeof(LineRenderer));
 		foreach(LineRenderer l in lines) {
-			string[] tempSplit 		= l.name.Split('_');
-			string[] tempSplit2 	= gameObject.transform.name.Split('_');		//Lines will always be owned b y own planet in start
-			if(tempSplit[0] == tempSplit2[0]) {	//The From
-				if(tempSplit[3] == connections[i].ToString())		//To is owned by connections
+			string[] lineParts 		= l.name.Split('_');
+			string[] ownParts 	= gameObject.transform.name.Split('_');		//Lines will always be owned b y own planet in start
+			if(lineParts[0] == ownParts[0]) {	//The From
+				if(lineParts[3] == connections[i].ToString())		//To is owned by connections
 					return false;
 			}
-			if(tempSplit[0] == connections[i].ToString() && tempSplit[3] == tempSplit2[0]) {
+			if(lineParts[0] == connections[i].ToString() && lineParts[3] == ownParts[0]) {
 				return false;
 			}
 		}
@@ -425,15 +422,15 @@ public class PlanetScript : MonoBehaviour {
 			
 			// Units are rounded before and after applying the percent, e.g. 47.6 units at 50%
 			// gives 48 then 24.
-			float temp = Mathf.Round(origin.GetComponent<PlanetScript>().units);
-			temp *= (percent / 100);											//Send %
-			temp = Mathf.Round(temp);
+			float sentUnits = Mathf.Round(origin.GetComponent<PlanetScript>().units);
+			sentUnits *= (percent / 100);											//Send %
+			sentUnits = Mathf.Round(sentUnits);
             // Add to ship
-			target.GetComponent<PlanetScript>().ship[target.GetComponent<PlanetScript>().ship.Count - 1].transform.GetChild(0).transform.GetChild(0).GetComponent<TextMesh>().text = temp.ToString();
+			target.GetComponent<PlanetScript>().ship[target.GetComponent<PlanetScript>().ship.Count - 1].transform.GetChild(0).transform.GetChild(0).GetComponent<TextMesh>().text = sentUnits.ToString();
 			// shipID is the ship's index in the target's list, so removing earlier entries from
 			// that list would make it stale.
 			target.GetComponent<PlanetScript>().ship[target.GetComponent<PlanetScript>().ship.Count - 1].transform.GetChild(0).GetComponent<ShipScript>().shipID = target.GetComponent<PlanetScript>().ship.Count - 1;
-			origin.GetComponent<PlanetScript>().units -= temp;		//Subtract origin
+			origin.GetComponent<PlanetScript>().units -= sentUnits;		//Subtract origin
             origin.GetComponent<PlanetScript>().autoTimer = o_autoTimer;
 
             if (GlobalVar.isOrbitG == true || GlobalVar.isOrbitL == true) { 
@@ -448,8 +445,8 @@ public class PlanetScript : MonoBehaviour {
                     // With both orbits set the ship has two Orbit components; only the non-global
                     // one takes the local value.
                     if (orbit_Global != 0) {
-                        Orbit[] tempOrbit = target.GetComponent<PlanetScript>().ship[target.GetComponent<PlanetScript>().ship.Count - 1].GetComponents<Orbit>();
-                        foreach(Orbit o in tempOrbit)
+                        Orbit[] orbits = target.GetComponent<PlanetScript>().ship[target.GetComponent<PlanetScript>().ship.Count - 1].GetComponents<Orbit>();
+                        foreach(Orbit o in orbits)
                         {
                             if (!o.isGlobal)
                                 o.orbit = orbit_Local;

@@ -20,13 +20,11 @@ public class TempNotUpdate : MonoBehaviour {
 
         if (countdown < 0)
         {
-            RawImage temp = transform.GetComponent<RawImage>();
             // The fade uses unscaled frame time at 0.4 alpha per second. From full alpha it takes
             // about 2 seconds to drop below 0.2.
-            temp.color -= new Color(0, 0, 0, 0.4f * Time.deltaTime);
+            transform.GetComponent<RawImage>().color -= new Color(0, 0, 0, 0.4f * Time.deltaTime);
 
-            Text temp2 = transform.GetChild(0).GetComponent<Text>();
-            temp2.color -= new Color(0, 0, 0, 0.4f * Time.deltaTime);
+            transform.GetChild(0).GetComponent<Text>().color -= new Color(0, 0, 0, 0.4f * Time.deltaTime);
 
             if (transform.GetComponent<RawImage>().color.a < 0.2f)
             {
