@@ -37,11 +37,11 @@ public class CurResearchUpdate : MonoBehaviour
                 }
                 ScriptHolder.GetComponent<GameScript>().faction[((int)GlobalVar.playerFaction)].researchPoints += (ScriptHolder.GetComponent<GameScript>().faction[((int)GlobalVar.playerFaction)].researchRate * Time.deltaTime)*GlobalVar.GameSpeed;
                 //AQUIRE PERCENTAGE OF RESEARCH BAR
-                float temp = ScriptHolder.GetComponent<GameScript>().faction[((int)GlobalVar.playerFaction)].researchPoints / ScriptHolder.GetComponent<GameScript>().faction[((int)GlobalVar.playerFaction)].researchCost[((int)ScriptHolder.GetComponent<GameScript>().faction[((int)GlobalVar.playerFaction)].currentResearch)];
+                float barWidth = ScriptHolder.GetComponent<GameScript>().faction[((int)GlobalVar.playerFaction)].researchPoints / ScriptHolder.GetComponent<GameScript>().faction[((int)GlobalVar.playerFaction)].researchCost[((int)ScriptHolder.GetComponent<GameScript>().faction[((int)GlobalVar.playerFaction)].currentResearch)];
                 //MULTIPLY IT BY BAR WIDTH
-                temp *= fullBar;
+                barWidth *= fullBar;
                 //APPLY IT
-                transform.GetChild(2).GetComponent<RectTransform>().sizeDelta = new Vector2(temp, transform.GetChild(2).GetComponent<RectTransform>().rect.height);
+                transform.GetChild(2).GetComponent<RectTransform>().sizeDelta = new Vector2(barWidth, transform.GetChild(2).GetComponent<RectTransform>().rect.height);
 
 
                 //if current research completed
