@@ -40,7 +40,7 @@ namespace Game.Tests
             Play.Do("click buttonWarpDrive", "run 1", "click buttonCancelResearch", "run 0.1");
             Assert.Equal("No Research Selected", Match.Shown("textResearchName"));
             Assert.Equal("Cancel [disabled]", Match.Shown("buttonCancelResearch"));
-            Assert.Equal(0, Play.Game.faction[1].Research[3]);
+            Assert.Equal(0, Play.Game.faction[1].Research[(int)ResearchInfo.ResearchType.WarpDrive]);
 
             // AutoDeploy has one level only: once done (the dev cheat adds 100 points a press), its card stays locked.
             Play.Do("click buttonResearch", "click buttonAutoDeploy", "key Keypad1", "key Keypad1", "key Keypad1", "key Keypad1", "run 0.1", "click buttonOK", "click buttonResearch");
@@ -297,7 +297,7 @@ namespace Game.Tests
 
             // A single enemy ship heading for an S_RuleBase world is seen: the world's units retreat to its neighbour.
             Match.Campaign();
-            Play.Game.faction[1].Research[3] = Play.Game.faction[2].Research[3] = 1;
+            Play.Game.faction[1].Research[(int)ResearchInfo.ResearchType.WarpDrive] = Play.Game.faction[2].Research[(int)ResearchInfo.ResearchType.WarpDrive] = 1;
             Play.Planet(6).ownedBy = 1;
             Play.Planet(6).units = 100;
             Play.Planet(9).ownedBy = 2;
